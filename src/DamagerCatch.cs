@@ -1,0 +1,19 @@
+using UnityEngine;
+
+// 상대를 잡았는지 여부를 설정
+public class DamagerCatch : MonoBehaviour
+{
+    /// <summary>
+    /// Only ever set to true by Damager; resetting it is left to the caller.
+    /// </summary>
+    public bool damagerCatch;
+    public void SetCatch(bool b) 
+    {
+        damagerCatch = b;
+    }
+
+    public bool GetCatch()
+    {
+        return damagerCatch;
+    }
+}
