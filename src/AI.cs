@@ -513,12 +513,12 @@ public class AI : Unit {
 
 	// Linear
 	//To v2
-	protected void LinearTowardsV2(Vector2 vector2, float mult)
+	protected void LinearTowardsV2(Vector2 vector2, float mult = 1f)
 	{
 		transform.position = Vector2.MoveTowards(transform.position, vector2, Time.deltaTime * moveSpeed * mult);
 	}
 	//To v2 then something
-	protected bool StraightTowardsV2(Vector2 vector2, float mult, float dis)
+	protected bool StraightTowardsV2(Vector2 vector2, float mult = 1f, float dis = 0f)
 	{
 		transform.position = Vector2.MoveTowards(transform.position, vector2, Time.deltaTime * moveSpeed * mult);
 		if (DistanceAbsXY(vector2) <= dis)
@@ -529,7 +529,7 @@ public class AI : Unit {
 	}
 
 	//To target
-	protected bool DashTowardsPlayer(int targetX, float mult)
+	protected bool DashTowardsPlayer(int targetX, float mult = 1f)
 	{
 		// Ends the dash at once if the player is behind; otherwise runs to the player's X plus
 		// targetX at the unit's own height and ends within 0.5 units.
@@ -552,7 +552,7 @@ public class AI : Unit {
 
 	// Bezier
 	//parabola 拋物線
-	protected bool JumpTowardsV2(Vector2 vector2,float mult)
+	protected bool JumpTowardsV2(Vector2 vector2,float mult = 1f)
 	{
 		if (jumpDataIsNotSet)
 		{

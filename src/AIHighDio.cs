@@ -61,12 +61,12 @@ public class AIHighDio : AI
         // the phase change.
         if (CurrentHP < MaximumHP * 0.75f && currentState == 0)
         {
-            _ = PersistentSingleton<SoundManager>.Instance.PlayBGM("highDio");
+            PersistentSingleton<SoundManager>.Instance.PlayBGM("highDio");
             attackTimer[0] = attackSpeed[0];
             currentState = 1;
             LookAtTarget(AlertTarget);
             SetTriggerIntro1();
-            _ = PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[2]);
+            PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[2]);
             // -1 matches none of the action branches below, so this decision only plays the intro
             // animation.
             actionSelect = -1;//do Intro no matter what
@@ -139,7 +139,7 @@ public class AIHighDio : AI
         }
         else if (actionSelect == 4)//spell
         {
-            _ = PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossAction[1]);
+            PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossAction[1]);
             LookAtTarget(AlertTarget);
             SetTriggerSpell();
         }
@@ -220,7 +220,7 @@ public class AIHighDio : AI
                 if (StraightTowardsV2(actionPoint, 2, 0))
                 {
                     currentAction = AI.Action.none;
-                    _ = PersistentSingleton<SoundManager>.Instance.PlaySE(jumpJumpSE, transform.position);
+                    PersistentSingleton<SoundManager>.Instance.PlaySE(jumpJumpSE, transform.position);
                     gunnerSlam.Fire(true);
                 }
             }
@@ -235,7 +235,7 @@ public class AIHighDio : AI
                     // Teleports 12 units above the spawn height, directly over the target, before
                     // Spell1 plays. AnimSpellFall then drops it back by 12.
                     transform.position = new Vector2(AlertTarget.transform.position.x, initPosition.y + 12);
-                    _ = PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossAction[2]);
+                    PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossAction[2]);
                     SetTriggerSpell1();
                 }
             }
@@ -252,7 +252,7 @@ public class AIHighDio : AI
                 {
                     currentAction = AI.Action.none;
                     SetTriggerIntro2();
-                    _ = PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[3]);
+                    PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[3]);
                 }
             }
         }
@@ -273,7 +273,7 @@ public class AIHighDio : AI
         // not repeat it.
         if (attackTimer[1] == 0)
         {
-            _ = PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossAction[0]);
+            PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossAction[0]);
         }
 
         LookAtTarget(AlertTarget);
@@ -385,7 +385,7 @@ public class AIHighDio : AI
     }
     void AnimSpellSE()//do
     {
-        _ = PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSpell[Random.Range(0, bossSpell.Length)]);
+        PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSpell[Random.Range(0, bossSpell.Length)]);
     }
     void AnimSpellShoot()//do
     {
@@ -422,21 +422,21 @@ public class AIHighDio : AI
             if (i == 7)
             {
                 SetTriggerRoll1();
-                _ = PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[4]);
-                _ = Singleton<DialogueBox>.Instance.StartDialogue(108);
+                PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[4]);
+                Singleton<DialogueBox>.Instance.StartDialogue(108);
             }
             else
             {
                 SetTriggerIntro();
-                _ = PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[0]);
-                _ = Singleton<DialogueBox>.Instance.StartDialogue(105);
+                PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[0]);
+                Singleton<DialogueBox>.Instance.StartDialogue(105);
             }
         }
         hpAnim.SetTrigger("Intro");
     }
     public override void Deathrattle()
     {
-        _ = PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[1]);
+        PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[1]);
         // Snaps to spawn height so the death happens at ground level, even if the boss dies
         // mid-air.
         transform.position = new Vector2(transform.position.x, initPosition.y);

@@ -37,8 +37,8 @@ public class AIHighPriestess1 : AI
         else if (currentState == 1 && CurrentHP <= MaximumHP * 0.8f)
         {
             currentState = 2;
-            _ = PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[1]);
-            _ = Singleton<DialogueBox>.Instance.StartDialogue(86);
+            PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[1]);
+            Singleton<DialogueBox>.Instance.StartDialogue(86);
         }
 
         // Fixed rotation 0 -> 1 -> 2 -> 0, with no change between phases apart from the dialogue.
@@ -146,8 +146,8 @@ public class AIHighPriestess1 : AI
     public override void BossIntroEnter()
     {
         SetTriggerIntro();
-        _ = PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[0]);
-        _ = Singleton<DialogueBox>.Instance.StartDialogue(85);
+        PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[0]);
+        Singleton<DialogueBox>.Instance.StartDialogue(85);
         anim.SetTrigger("Intro");
     }
     public override void Deathrattle()

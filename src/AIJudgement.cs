@@ -23,7 +23,7 @@ public class AIJudgement : AI
     void Start()
     {
         GetCharID();
-        _ = Singleton<LevelManager>.Instance.IHaveVictoryAnim(this);
+        Singleton<LevelManager>.Instance.IHaveVictoryAnim(this);
 
         // A 15-second cooldown for spell 0. While spell0CD is set, the next decision starts the
         // cooldown and forces action 0.
@@ -158,7 +158,7 @@ public class AIJudgement : AI
         if (actionSelect == 0) 
         {
             SetTriggerAttack();
-            _ = PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[3]);
+            PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[3]);
         }
         else if (actionSelect == 1) 
         {
@@ -182,13 +182,13 @@ public class AIJudgement : AI
             // charID 3 gets its own intro sound, passed with 6.2, and a different dialogue.
             if (i == 3)
             {
-                _ = PersistentSingleton<SoundManager>.Instance.PlayBossSEwfs(bossSE[1], 6.2f);
-                _ = Singleton<DialogueBox>.Instance.StartDialogue(81);
+                PersistentSingleton<SoundManager>.Instance.PlayBossSEwfs(bossSE[1], 6.2f);
+                Singleton<DialogueBox>.Instance.StartDialogue(81);
             }
             else
             {
-                _ = PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[0]);
-                _ = Singleton<DialogueBox>.Instance.StartDialogue(80);
+                PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[0]);
+                Singleton<DialogueBox>.Instance.StartDialogue(80);
             }
         }
     }
@@ -198,7 +198,7 @@ public class AIJudgement : AI
     }
     public override void Deathrattle()
     {
-        _ = PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[2]);
+        PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[2]);
         point[3].gameObject.SetActive(false);
         gunnerSummon.ListActiveFalse();
     }

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using of.PathFinding;
 
 public class AIKars : AI
 {

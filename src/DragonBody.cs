@@ -1,4 +1,3 @@
-using of.PathFinding;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -15,7 +15,7 @@ public class FloatImg : Singleton<FloatImg>
         // taking anything from the pool.
         isOn = ReadAllText.Options().FloatImg;
     }
-    public void FloatNumber(Vector3 v2, int type, int num)
+    public void FloatNumber(Vector3 v2, int type, int num = 0)
     {
         if (!isOn)
             return;

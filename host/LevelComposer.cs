@@ -1,0 +1,213 @@
+using UnityEngine;
+using UnityEngine.UI;
+using static Compose;
+
+/// <summary>
+/// Scene 2 "Level", as its scene file would hold it: the level managers, the HUD and menus, the
+/// poolers, one plain map section per stage and the player prefabs.
+/// </summary>
+public static class LevelComposer
+{
+    public const int StageCount = 32;
+
+    public static void Compose()
+    {
+        // Created first, so its Update sets the frame's button states before the player reads them.
+        GameObject control = Make("Control");
+        control.AddComponent<InputManager>();
+
+        Transform prefabs = Make("Prefabs").transform; // stays inactive: prefabs are never live
+        Sprite[] digits = Blank<Sprite>("Digit", 10);
+
+        GameObject cam = Make("Main Camera", null, "MainCamera");
+        cam.transform.position = new Vector3(0, 0, -10);
+        cam.AddComponent<Camera>();
+        cam.AddComponent<CameraController>();
+
+        TilemapManager tm = Make("TilemapManager").AddComponent<TilemapManager>();
+        tm.Tilemaps = new GameObject[StageCount];
+        for (int i = 0; i < StageCount; i++) tm.Tilemaps[i] = Section(prefabs, i, false);
+        Set(tm, "miniGame", new[] { Section(prefabs, 100, true) });
+
+        GameObject canvas = Make("LevelCanvas");
+        Animator levelCanvas = canvas.AddComponent<Animator>();
+
+        GameTimer timer = Child(canvas, "GameTimer").AddComponent<GameTimer>();
+        Set(timer, "timerUIAnim", timer.gameObject.AddComponent<Animator>());
+        Set(timer, "images", Children<Image>(timer.gameObject, "Digit", 4));
+        Set(timer, "Style", digits);
+        Set(timer, "countdownAudio", new AudioClip { name = "countdown" });
+        GameObject countdown = Child(canvas, "Countdown");
+        Set(timer, "countdownUIAnim", countdown.AddComponent<Animator>());
+        Set(timer, "countdownImg", countdown.AddComponent<Image>());
+
+        GamePoints points = Child(canvas, "GamePoints").AddComponent<GamePoints>();
+        Image[] pointImages = Children<Image>(points.gameObject, "Digit", 3);
+        Animator[] pointAnims = new Animator[3];
+        for (int i = 0; i < 3; i++) pointAnims[i] = pointImages[i].gameObject.AddComponent<Animator>();
+        Set(points, "images", pointImages);
+        Set(points, "imgAnim", pointAnims);
+        Set(points, "Style", digits);
+
+        GameObject timeScale = Make("TimeScale");
+        timeScale.AddComponent<TimeScale>();
+        GameObject theWorldColor = Make("TheWorldColorS");
+        theWorldColor.AddComponent<TheWorldColorS>();
+
+        AbysmManager abysm = Child(canvas, "AbysmManager").AddComponent<AbysmManager>();
+        GameObject vehicles = Child(abysm.gameObject, "Vehicles");
+        vehicles.AddComponent<Animator>();
+        Set(abysm, "vehicles", vehicles);
+        Set(abysm, "dieSE", Blank<AudioClip>("dieSE", 4));
+        Set(abysm, "vehiclesUI", Child(abysm.gameObject, "VehiclesUI").AddComponent<Image>());
+        Set(abysm, "vehiclesUIs", Blank<Sprite>("vehicle", 2));
+        Set(abysm, "timesUI", Child(abysm.gameObject, "TimesUI").AddComponent<Image>());
+        Set(abysm, "Style", digits);
+        Set(abysm, "animUI", abysm.gameObject.AddComponent<Animator>());
+
+        GameObject menu = Child(canvas, "Menu");
+        MenuUI menuUI = menu.AddComponent<MenuUI>();
+        menuUI.animator = menu.AddComponent<Animator>();
+        menuUI.levelCanvas = levelCanvas;
+        CharacterPanel(canvas, levelCanvas, menuUI.animator);
+
+        DialogueBox dialogue = Child(canvas, "DialogueBox").AddComponent<DialogueBox>();
+        dialogue.animator = dialogue.gameObject.AddComponent<Animator>();
+        Set(dialogue, "DialogueText", Child(dialogue.gameObject, "Text").AddComponent<Text>());
+
+        FloatImg floatImg = Make("FloatImg").AddComponent<FloatImg>();
+        Set(floatImg, "objectPooler", PlayerPrefabs.Pool(floatImg.gameObject, null, FloatNumberPrefab(prefabs), 10));
+
+        GameObject coin = Trigger(prefabs, "Coin", Vector2.zero, new Vector2(0.6f, 0.6f));
+        coin.AddComponent<SpriteRenderer>();
+        coin.AddComponent<Coin>();
+        coin.SetActive(true);
+        CoinPooler coins = Make("CoinPooler").AddComponent<CoinPooler>();
+        Set(coins, "gunnerJump", PlayerPrefabs.Gun<GunnerPosition>(coins.gameObject, "Gunner", coin));
+
+        GhostPooler ghosts = Make("GhostPooler").AddComponent<GhostPooler>();
+        Set(ghosts, "objectPooler", PlayerPrefabs.Pool(ghosts.gameObject, null, PlayerPrefabs.Effect(prefabs, "Ghost"), 20));
+
+        GameObject confetti = Make("Confetti", prefabs);
+        confetti.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+        Confetti c = confetti.AddComponent<Confetti>();
+        Set(c, "spriteRenderer", confetti.AddComponent<SpriteRenderer>());
+        Set(c, "sprites", Blank<Sprite>("confetti", 3));
+        Set(c, "bulletVelocity", confetti.AddComponent<BulletVelocity>());
+        confetti.SetActive(true);
+        ConfettiManager confettiManager = Make("ConfettiManager").AddComponent<ConfettiManager>();
+        Set(confettiManager, "objectPooler", PlayerPrefabs.Pool(confettiManager.gameObject, null, confetti, 30));
+        Set(confettiManager, "se", new AudioClip { name = "confetti" });
+
+        LevelManager level = Make("LevelManager").AddComponent<LevelManager>();
+        level.levelCanvas = levelCanvas;
+        level.animWinUI = Child(canvas, "WinUI").AddComponent<Animator>();
+        level.animLoseUI = Child(canvas, "LoseUI").AddComponent<Animator>();
+        level.controlBtn = new RectTransform[5];
+        for (int i = 0; i < 5; i++) level.controlBtn[i] = PlayerPrefabs.Rect(canvas, "ControlBtn" + i);
+        level.playerPrefab = new GameObject[9];
+        for (int i = 0; i < 9; i++) level.playerPrefab[i] = PlayerPrefabs.Make(i, prefabs);
+        Set(level, "miniGamePlayer", new[] { PlayerPrefabs.MakeMiniGame(prefabs) });
+
+        // Awake in this order (singletons first); Start then runs in creation order on the first frame.
+        foreach (GameObject go in new[] { control, cam, tm.gameObject, timeScale, theWorldColor, canvas, floatImg.gameObject,
+            coins.gameObject, ghosts.gameObject, confettiManager.gameObject, level.gameObject })
+            go.SetActive(true);
+    }
+
+    /// <summary>A map section: ground on "Platforms" with its top at y = 0 from x = -10 to 60, a CheckPoint at x = 5, the victory box at x = 20.</summary>
+    static GameObject Section(Transform prefabs, int id, bool miniGame)
+    {
+        GameObject s = Make("Section" + id, prefabs);
+        GameObject ground = Child(s, "Ground", new Vector2(25, -0.5f));
+        ground.layer = 8;
+        ground.AddComponent<BoxCollider2D>().size = new Vector2(70, 1);
+        GameObject cp = Trigger(s.transform, "CheckPoint", new Vector2(5, 1), new Vector2(1, 2));
+        CheckPoint checkPoint = cp.AddComponent<CheckPoint>();
+        checkPoint.checkPointID = 1;
+        checkPoint.tilemapID = id;
+        Set(checkPoint, "anim", cp.AddComponent<Animator>());
+        Trigger(s.transform, "Victory", new Vector2(20, 1), new Vector2(1, 4)).AddComponent<TTVictory>().triggerType = TilemapTrigger.TriggerType.boxTrigger;
+        if (miniGame)
+        {
+            GameObject ct = Trigger(s.transform, "CoinTrigger", new Vector2(8, 1), new Vector2(1, 4));
+            Transform[] at = new Transform[3];
+            for (int i = 0; i < 3; i++) at[i] = Child(ct, "Coin" + i, new Vector2(2 + i, 0)).transform;
+            Set(ct.AddComponent<CoinTrigger>(), "points", at);
+        }
+        s.SetActive(true);
+        return s;
+    }
+
+    /// <summary>A trigger box under an inactive parent (a section or the prefab root).</summary>
+    static GameObject Trigger(Transform parent, string name, Vector2 at, Vector2 size)
+    {
+        GameObject go = Child(parent.gameObject, name, at);
+        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = size;
+        return go;
+    }
+
+    static GameObject FloatNumberPrefab(Transform prefabs)
+    {
+        GameObject go = Make("FloatNumber", prefabs);
+        FloatNumber fn = go.AddComponent<FloatNumber>();
+        Set(fn, "nums", Children<Image>(go, "Num", 3));
+        foreach (string s in new[] { "style0", "style1", "style2", "style3", "style4" }) Set(fn, s, Blank<Sprite>(s, 10));
+        Set(fn, "anim", go.AddComponent<Animator>());
+        Set(fn, "body2d", go.AddComponent<Rigidbody2D>());
+        go.SetActive(true);
+        return go;
+    }
+
+    /// <summary>The character screen of the pause menu (CharacterUI in level mode, AvatarUI, SkillMenu).</summary>
+    static void CharacterPanel(GameObject canvas, Animator levelCanvas, Animator menu)
+    {
+        GameObject go = Child(canvas, "CharacterUI");
+        // AvatarUI loads the skins in its Start, which CharacterUI.Start then shows.
+        AvatarUI avatar = Child(go, "AvatarUI").AddComponent<AvatarUI>();
+        Set(avatar, "imgChar", Children<Image>(avatar.gameObject, "Char", 2));
+        GameObject skinUI = Child(avatar.gameObject, "SkinUI");
+        Set(avatar, "skinUI", skinUI);
+        Set(avatar, "checkmark", PlayerPrefabs.Rect(skinUI, "Checkmark"));
+        GameObject[] skins = new GameObject[2];
+        for (int i = 0; i < 2; i++) { skins[i] = PlayerPrefabs.Rect(skinUI, "Skin" + i).gameObject; skins[i].AddComponent<Image>(); }
+        Set(avatar, "btnSkin", skins);
+        Set(avatar, "imgChars", Blank<Sprite>("char", 8));
+        Set(avatar, "avatars", Blank<Sprite>("avatar", 4));
+        Set(avatar, "avatarIcon", Blank<Sprite>("avatarIcon", 8));
+
+        CharacterUI ch = go.AddComponent<CharacterUI>();
+        Animator chAnim = go.AddComponent<Animator>();
+        Set(ch, "level", true);
+        Set(ch, "charAnswer", Blank<AudioClip>("charAnswer", 8));
+        Set(ch, "animator", chAnim);
+        Set(ch, "avatarUI", avatar);
+        Set(ch, "canvasAnim", levelCanvas);
+        Set(ch, "menuUI", menu);
+        Set(ch, "imgT0", Child(go, "ImgT0").AddComponent<Image>());
+        Set(ch, "imgT0s", Blank<Sprite>("t0", 8));
+        Set(ch, "imgT1", Child(go, "ImgT1").AddComponent<Image>());
+        Set(ch, "imgT1s", Blank<Sprite>("t1", 8));
+        Set(ch, "btnUpgrade", Child(go, "BtnUpgrade"));
+        Set(ch, "lockChar", Children<Image>(go, "Lock", 4));
+
+        SkillMenu sm = Child(go, "SkillMenu").AddComponent<SkillMenu>();
+        Set(sm, "animCharacterUI", chAnim);
+        Set(sm, "skillPointCount", Child(sm.gameObject, "Points").AddComponent<Text>());
+        SkillNode[] nodes = Children<SkillNode>(sm.gameObject, "SkillNode", 8);
+        foreach (SkillNode n in nodes)
+        {
+            Set(n, "nodeIcon", Child(n.gameObject, "Icon").AddComponent<Image>());
+            Set(n, "bgCost", Child(n.gameObject, "BgCost"));
+            Set(n, "nodeCost", Child(n.gameObject, "Cost").AddComponent<Text>());
+            Set(n, "nodeDescription", Child(n.gameObject, "Description").AddComponent<Text>());
+            Set(n, "purchase", Child(n.gameObject, "Purchase").AddComponent<Button>());
+            Set(n, "unlock", Child(n.gameObject, "Unlock"));
+        }
+        Set(sm, "skillNodes", nodes);
+        foreach (string s in new[] { "charJotIcons", "charKakIcons", "charPolIcons", "charAvdIcons", "charDioIcons", "charJlnIcons" })
+            Set(sm, s, Blank<Sprite>(s, 8));
+    }
+}

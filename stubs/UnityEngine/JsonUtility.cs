@@ -1,0 +1,47 @@
+// A plain stand-in for the Unity engine: JSON of an object's public fields, and files loaded by name
+// from the Resources folder beside the game.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class JsonUtility
+    {
+        static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+        static readonly JsonSerializerOptions pretty = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
+
+        public static string ToJson(object obj, bool prettyPrint = false) => JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : options);
+
+        /// <summary>Also fills classes that only have a constructor with parameters (they bind to the fields by name, any case).</summary>
+        public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+        /// <summary>
+        /// Finds the file Resources/path.* beside the game; null when there is none. A TextAsset gets
+        /// the file's text, any other type a blank instance named after the last part of the path.
+        /// The same path and type give the same object each time.
+        /// </summary>
+        public static T Load<T>(string path) where T : Object
+        {
+            string key = typeof(T).FullName + ":" + path;
+            if (loaded.TryGetValue(key, out Object found) && found != null) return (T)found;
+            string full = Path.Combine(AppContext.BaseDirectory, "Resources", path);
+            string dir = Path.GetDirectoryName(full), name = Path.GetFileName(full);
+            if (!Directory.Exists(dir)) return null;
+            string[] files = Directory.GetFiles(dir, name + ".*");
+            if (files.Length == 0) return null;
+            Array.Sort(files, StringComparer.Ordinal);
+            T asset = (T)Activator.CreateInstance(typeof(T));
+            asset.name = name;
+            if (asset is TextAsset text) text.text = File.ReadAllText(files[0]);
+            loaded[key] = asset;
+            return asset;
+        }
+    }
+}
