@@ -320,6 +320,7 @@ public static class PlayerPrefabs
     {
         T g = Child(parent, name, new Vector2(0.8f, 0)).AddComponent<T>();
         Set(g, g is GunnerPosition ? "prefab" : g is GunnerSummon ? "summon" : "bullet", prefab);
+        if (g is GunnerVelocity) Set(g, "targetLayers", (LayerMask)Enemy); // aim assist (Dio's upgrade 6)
         return g;
     }
 
