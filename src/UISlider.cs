@@ -35,12 +35,12 @@ public class UISlider : MonoBehaviour
         {
             case 0:
                 // 因為有 bg, fill[1] float unit * 2
-                bg.sizeDelta = new Vector2(Mathf.Ceil(maxValue / 2) + 2, bg.sizeDelta.y);
-                fill[1].sizeDelta = new Vector2(Mathf.Ceil(maxValue / 2), fill[1].sizeDelta.y);
-                currentFillAmount = Mathf.Ceil(maxValue / 2);
+                bg.sizeDelta = new Vector2(Mathf.Ceil(maxValue / 2f) + 2, bg.sizeDelta.y);
+                fill[1].sizeDelta = new Vector2(Mathf.Ceil(maxValue / 2f), fill[1].sizeDelta.y);
+                currentFillAmount = Mathf.Ceil(maxValue / 2f);
                 break;
             case 1:
-                bg.sizeDelta = new Vector2(Mathf.Ceil(maxValue / 2) + 2, bg.sizeDelta.y);
+                bg.sizeDelta = new Vector2(Mathf.Ceil(maxValue / 2f) + 2, bg.sizeDelta.y);
                 break;
             case 5:// Boss HP
                 currentFillAmount = fillX;
@@ -56,7 +56,7 @@ public class UISlider : MonoBehaviour
         switch (type)
         {
             case 0:
-                fill[0].sizeDelta = new Vector2(Mathf.Ceil(value / 2), fill[0].sizeDelta.y);
+                fill[0].sizeDelta = new Vector2(Mathf.Ceil(value / 2f), fill[0].sizeDelta.y);
                 if (bufferedFillingCoroutine != null)
                 {
                     StopCoroutine(bufferedFillingCoroutine);
@@ -69,7 +69,7 @@ public class UISlider : MonoBehaviour
                 {
                     if (fill[i] != null)
                     {
-                        fill[i].sizeDelta = new Vector2(Mathf.Ceil(value / 2), fill[i].sizeDelta.y);
+                        fill[i].sizeDelta = new Vector2(Mathf.Ceil(value / 2f), fill[i].sizeDelta.y);
                     }
                 }
                 break;
@@ -104,7 +104,7 @@ public class UISlider : MonoBehaviour
     {
         if (type == 0)
         {
-            targetFillAmount = Mathf.Ceil(value / 2);
+            targetFillAmount = Mathf.Ceil(value / 2f);
         }
         else
         {
