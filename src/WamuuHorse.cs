@@ -7,7 +7,7 @@ public class WamuuHorse : MonoBehaviour
 {
     private GameObject AlertTarget;
     private Animator anim;
-    private void Awake()
+    private void Start()
     {
         AlertTarget = GameObject.FindGameObjectWithTag("Player");
         anim = GetComponent<Animator>();

@@ -91,11 +91,10 @@ namespace UnityEngine
                 if (c.go.self) Deactivate(c.go);
         }
 
-        /// <summary>Start for those that exist now; ones made during a Start start next frame.</summary>
+        /// <summary>Start before the first Update, also for those made during another's Start; ones made during an Update start next frame.</summary>
         internal static void RunStarts()
         {
-            int n = behaviours.Count;
-            for (int i = 0; i < n; i++)
+            for (int i = 0; i < behaviours.Count; i++)
             {
                 MonoBehaviour b = behaviours[i];
                 if (b.started || b.destroyed || !b.isActiveAndEnabled) continue;
