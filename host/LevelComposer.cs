@@ -161,53 +161,14 @@ public static class LevelComposer
         return go;
     }
 
-    /// <summary>The character screen of the pause menu (CharacterUI in level mode, AvatarUI, SkillMenu).</summary>
+    /// <summary>The character screen of the pause menu: the stage select's panels, CharacterUI in level mode.</summary>
     static void CharacterPanel(GameObject canvas, Animator levelCanvas, Animator menu)
     {
-        GameObject go = Child(canvas, "CharacterUI");
-        // AvatarUI loads the skins in its Start, which CharacterUI.Start then shows.
-        AvatarUI avatar = Child(go, "AvatarUI").AddComponent<AvatarUI>();
-        Set(avatar, "imgChar", Children<Image>(avatar.gameObject, "Char", 2));
-        GameObject skinUI = Child(avatar.gameObject, "SkinUI");
-        Set(avatar, "skinUI", skinUI);
-        Set(avatar, "checkmark", PlayerPrefabs.Rect(skinUI, "Checkmark"));
-        GameObject[] skins = new GameObject[2];
-        for (int i = 0; i < 2; i++) { skins[i] = PlayerPrefabs.Rect(skinUI, "Skin" + i).gameObject; skins[i].AddComponent<Image>(); }
-        Set(avatar, "btnSkin", skins);
-        Set(avatar, "imgChars", Blank<Sprite>("char", 8));
-        Set(avatar, "avatars", Blank<Sprite>("avatar", 4));
-        Set(avatar, "avatarIcon", Blank<Sprite>("avatarIcon", 8));
-
-        CharacterUI ch = go.AddComponent<CharacterUI>();
-        Animator chAnim = go.AddComponent<Animator>();
-        Set(ch, "level", true);
-        Set(ch, "charAnswer", Blank<AudioClip>("charAnswer", 8));
-        Set(ch, "animator", chAnim);
-        Set(ch, "avatarUI", avatar);
-        Set(ch, "canvasAnim", levelCanvas);
-        Set(ch, "menuUI", menu);
-        Set(ch, "imgT0", Child(go, "ImgT0").AddComponent<Image>());
-        Set(ch, "imgT0s", Blank<Sprite>("t0", 8));
-        Set(ch, "imgT1", Child(go, "ImgT1").AddComponent<Image>());
-        Set(ch, "imgT1s", Blank<Sprite>("t1", 8));
-        Set(ch, "btnUpgrade", Child(go, "BtnUpgrade"));
-        Set(ch, "lockChar", Children<Image>(go, "Lock", 4));
-
-        SkillMenu sm = Child(go, "SkillMenu").AddComponent<SkillMenu>();
-        Set(sm, "animCharacterUI", chAnim);
-        Set(sm, "skillPointCount", Child(sm.gameObject, "Points").AddComponent<Text>());
-        SkillNode[] nodes = Children<SkillNode>(sm.gameObject, "SkillNode", 8);
-        foreach (SkillNode n in nodes)
-        {
-            Set(n, "nodeIcon", Child(n.gameObject, "Icon").AddComponent<Image>());
-            Set(n, "bgCost", Child(n.gameObject, "BgCost"));
-            Set(n, "nodeCost", Child(n.gameObject, "Cost").AddComponent<Text>());
-            Set(n, "nodeDescription", Child(n.gameObject, "Description").AddComponent<Text>());
-            Set(n, "purchase", Child(n.gameObject, "Purchase").AddComponent<Button>());
-            Set(n, "unlock", Child(n.gameObject, "Unlock"));
-        }
-        Set(sm, "skillNodes", nodes);
-        foreach (string s in new[] { "charJotIcons", "charKakIcons", "charPolIcons", "charAvdIcons", "charDioIcons", "charJlnIcons" })
-            Set(sm, s, Blank<Sprite>(s, 8));
+        GameObject avatar = StageSelectComposer.Avatar(canvas.transform);
+        GameObject character = StageSelectComposer.Character(levelCanvas, avatar.GetComponent<AvatarUI>(), canvas.transform);
+        Set(character.GetComponent<CharacterUI>(), "level", true);
+        Set(character.GetComponent<CharacterUI>(), "menuUI", menu);
+        GameObject skills = StageSelectComposer.Skills(character.GetComponent<Animator>(), canvas.transform);
+        foreach (GameObject go in new[] { avatar, character, skills }) go.SetActive(true);
     }
 }

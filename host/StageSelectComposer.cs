@@ -66,9 +66,10 @@ public static class StageSelectComposer
         return go;
     }
 
-    static GameObject Avatar()
+    /// <summary>The skin chooser; the level's pause menu has one too.</summary>
+    internal static GameObject Avatar(Transform parent = null)
     {
-        GameObject go = Make("AvatarUI");
+        GameObject go = Make("AvatarUI", parent);
         AvatarUI ui = go.AddComponent<AvatarUI>();
         Set(ui, "imgChar", new[] { Image(go, "ImgChar0"), Image(go, "ImgChar1") });
         GameObject skinUI = Child(go, "SkinUI");
@@ -83,9 +84,9 @@ public static class StageSelectComposer
         return go;
     }
 
-    static GameObject Character(Animator canvas, AvatarUI avatar)
+    internal static GameObject Character(Animator canvas, AvatarUI avatar, Transform parent = null)
     {
-        GameObject go = Make("CharacterUI");
+        GameObject go = Make("CharacterUI", parent);
         CharacterUI ui = go.AddComponent<CharacterUI>();
         Set(ui, "level", false);
         Set(ui, "charAnswer", Blank<AudioClip>("charAnswer", Chars));
@@ -102,9 +103,9 @@ public static class StageSelectComposer
         return go;
     }
 
-    static GameObject Skills(Animator characterAnim)
+    internal static GameObject Skills(Animator characterAnim, Transform parent = null)
     {
-        GameObject go = Make("SkillMenu");
+        GameObject go = Make("SkillMenu", parent);
         SkillMenu menu = go.AddComponent<SkillMenu>();
         Set(menu, "animCharacterUI", characterAnim);
         Set(menu, "skillPointCount", Text(go, "SkillPoints"));
