@@ -77,7 +77,7 @@ public class StandStarP : PlayerStand
     }
     public void MoveAttackFinger()
     {
-        animator.SetFloat("finger", 1);
+        GetComponent<Animator>().SetFloat("finger", 1);
     }
     public void JumpJumpUp()
     {

@@ -559,7 +559,7 @@ public class Unit : MonoBehaviour
     /// </summary>
     void RemoveAllBuffs()
     {
-        for (int i = 0; i < buffs.Count; i++)
+        for (int i = buffs.Count - 1; i >= 0; i--)
         {
             buffs[i].RemoveBuff();
         }
