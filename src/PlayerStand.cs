@@ -3,7 +3,6 @@ using UnityEngine;
 /// <summary>
 /// Companion spirit animator; facing is stored per trigger for use by animation events.
 /// </summary>
-[DefaultExecutionOrder(-1)]
 public class PlayerStand : MonoBehaviour
 {
     protected bool IsFacingRight;

@@ -28,17 +28,4 @@ namespace UnityEngine
         public readonly Type type;
         public RequireComponent(Type type) { this.type = type; }
     }
-    /// <summary>Where a script stands in the order of wake-up among the scripts of one tree (the project's script execution order).</summary>
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class DefaultExecutionOrder : Attribute
-    {
-        public readonly int order;
-        public DefaultExecutionOrder(int order) { this.order = order; }
-
-        internal static int Of(object script)
-        {
-            DefaultExecutionOrder a = (DefaultExecutionOrder)GetCustomAttribute(script.GetType(), typeof(DefaultExecutionOrder), true);
-            return a == null ? 0 : a.order;
-        }
-    }
 }

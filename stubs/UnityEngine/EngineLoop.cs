@@ -67,20 +67,12 @@ namespace UnityEngine
         }
 
         /// <summary>g has just become active in the hierarchy: Awake (first time) and OnEnable down the tree.</summary>
-        /// A script with [DefaultExecutionOrder] below 0 wakes before the others of the same tree.
         internal static void Activate(GameObject g)
         {
-            List<MonoBehaviour> tree = new List<MonoBehaviour>();
-            Collect(g, tree);
-            foreach (MonoBehaviour m in tree.OrderBy(DefaultExecutionOrder.Of))
-                if (!m.destroyed && m.go.activeInHierarchy) m.Activate();
-        }
-
-        static void Collect(GameObject g, List<MonoBehaviour> tree)
-        {
-            tree.AddRange(g.comps.OfType<MonoBehaviour>());
-            foreach (Transform c in g.tr.children)
-                if (c.go.self) Collect(c.go, tree);
+            foreach (MonoBehaviour m in g.comps.OfType<MonoBehaviour>().ToArray())
+                if (!m.destroyed && g.activeInHierarchy) m.Activate();
+            foreach (Transform c in g.tr.children.ToArray())
+                if (c.go.self && c.go.activeInHierarchy) Activate(c.go);
         }
 
         /// <summary>g has just stopped being active in the hierarchy: OnDisable down the tree, coroutines stop.</summary>
