@@ -105,6 +105,7 @@ public class AIRui : AI
 					}
 					else
 					{
+						this.currentAction = AI.Action.none;
 						this.SetTriggerAttack1();
 					}
 				}

@@ -364,7 +364,7 @@ public class AISabito : AI
 	private IEnumerator AIattack1()
 	{
 		yield return new WaitForSeconds(0.5f);
-		if (base.CurrentHP >= 0)
+		if (base.CurrentHP > 0)
 		{
 			this.attackEffect.Fire(this.isFacingRight);
 			this.SetTriggerAttack1();
