@@ -50,7 +50,7 @@ public class AIDoppio : AI
         {
             currentState = 1;
             damagers[0].damage = 12;
-            damagers[0].damage = 6;
+            damagers[1].damage = 6;
             actionSelect = -2;
         }
 
