@@ -154,9 +154,7 @@ public static class PlayerPrefabs
         Damager sd = Hitbox(slam, "Hit", 15);
         Set(slam.AddComponent<UpdateDamager>(), "dmg", sd);
         Set(d, "standTheWorld", st);
-        GunnerVelocity knives = Gun<GunnerVelocity>(go, "GunnerKnife", knife);
-        Set(knives, "targetLayers", (LayerMask)Enemy);
-        Set(d, "gunnerKnife", knives);
+        Set(d, "gunnerKnife", Gun<GunnerVelocity>(go, "GunnerKnife", knife));
         Set(d, "jumpJumpSE", Clip("jumpJump"));
         GameObject slamAt = Child(go, "SlamPoint", new Vector2(0, -0.8f));
         Set(d, "slamPooler", Pool(slamAt, null, Done(slam), 3));

@@ -32,7 +32,8 @@ public class GunnerVelocity : MonoBehaviour
         }
         if (target != null)
         {
-            angle = (int)Mathf.Round(Mathf.Atan2(target.position.y - transform.position.y, target.position.x - transform.position.x) * Mathf.Rad2Deg);
+            // Aimed shots turn by shootAngle round the target's direction (spreads, rings).
+            angle = shootAngle + (int)Mathf.Round(Mathf.Atan2(target.position.y - transform.position.y, target.position.x - transform.position.x) * Mathf.Rad2Deg);
         }
 
         if (objectPooler != null)

@@ -59,7 +59,9 @@ public static class BossKit
     /// <summary>A GunnerVelocity, GunnerPosition or GunnerSummon child of owner with its prefab.</summary>
     public static T Gun<T>(GameObject owner, string name, GameObject prefab) where T : Component
     {
-        return PlayerPrefabs.Gun<T>(owner, name, prefab);
+        T g = PlayerPrefabs.Gun<T>(owner, name, prefab);
+        if (g is GunnerVelocity) Set(g, "targetLayers", (LayerMask)(1 << PlayerLayer));
+        return g;
     }
 
     /// <summary>Action points at world positions.</summary>

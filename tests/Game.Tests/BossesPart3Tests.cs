@@ -188,9 +188,12 @@ public class BossesPart3Tests
         At(heart, 20, 3);
         Assert.True(heart.DecAction);
         Anim(heart, "AnimFireCircle");
+        Live("HeartShot").name = "FirstShot(Clone)";
         Anim(heart, "AnimFireCircle");
         Assert.Equal(30, Get<GunnerVelocity>(heart, "gunnerVelocity").shootAngle);
-        Assert.True(Live("HeartShot").GetComponent<Rigidbody2D>().velocity.x < 0);
+        // the ring turns round the direction to the player: 90, then 30 degrees off it
+        Vector2 a = Live("FirstShot").GetComponent<Rigidbody2D>().velocity, b = Live("HeartShot").GetComponent<Rigidbody2D>().velocity;
+        Assert.InRange((Mathf.Atan2(a.y, a.x) - Mathf.Atan2(b.y, b.x)) * Mathf.Rad2Deg, 59.5f, 60.5f);
         Anim(heart, "AnimExit");
         Assert.False(heart.gameObject.activeSelf);
         Decide(m);
