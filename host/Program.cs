@@ -10,6 +10,7 @@ public static class Program
     const string Usage =
 @"click <GameObject> <Method> [int]    a UI Button's OnClick: calls Method by name on the object
 event <GameObject> <Method> [number] an animation event: calls Method by name on the object
+state <GameObject> <Behaviour> <enter|exit>  what a state of its Animator does, e.g. state Dio(Clone) PlayerSpell enter
 slider <GameObject> <value>          sets a Slider's value and runs its onValueChanged
 toggle <GameObject> <0|1>            sets a Toggle's isOn and runs its onValueChanged
 key <Horizontal|Vertical|A|B|C|D> <-1|0|1>  holds (1, or -1 on an axis) or releases (0) an input
@@ -42,6 +43,12 @@ quit                                 ends";
             case "click":
             case "event":
                 Find(w[1]).SendMessage(w[2], w.Length > 3 ? Number(w[3]) : null);
+                break;
+            case "state":
+                StateMachineBehaviour b = (StateMachineBehaviour)Activator.CreateInstance(typeof(PlayerSpell).Assembly.GetType(w[2], true));
+                Animator animator = Find(w[1]).GetComponent<Animator>();
+                if (w[3] == "enter") b.OnStateEnter(animator, default, 0);
+                else b.OnStateExit(animator, default, 0);
                 break;
             case "slider":
                 Slider s = Find(w[1]).GetComponent<Slider>();
