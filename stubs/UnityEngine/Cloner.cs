@@ -26,7 +26,7 @@ namespace UnityEngine
         static bool PlainClass(Type t) => t.IsClass && t != typeof(string) && !typeof(Object).IsAssignableFrom(t) && !t.IsArray
             && !t.IsGenericType && Serializable(t);
 
-        static bool NotSer(FieldInfo f) => (f.Attributes & FieldAttributes.NotSerialized) != 0;
+        static bool NotSer(FieldInfo f) => f.IsDefined(typeof(NonSerializedAttribute), false);
 
         static IEnumerable<FieldInfo> OwnFields(Type type)
         {
