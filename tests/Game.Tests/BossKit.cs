@@ -91,9 +91,76 @@ public static class BossKit
         return t;
     }
 
-    /// <summary>What the animator's idle state does on entering: AIAutoDecision asks the AI for its next action.</summary>
+    /// <summary>The animator back in idle: the triggers the last clips left are spent, then AIAutoDecision asks the AI for its next action.</summary>
     public static void Decide(AI ai)
     {
+        ai.ResetAllTriggers();
         new AIAutoDecision().OnStateEnter(ai.GetComponent<Animator>(), default, 0);
+    }
+
+    /// <summary>A minion prefab: composed as a boss, parked with the prefabs, so its clones come out live. Where nothing in code wakes it, its prefab data has it awake.</summary>
+    public static T Minion<T>(string name, float speed = 6, bool awake = false, int hp = 10) where T : AI
+    {
+        T ai = Boss<T>(name, Vector2.zero, hp);
+        ai.transform.SetParent(Prefab(name + "Prefab").transform);
+        ai.gameObject.SetActive(true);
+        Set(ai, "moveSpeed", speed);
+        ai.sleep = !awake;
+        ai.DecAction = awake;
+        return ai;
+    }
+
+    /// <summary>The stage's victory trigger on the units' deaths, as the map section registers it.</summary>
+    public static void VictoryOn(params Unit[] units)
+    {
+        TTVictory t = Make("TTVictory").AddComponent<TTVictory>();
+        t.triggerType = TilemapTrigger.TriggerType.UnitsDeath;
+        t.units = units;
+        t.gameObject.SetActive(true);
+    }
+
+    /// <summary>A GoAhead prompt for the boss; returns its animator.</summary>
+    public static Animator GoAhead(AI boss)
+    {
+        GoAhead g = Make("GoAhead").AddComponent<GoAhead>();
+        Set(boss, "goAhead", g);
+        Animator a = g.gameObject.AddComponent<Animator>();
+        Set(g, "animator", a);
+        return a;
+    }
+
+    /// <summary>The map's standing wall (MapColliderV) on the boss.</summary>
+    public static GameObject Wall(AI boss)
+    {
+        GameObject wall = Make("MapColliderV");
+        wall.SetActive(true);
+        Set(boss, "MapColliderV", wall);
+        return wall;
+    }
+
+    /// <summary>A BossMP on the boss.</summary>
+    public static BossMP MP(AI boss, int max, int regen)
+    {
+        BossMP mp = boss.gameObject.AddComponent<BossMP>();
+        Set(mp, "MaximumMP", max);
+        Set(mp, "mpRegen", regen);
+        Set(boss, "bossMP", mp);
+        return mp;
+    }
+
+    public static AudioClip[] Se(int n) { return Blank<AudioClip>("se", n); }
+    public static bool Won() { return Get<bool>(Singleton<LevelManager>.Instance, "stageCleared"); }
+    public static bool Trig(Component c, string t) { return c.GetComponent<Animator>().GetBool(t); }
+    public static string Bgm() { return Get<AudioSource>(SoundManager.Instance, "AudioSourceBGM").clip.name; }
+
+    /// <summary>Live clones of a prefab.</summary>
+    public static GameObject[] Live(string prefab)
+    {
+        return System.Array.FindAll(Object.FindObjectsOfType<GameObject>(), g => g.name == prefab + "(Clone)");
+    }
+
+    public static bool Near(Component c, float x, float y, float within = 0.05f)
+    {
+        return Vector2.Distance(c.transform.position, new Vector2(x, y)) < within;
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static BossKit;
 using static Compose;
 
 /// <summary>Boss fights HighDio to Lexnol: each boss composed as its prefab would be, beside the level's player.</summary>
@@ -19,27 +20,10 @@ public class BossesPart2Tests
         return ai;
     }
 
-    /// <summary>A minion prefab. Where nothing in code wakes it, its prefab data has it awake (sleep off, DecAction on).</summary>
-    static T Minion<T>(string name, bool awake = false, int hp = 10) where T : AI
-    {
-        GameObject go = BossKit.Effect(name);
-        go.tag = "AI";
-        go.layer = BossKit.EnemyLayer;
-        go.AddComponent<Animator>();
-        go.AddComponent<SpriteRenderer>();
-        go.AddComponent<BoxCollider2D>();
-        T ai = go.AddComponent<T>();
-        ai.MaximumHP = hp;
-        Set(ai, "moveSpeed", 6f);
-        ai.sleep = !awake;
-        ai.DecAction = awake;
-        return ai;
-    }
-
     /// <summary>A gunner child of the owner, with a bullet prefab named after the field, set on the field.</summary>
     static GunnerVelocity GV(Component o, string field, int angle = 0, string bullet = null)
     {
-        GunnerVelocity g = BossKit.Gun<GunnerVelocity>(o.gameObject, field ?? bullet, BossKit.Bullet(bullet ?? field));
+        GunnerVelocity g = Gun<GunnerVelocity>(o.gameObject, field ?? bullet, Bullet(bullet ?? field));
         g.shootAngle = angle;
         if (field != null) Set(o, field, g);
         return g;
@@ -47,7 +31,7 @@ public class BossesPart2Tests
 
     static GunnerPosition GP(Component o, string field)
     {
-        GunnerPosition g = BossKit.Gun<GunnerPosition>(o.gameObject, field, BossKit.Effect(field));
+        GunnerPosition g = Gun<GunnerPosition>(o.gameObject, field, Effect(field));
         Set(o, field, g);
         return g;
     }
@@ -58,11 +42,6 @@ public class BossesPart2Tests
         Set(o, field, a);
         return a;
     }
-
-    static AudioClip[] Se(int n) => Blank<AudioClip>("se", n);
-
-    /// <summary>The animator back in idle: the triggers the last clips left are spent, then AIAutoDecision asks.</summary>
-    static void Decide(AI ai) { ai.ResetAllTriggers(); BossKit.Decide(ai); }
 
     static void Go(Component c) { c.gameObject.SetActive(true); TestKit.Step(); }
 
@@ -77,17 +56,11 @@ public class BossesPart2Tests
         return b;
     }
 
-    /// <summary>Live clones of a prefab.</summary>
-    static GameObject[] Live(string prefab) =>
-        UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.name == prefab + "(Clone)").ToArray();
-
     static bool Until(Func<bool> f, float s = 5)
     {
         for (int i = 0; i < s * 60; i++) { if (f()) return true; TestKit.Step(); }
         return f();
     }
-
-    static bool Near(Component c, float x, float y) => Vector2.Distance(c.transform.position, new Vector2(x, y)) < 0.05f;
 
     /// <summary>Whether what a does takes HP from the player within the time given.</summary>
     static bool Hurts(Action a, float s = 1.5f)
@@ -97,25 +70,6 @@ public class BossesPart2Tests
         a();
         return Until(() => Pc.CurrentHP < hp, s);
     }
-
-    /// <summary>A GoAhead prompt for the boss; returns its animator.</summary>
-    static Animator GoAhead(AI boss)
-    {
-        GoAhead g = Make("GoAhead").AddComponent<GoAhead>();
-        Set(boss, "goAhead", g);
-        return Anim(g, "animator");
-    }
-
-    /// <summary>The stage's victory trigger on the boss (UnitsDeath).</summary>
-    static void Victory(AI boss)
-    {
-        TTVictory v = Make("TTVictory").AddComponent<TTVictory>();
-        v.triggerType = TilemapTrigger.TriggerType.UnitsDeath;
-        v.units = new Unit[] { boss };
-        v.gameObject.SetActive(true);
-    }
-
-    static bool Won => Get<bool>(Singleton<LevelManager>.Instance, "stageCleared");
 
     static void Kill(Unit u) { u.Damage(P.transform.position, u.CurrentHP, false, 1, false, false); TestKit.Step(); }
 
@@ -130,16 +84,16 @@ public class BossesPart2Tests
         GV(b, "gunnerIntro");
         GV(b, "gunnerAttack");
         GV(b, "gunnerSpellKnife", 270);
-        Set(b, "knifeGun", BossKit.Points(new Vector2(-2, 6), new Vector2(0, 6), new Vector2(2, 6)));
-        b.map1 = BossKit.Effect("Map1");
+        Set(b, "knifeGun", Points(new Vector2(-2, 6), new Vector2(0, 6), new Vector2(2, 6)));
+        b.map1 = Effect("Map1");
         b.map1Transform = b.transform;
-        Damager dash = BossKit.Hitbox(b.gameObject, "Dash", 10);
+        Damager dash = Hitbox(b.gameObject, "Dash", 10);
         Set(b, "dashDamager", dash);
         b.attackTimer = new float[2];
         b.attackSpeed = new float[] { 1, 1 };
         Go(b);
         Assert.True(Trig(b, "Roll"));
-        BossKit.Intro(b, P);
+        Intro(b, P);
         Assert.True(Trig(hp, "Intro") && Trig(b, "Intro") && b.DecAction && !b.sleep);
 
         // Far from the player: Move1, AnimMove1 blinks 4 past the player and turns to it, AnimMove2 attacks.
@@ -182,21 +136,21 @@ public class BossesPart2Tests
         Assert.True(Until(() => Trig(b, "Intro2")) && Near(b, 0, 6.8f));
 
         // Death snaps it to the floor; the stage's victory trigger ends the level.
-        Victory(b);
+        VictoryOn(b);
         Kill(b);
-        Assert.True(Near(b, 0, 0.8f) && Trig(b, "Death") && !b.GetComponent<BoxCollider2D>().enabled && Won);
+        Assert.True(Near(b, 0, 0.8f) && Trig(b, "Death") && !b.GetComponent<BoxCollider2D>().enabled && Won());
     }
     [Fact]
     public void AIHighPriestess()
     {
         AIHighPriestess b = Boss<AIHighPriestess>();
-        b.art = new[] { BossKit.Effect("Art0"), BossKit.Effect("Art1"), BossKit.Effect("Art2"), BossKit.Effect("Art3") };
+        b.art = new[] { Effect("Art0"), Effect("Art1"), Effect("Art2"), Effect("Art3") };
         GV(b, "gunnerArrow");
         GunnerVelocity jump = GV(b, "gunnerJumpAttack");
         GameObject[] door = { Make("Door0"), Make("Door1") };
         door[0].SetActive(true);
         Set(b, "door", door);
-        Animator on = GoAhead(b);
+        Animator on = BossKit.GoAhead(b);
         AIHighPriestessTrigger t = Make("Trigger").AddComponent<AIHighPriestessTrigger>();
         t.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
         Set(t, "aIHighPriestess", b);
@@ -238,9 +192,9 @@ public class BossesPart2Tests
         Assert.True(Live("Art3").Length == 1 && Live("gunnerJumpAttack")[0].GetComponent<Rigidbody2D>().velocity.x > 0);
 
         // Death swaps the doors, shows GoAhead; victory.
-        Victory(b);
+        VictoryOn(b);
         Kill(b);
-        Assert.True(!door[0].activeSelf && door[1].activeSelf && on.GetBool("on") && Won);
+        Assert.True(!door[0].activeSelf && door[1].activeSelf && on.GetBool("on") && Won());
     }
     [Fact]
     public void AIHighPriestess1()
@@ -258,19 +212,19 @@ public class BossesPart2Tests
         b.moveAttackPoints[1].localPosition = new Vector2(3, 0);
         GV(b, "moveAttackGunner", 270);
         GV(b, "jumpAttackGunner");
-        b.eyeTransforms = BossKit.Points(new Vector2(-2, 8), new Vector2(2, 8));
-        b.eyePoints = BossKit.Points(new Vector2(-1, 9), new Vector2(0, 9), new Vector2(1, 9), new Vector2(-1, 7), new Vector2(0, 7), new Vector2(1, 7));
-        b.edgeTransforms = BossKit.Points(new Vector2(-5, 0), new Vector2(5, 0));
+        b.eyeTransforms = Points(new Vector2(-2, 8), new Vector2(2, 8));
+        b.eyePoints = Points(new Vector2(-1, 9), new Vector2(0, 9), new Vector2(1, 9), new Vector2(-1, 7), new Vector2(0, 7), new Vector2(1, 7));
+        b.edgeTransforms = Points(new Vector2(-5, 0), new Vector2(5, 0));
         // Its HP is its teeth: each tooth's death takes 1 from it. Tooth 0 bites where the player stands.
         var teeth = new AIHighPriestess1Tooth[3];
         for (int i = 0; i < 3; i++)
         {
             teeth[i] = BossKit.Boss<AIHighPriestess1Tooth>("Tooth", new Vector2(i * 10, 0.8f), 2);
             teeth[i].HighPriestess = b;
-            Set(teeth[i], "damager", BossKit.Hitbox(teeth[i].gameObject, "Bite", 10));
+            Set(teeth[i], "damager", Hitbox(teeth[i].gameObject, "Bite", 10));
         }
         Go(b);
-        BossKit.Intro(b, P);
+        Intro(b, P);
         Assert.True(Trig(anim, "Intro") && Trig(b, "Intro") && b.DecAction);
         Assert.True(Hurts(() => { foreach (var t in teeth) Go(t); }));
         Assert.Equal(1, teeth[1].GetComponent<Animator>().GetFloat("State"));
@@ -303,30 +257,30 @@ public class BossesPart2Tests
         Assert.Equal(2, b.CurrentHP);
         Decide(b);
         Assert.Equal(2, Get<int>(b, "currentState"));
-        Victory(b);
+        VictoryOn(b);
         Ev(b, "AnimAttack");
         Kill(teeth[0]);
         Kill(teeth[2]);
-        Assert.True(b.CurrentHP == 0 && !b.eddy.activeSelf && Trig(b.eye, "Death") && Trig(b.mouth, "Death") && Won);
+        Assert.True(b.CurrentHP == 0 && !b.eddy.activeSelf && Trig(b.eye, "Death") && Trig(b.mouth, "Death") && Won());
     }
     [Fact]
     public void AIJudgement()
     {
         AIJudgement b = Boss<AIJudgement>();
         Set(b, "bossSE", Se(4));
-        b.warningArt = BossKit.Effect("Warning");
-        b.atkArt = BossKit.Effect("AtkArt");
+        b.warningArt = Effect("Warning");
+        b.atkArt = Effect("AtkArt");
         var mimic = Minion<AIJudgementMimic>("Mimic");
         GP(mimic, "gunnerGround");
         var sister = Minion<AIJudgementSister>("Sister");
         var avdol = Minion<AIJudgementAvdol>("Avdol");
-        b.summon = new[] { mimic.gameObject, sister.gameObject, avdol.gameObject, BossKit.Effect("SummonFx") };
-        b.point = BossKit.Points(new Vector2(12, 0.8f), new Vector2(8, 0.8f), default, default, new Vector2(4, 0.8f), new Vector2(6, 0.8f));
-        var mud = Minion<AIJudgementMudman>("Mudman", true);
-        Set(b, "gunnerSummon", BossKit.Gun<GunnerSummon>(b.gameObject, "Summon", mud.gameObject));
+        b.summon = new[] { mimic.gameObject, sister.gameObject, avdol.gameObject, Effect("SummonFx") };
+        b.point = Points(new Vector2(12, 0.8f), new Vector2(8, 0.8f), default, default, new Vector2(4, 0.8f), new Vector2(6, 0.8f));
+        var mud = Minion<AIJudgementMudman>("Mudman", 6, true);
+        Set(b, "gunnerSummon", Gun<GunnerSummon>(b.gameObject, "Summon", mud.gameObject));
         Go(b);
         Assert.True(Get<bool>(Singleton<LevelManager>.Instance, "bossVictoryAnim"));
-        BossKit.Intro(b, P);
+        Intro(b, P);
         Assert.True(Trig(b, "Intro") && b.DecAction);
 
         // 0 (spell0CD ready): out to point 0, warning at point 5, appear there, Attack; its art and a summon.
@@ -378,9 +332,9 @@ public class BossesPart2Tests
         Assert.True(Until(() => Trig(muds[0].transform, "Attack")) && Math.Abs(muds[0].transform.position.x) <= 0.5f);
 
         // Death hides every summon; victory.
-        Victory(b);
+        VictoryOn(b);
         Kill(b);
-        Assert.True(!m.gameObject.activeInHierarchy && !a.gameObject.activeInHierarchy && !muds.Any(g => g.activeSelf) && Won);
+        Assert.True(!m.gameObject.activeInHierarchy && !a.gameObject.activeInHierarchy && !muds.Any(g => g.activeSelf) && Won());
     }
     [Fact]
     public void AIKakyoin()
@@ -390,14 +344,14 @@ public class BossesPart2Tests
         GunnerVelocity gun = GV(b, "gunnerVelocity");
         // The emerald summon looks for the player and fires from the bullet pool the boss hands it.
         var em = Minion<KakyoinEmerald>("Emerald");
-        em.TargetLayerMask = 1 << BossKit.PlayerLayer;
+        em.TargetLayerMask = 1 << PlayerLayer;
         em.RaycastList = new RaycastList { RaycastAccurate = 36, Distance = 20 };
-        em.gunnerVelocity = BossKit.Gun<GunnerVelocity>(em.gameObject, "Gun", null);
-        SimpleObjectPooler bullets = PlayerPrefabs.Pool(b.gameObject, "Bullets", BossKit.Bullet("Splash"), 5);
+        em.gunnerVelocity = Gun<GunnerVelocity>(em.gameObject, "Gun", null);
+        SimpleObjectPooler bullets = PlayerPrefabs.Pool(b.gameObject, "Bullets", Bullet("Splash"), 5);
         Set(b, "pollerEmerald", PlayerPrefabs.Pool(b.gameObject, "Emeralds", em.gameObject, 2));
         Set(b, "pollerBullet", bullets);
         Go(b);
-        BossKit.Intro(b, P);
+        Intro(b, P);
         Assert.True(Trig(b, "Intro") && b.DecAction);
 
         // 0 Attack (a shot at the player) -> 1 walk 4, two hops back -> 2 hop, JumpAttack -> 3 walk 7, hop.
@@ -427,9 +381,9 @@ public class BossesPart2Tests
         Decide(b);
         Assert.True(Trig(b, "Attack"));
 
-        Victory(b);
+        VictoryOn(b);
         Kill(b);
-        Assert.True(Trig(b, "Death") && Won);
+        Assert.True(Trig(b, "Death") && Won());
     }
     [Fact]
     public void AIKars()
@@ -437,22 +391,17 @@ public class BossesPart2Tests
         AIKars b = Boss<AIKars>();
         Set(b, "bossSE", Se(6));
         GV(b, "gunnerAttack");
-        Set(b, "attackArt", BossKit.Effect("KarsArt"));
+        Set(b, "attackArt", Effect("KarsArt"));
         GP(b, "gunnerDash");
-        Set(b, "artJumpJump", BossKit.Effect("JumpJumpArt"));
-        var sub = Minion<AIKarsSub>("KarsSub", true, 100);
+        Set(b, "artJumpJump", Effect("JumpJumpArt"));
+        var sub = Minion<AIKarsSub>("KarsSub", 6, true, 100);
         Set(sub, "bossSE", Se(1));
         Set(b, "AIKarsSub", sub.gameObject);
-        BossMP mp = b.gameObject.AddComponent<BossMP>();
-        Set(mp, "MaximumMP", 100);
-        Set(mp, "mpRegen", 0);
-        Set(b, "bossMP", mp);
-        Animator on = GoAhead(b);
-        GameObject wall = Make("MapColliderV");
-        wall.SetActive(true);
-        Set(b, "MapColliderV", wall);
+        BossMP mp = MP(b, 100, 0);
+        Animator on = BossKit.GoAhead(b);
+        GameObject wall = Wall(b);
         Go(b);
-        BossKit.Intro(b, P);
+        Intro(b, P);
         Assert.True(Trig(b, "Intro") && b.DecAction);
 
         // 0 Attack: a mark where the player stands and a blast there; blink 5 beside it, 6 up, and drop.
@@ -499,9 +448,9 @@ public class BossesPart2Tests
         Assert.True(Trig(clone, "JumpJump1") && Until(() => Trig(clone, "Ground")) && Near(clone, 0, 4));
 
         // Death: the clone goes, GoAhead shows, the wall opens, Kars runs off below and is gone; victory.
-        Victory(b);
+        VictoryOn(b);
         Kill(b);
-        Assert.True(clone == null && on.GetBool("on") && !wall.activeSelf && Won);
+        Assert.True(clone == null && on.GetBool("on") && !wall.activeSelf && Won());
         Assert.True(Until(() => b == null));
     }
     [Fact]
@@ -510,9 +459,9 @@ public class BossesPart2Tests
         AIKarsULF b = Boss<AIKarsULF>(20);
         Set(b, "bossSE", Se(5));
         Animator slider = Anim(b, "sliderAnim");
-        Set(b, "dashDamager", BossKit.Hitbox(b.gameObject, "Dash", 10));
+        Set(b, "dashDamager", Hitbox(b.gameObject, "Dash", 10));
         GV(b, "gunnerAttack");
-        Set(b, "attackArt", BossKit.Effect("UlfArt"));
+        Set(b, "attackArt", Effect("UlfArt"));
         GunnerVelocity fan = GV(b, "gunnerMoveAttack");
         GP(b, "gunnerWhiskers");
         AIKarsFishSummon fish = Make("FishSummon").AddComponent<AIKarsFishSummon>();
@@ -530,7 +479,7 @@ public class BossesPart2Tests
         Go(stones);
         Set(b, "stoneManager", stones);
         Go(b);
-        BossKit.Intro(b, P);
+        Intro(b, P);
         Assert.True(Trig(b, "Intro") && Trig(slider, "Intro") && b.DecAction);
 
         // 0 Attack: in phase 0 only two marks and two blasts; blink beside the player, drop.
@@ -571,9 +520,9 @@ public class BossesPart2Tests
         Assert.Single(Live("gunnerWhiskers"));
 
         // Death: it flies off 20 up and is gone; victory.
-        Victory(b);
+        VictoryOn(b);
         Kill(b);
-        Assert.True(Won && Until(() => b == null));
+        Assert.True(Won() && Until(() => b == null));
     }
     [Fact]
     public void AIKosakuKawajiri()
@@ -584,15 +533,15 @@ public class BossesPart2Tests
         Animator slider = Anim(b, "sliderAnim"), spell = Anim(b, "spellAnim");
         Set(b, "gunnerMoveAttack", new[] { GV(b, null, 0, "Far"), GV(b, null, 0, "Near") });
         Set(b, "gunnerStars", Enumerable.Range(0, 4).Select(i => GV(b, null, 0, "Star")).ToArray());
-        Set(b, "spellP", BossKit.Points(new Vector2(3, 0.8f), new Vector2(8, 0.8f)));
-        var photo = Minion<AIKosakuKawajiriPhoto>("Photo", true, 100);
+        Set(b, "spellP", Points(new Vector2(3, 0.8f), new Vector2(8, 0.8f)));
+        var photo = Minion<AIKosakuKawajiriPhoto>("Photo", 6, true, 100);
         Set(photo, "bossSE", Se(3));
         Set(b, "aIKosakuKawajiriPhoto", photo);
-        var homing = Minion<AIKosakuKawajiriBullet>("Homing", true, 200);
-        BossKit.Hitbox(homing.gameObject, "Hit", 10);
+        var homing = Minion<AIKosakuKawajiriBullet>("Homing", 6, true, 200);
+        Hitbox(homing.gameObject, "Hit", 10);
         Set(b, "aIKosakuKawajiriBullet", homing);
         Go(b);
-        BossKit.Intro(b, P);
+        Intro(b, P);
         Assert.True(Trig(b, "Intro2") && Trig(slider, "Intro") && b.DecAction);
 
         // 0: runs to 2 short of the player and attacks; 1: MoveAttack, the near gunner shoots.
@@ -637,9 +586,9 @@ public class BossesPart2Tests
         Decide(b);
         Assert.Equal(4, Get<int>(b, "currentState"));
 
-        Victory(b);
+        VictoryOn(b);
         Kill(b);
-        Assert.True(Trig(b, "Death") && Won);
+        Assert.True(Trig(b, "Death") && Won());
     }
     [Fact]
     public void AILexnol()
@@ -647,23 +596,23 @@ public class BossesPart2Tests
         AILexnol b = Boss<AILexnol>();
         Set(b, "bossAction", Se(6));
         Set(b, "gunnerMoveAttack", new[] { GV(b, null, 0, "Scalpel"), GV(b, null, 0, "Scalpel1") });
-        Set(b, "intro1P", BossKit.Points(new Vector2(12, 8.8f))[0]);
+        Set(b, "intro1P", Points(new Vector2(12, 8.8f))[0]);
         GP(b, "gunnerAction3Axe");
         GV(b, "gunnerFly", 270).transform.localPosition = Vector2.zero;
         GV(b, "gunnerAction8");
-        Set(b, "action6Transform", BossKit.Points(new Vector2(-8, 0.8f), new Vector2(8, 0.8f)));
+        Set(b, "action6Transform", Points(new Vector2(-8, 0.8f), new Vector2(8, 0.8f)));
         // The shadow is a scene object; its scene data has it awake, as nothing in code wakes it.
         var sh = BossKit.Boss<AILexnolShadow>("Shadow", new Vector2(0, 20), 100);
         Set(sh, "moveSpeed", 6f);
         sh.sleep = false;
         sh.DecAction = true;
-        GameObject sd = BossKit.Hitbox(sh.gameObject, "Dash", 10).gameObject;
+        GameObject sd = Hitbox(sh.gameObject, "Dash", 10).gameObject;
         sd.SetActive(false);
         Set(sh, "damagerDash", sd);
         Set(b, "aILexnolShadow", sh);
         Go(sh);
         Go(b);
-        BossKit.Intro(b, P);
+        Intro(b, P);
         Assert.True(Trig(b, "Intro") && b.DecAction);
 
         // Far from the player: MoveAttack, aimed scalpels.
@@ -714,8 +663,8 @@ public class BossesPart2Tests
         Assert.True(Near(b, 12, 8.8f) && Trig(b, "JumpAttack"));
         Assert.True(Hurts(() => Ev(b, "AnimJumpAttackFire"), 3));
 
-        Victory(b);
+        VictoryOn(b);
         Kill(b);
-        Assert.True(Trig(b, "Death") && Won);
+        Assert.True(Trig(b, "Death") && Won());
     }
 }

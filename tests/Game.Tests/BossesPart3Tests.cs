@@ -20,43 +20,9 @@ public class BossesPart3Tests
         return b;
     }
 
-    /// <summary>A minion prefab: tagged "AI" on "Player2" with Animator, SpriteRenderer, BoxCollider2D.</summary>
-    static T Minion<T>(string name, float speed = 5, bool awake = false) where T : AI
-    {
-        GameObject g = Effect(name);
-        g.tag = "AI";
-        g.layer = EnemyLayer;
-        g.AddComponent<Animator>();
-        g.AddComponent<SpriteRenderer>();
-        g.AddComponent<BoxCollider2D>();
-        T m = g.AddComponent<T>();
-        m.MaximumHP = 10;
-        Set(m, "moveSpeed", speed);
-        m.sleep = !awake;
-        m.DecAction = awake;
-        return m;
-    }
-
-    /// <summary>A TTVictory registered on the boss's death, as the stage's map section holds it.</summary>
-    static void VictoryOn(AI boss)
-    {
-        TTVictory v = Make("TTVictory").AddComponent<TTVictory>();
-        v.triggerType = TilemapTrigger.TriggerType.UnitsDeath;
-        v.units = new Unit[] { boss };
-        v.gameObject.SetActive(true);
-    }
-
-    static bool Won() { return Get<bool>(Singleton<LevelManager>.Instance, "stageCleared"); }
-    static GameObject Live(string prefab) { return GameObject.Find(prefab + "(Clone)"); }
-    static bool Trig(Component c, string t) { return c.GetComponent<Animator>().GetBool(t); }
     static int Hp() { return P.GetComponent<Unit>().CurrentHP; }
     static void Hit(AI ai, int dmg) { ai.Damage(P.transform.position, dmg, false, 0, false, false); }
-    static void At(Component c, float x, float y)
-    {
-        Vector2 v = c.transform.position;
-        Assert.True(Vector2.Distance(v, new Vector2(x, y)) < 0.5f, c.name + " at " + v);
-    }
-    static string Bgm() { return Get<AudioSource>(SoundManager.Instance, "AudioSourceBGM").clip.name; }
+    static void At(Component c, float x, float y) { Assert.True(Near(c, x, y, 0.5f), c.name + " at " + (Vector2)c.transform.position); }
     static string BossSe() { return Get<AudioSource>(SoundManager.Instance, "AudioSourceBoss").clip.name; }
     /// <summary>n route points from (x0, y), 3 apart on x.</summary>
     static Transform[] Line(int n, float x0, float y)
@@ -66,8 +32,6 @@ public class BossesPart3Tests
         return Points(v);
     }
     static void Run(float s) { TestKit.Seconds(s); }
-    /// <summary>The animator back in idle: the triggers the last clips left are spent, then AIAutoDecision asks.</summary>
-    static void Decide(AI ai) { ai.ResetAllTriggers(); BossKit.Decide(ai); }
     static void Anim(Component c, string e, object arg = null) { TestKit.Call(c.gameObject, e, arg); }
 
     [Fact]
@@ -97,14 +61,14 @@ public class BossesPart3Tests
         Set(sw.AddComponent<AIMariahSwitch>(), "buffGo", Effect("Magnet"));
         sw.SetActive(true);
         Run(0.1f);
-        Assert.True(sw == null && Live("Magnet").transform.parent == P.transform);
+        Assert.True(sw == null && Live("Magnet")[0].transform.parent == P.transform);
 
         Decide(m); // 0: hop back and up, then down again
         Run(2);
         At(m, 29, P.transform.position.y);
         Assert.True(Trig(m, "Ground"));
         Anim(m, "AnimAttackFire");
-        GameObject shot = Live("MarShot");
+        GameObject shot = Live("MarShot")[0];
         Assert.True(shot.GetComponent<Rigidbody2D>().velocity.x < 0);
         int hp = Hp();
         Run(3.5f);
@@ -112,7 +76,7 @@ public class BossesPart3Tests
 
         Decide(m); // 1: a trap on the floor, set off by the player
         Anim(m, "AnimMoveAttack");
-        GameObject t = Live("Trap");
+        GameObject t = Live("Trap")[0];
         P.transform.position = t.transform.position;
         Run(0.1f);
         Assert.True(Trig(t.GetComponent<AIMariahTrap>(), "Fire"));
@@ -123,7 +87,7 @@ public class BossesPart3Tests
         At(m, 23.5f, 10);
         Assert.True(Trig(m, "JumpAttack"));
         Anim(m, "AnimJumpAttack");
-        AIMariahCanned c = Live("Canned").GetComponent<AIMariahCanned>();
+        AIMariahCanned c = Live("Canned")[0].GetComponent<AIMariahCanned>();
         Assert.True(c.DecAction && !c.sleep);
         Anim(m, "AnimJumpAttackExit");
         Run(1);
@@ -138,7 +102,7 @@ public class BossesPart3Tests
         Decide(m);
         Assert.True(Trig(m, "JumpJump"));
         Anim(m, "AnimJumpJumpSummon");
-        AIMariahElecn e = Live("Elecn").GetComponent<AIMariahElecn>();
+        AIMariahElecn e = Live("Elecn")[0].GetComponent<AIMariahElecn>();
         At(e, 5, 3);
         Decide(e); // it rises 5 first, then goes over the player and fires
         Run(2);
@@ -147,14 +111,14 @@ public class BossesPart3Tests
         At(e, 0, 8);
         Assert.True(Trig(e, "Attack"));
         Anim(e, "AnimFire");
-        Assert.NotNull(Live("ElecShot"));
+        Assert.NotEmpty(Live("ElecShot"));
 
         m.CurrentHP = 390; // phase 2: spell on a 25 s cooldown, aimed shots
         Decide(m);
         Assert.True(Trig(m, "Spell"));
         Assert.Equal((5, "PetShop1"), (Get<GunnerVelocity>(m, "gunnerAttack").raycastAccurate, Bgm()));
         Anim(m, "AnimSpellFire");
-        Assert.NotNull(Live("MarSpell"));
+        Assert.NotEmpty(Live("MarSpell"));
 
         Hit(m, 390);
         Assert.True(Trig(m, "Death") && Won());
@@ -166,7 +130,7 @@ public class BossesPart3Tests
     public void AIMeng()
     {
         AIMeng m = Fight<AIMeng>(25, 8, "bossAction");
-        AIMengAttackHeart h = Minion<AIMengAttackHeart>("Heart");
+        AIMengAttackHeart h = Minion<AIMengAttackHeart>("Heart", 5);
         Set(h, "gunnerVelocity", Gun<GunnerVelocity>(h.gameObject, "Gun", Bullet("HeartShot")));
         Set(m, "attackHeart", new[] { h.gameObject, h.gameObject });
         Set(m, "attackPoint", Points(new Vector2(20, 3), new Vector2(18, 3), new Vector2(22, 3)));
@@ -184,15 +148,15 @@ public class BossesPart3Tests
 
         Decide(m); // three attacks: a heart turret at attackPoint[0], reused
         Anim(m, "AnimAttackFire");
-        AIMengAttackHeart heart = Live("Heart").GetComponent<AIMengAttackHeart>();
+        AIMengAttackHeart heart = Live("Heart")[0].GetComponent<AIMengAttackHeart>();
         At(heart, 20, 3);
         Assert.True(heart.DecAction);
         Anim(heart, "AnimFireCircle");
-        Live("HeartShot").name = "FirstShot(Clone)";
+        Live("HeartShot")[0].name = "FirstShot(Clone)";
         Anim(heart, "AnimFireCircle");
         Assert.Equal(30, Get<GunnerVelocity>(heart, "gunnerVelocity").shootAngle);
         // the ring turns round the direction to the player: 90, then 30 degrees off it
-        Vector2 a = Live("FirstShot").GetComponent<Rigidbody2D>().velocity, b = Live("HeartShot").GetComponent<Rigidbody2D>().velocity;
+        Vector2 a = Live("FirstShot")[0].GetComponent<Rigidbody2D>().velocity, b = Live("HeartShot")[0].GetComponent<Rigidbody2D>().velocity;
         Assert.InRange((Mathf.Atan2(a.y, a.x) - Mathf.Atan2(b.y, b.x)) * Mathf.Rad2Deg, 59.5f, 60.5f);
         Anim(heart, "AnimExit");
         Assert.False(heart.gameObject.activeSelf);
@@ -214,11 +178,11 @@ public class BossesPart3Tests
         Anim(m, "AnimFlyOut");
         At(m, 30, 20);
         Anim(m, "AnimJumpAttack");
-        Assert.True(Live("Box").GetComponent<Rigidbody2D>().velocity.y < 0);
+        Assert.True(Live("Box")[0].GetComponent<Rigidbody2D>().velocity.y < 0);
 
         Hit(m, 25); // one coin per 10 damage, the rest kept
         Assert.Equal((975, 5), (m.CurrentHP, Get<int>(m, "getDmg")));
-        Assert.NotNull(Live("MengCoin"));
+        Assert.NotEmpty(Live("MengCoin"));
         Hit(m, 975);
         Assert.True(Trig(m, "Death") && Won());
     }
@@ -247,7 +211,7 @@ public class BossesPart3Tests
         Decide(n); // gunner placed 13 right of the player, 2 lower; the clip fires it
         At(Get<GunnerVelocity>(n, "gunnerMoveAttack"), 13, -1.2f);
         Anim(n, "AnimMoveAttackFire");
-        Assert.True(Live("NShot").GetComponent<Rigidbody2D>().velocity.x < 0);
+        Assert.True(Live("NShot")[0].GetComponent<Rigidbody2D>().velocity.x < 0);
         Decide(n);
         Assert.True(Trig(n, "JumpAttack"));
         Anim(n, "AnimJumpAttack");
@@ -257,7 +221,7 @@ public class BossesPart3Tests
         Decide(n);
         Assert.True(Trig(n, "Spell"));
         Anim(n, "AnimSpellArt");
-        Assert.NotNull(Live("NArt"));
+        Assert.NotEmpty(Live("NArt"));
         Decide(n);
         Assert.Equal(0, Get<int>(n, "actionSelect"));
 
@@ -290,17 +254,17 @@ public class BossesPart3Tests
         At(b, -4, 18);
         Assert.True(Trig(b, "Attack"));
         Anim(b, "AnimAttack");
-        Assert.NotNull(Live("PetArt"));
-        Assert.True(Live("PetShot").GetComponent<Rigidbody2D>().velocity.y < 0);
+        Assert.NotEmpty(Live("PetArt"));
+        Assert.True(Live("PetShot")[0].GetComponent<Rigidbody2D>().velocity.y < 0);
 
         Decide(b); // 1: player left of the centre, so points 3-5: (-5, 8) to (10, 8), fire, leave at (30, 8)
         Run(1);
         At(b, 10, 8);
         Assert.True(Trig(b, "MoveAttack"));
         Anim(b, "AnimMoveAttack", 0);
-        At(Live("PetFx").transform, 11, 7);
+        At(Live("PetFx")[0].transform, 11, 7);
         Anim(b, "AnimMoveAttackFire", 0);
-        Assert.NotNull(Live("PetBullet"));
+        Assert.NotEmpty(Live("PetBullet"));
         Anim(b, "AnimMoveAttackExit");
         Run(2);
         At(b, 30, 8);
@@ -312,7 +276,7 @@ public class BossesPart3Tests
         At(b, 12.5f, 5);
         Assert.True(Trig(b, "Intro1"));
         Anim(b, "AnimIntro1");
-        At(Live("Map1").transform, 12.5f, 5);
+        At(Live("Map1")[0].transform, 12.5f, 5);
         Run(1);
         At(b, 30, 5);
 
@@ -337,7 +301,7 @@ public class BossesPart3Tests
         Hit(b, 10);
         Assert.Equal(1000, b.CurrentHP);
         Anim(b, "AnimMoveAttack");
-        Assert.NotNull(Live("PolDash"));
+        Assert.NotEmpty(Live("PolDash"));
         Run(1.5f);
         At(b, 12, 0.8f);
         Assert.True(Trig(b, "Roll"));
@@ -359,7 +323,7 @@ public class BossesPart3Tests
         At(b, 28, 24);
         Assert.True(Trig(b, "Spell1"));
         Anim(b, "AnimSpellFire", 20);
-        At(Live("PolSpell").transform, 28, 24);
+        At(Live("PolSpell")[0].transform, 28, 24);
         Anim(b, "AnimSpell_1");
         At(b, 28, 4);
 
@@ -401,7 +365,7 @@ public class BossesPart3Tests
         Assert.Equal("RedHot1", Bgm());
         Assert.True(Trig(b, "Intro1") && Trig(b, "JumpJump"));
         Anim(b, "AnimJumpJump");
-        At(Live("RedArt").transform, 12, 0.8f);
+        At(Live("RedArt")[0].transform, 12, 0.8f);
         At(b, 12, -5.2f);
         Run(1);
         At(b, 12, 0.8f);
@@ -409,12 +373,12 @@ public class BossesPart3Tests
         b.CurrentHP = 390; // phase 2: two elecs, then the spell: three points, a slam on the player
         Decide(b);
         Assert.Equal("RedHot2", Bgm());
-        At(Live("Elec").transform, 5, 5);
+        At(Live("Elec")[0].transform, 5, 5);
         Assert.True(Trig(b, "Spell"));
         Anim(b, "AnimSpell");
         Run(3);
         Assert.True(Trig(b, "Idle"));
-        At(Live("RedSlam").transform, 12, 0.8f);
+        At(Live("RedSlam")[0].transform, 12, 0.8f);
 
         Hit(b, 390);
         Assert.True(Trig(b, "Death") && Won());
@@ -443,7 +407,7 @@ public class BossesPart3Tests
         Decide(b); // phase 0: the buster from afar, then a walk 8 on
         Assert.True(Trig(b, "Attack"));
         Anim(b, "AnimAttackFire");
-        Assert.True(Live("gunnerBullet").GetComponent<Rigidbody2D>().velocity.x < 0);
+        Assert.True(Live("gunnerBullet")[0].GetComponent<Rigidbody2D>().velocity.x < 0);
         Decide(b);
         Run(1.5f);
         At(b, 17, 0.8f);
@@ -453,10 +417,10 @@ public class BossesPart3Tests
         Decide(b);
         Run(2);
         At(b, 7, 0.8f);
-        Assert.NotNull(Live("RockDash"));
+        Assert.NotEmpty(Live("RockDash"));
         Assert.True(Trig(b, "MoveAttack"));
         Anim(b, "AnimMoveAttackFire");
-        Assert.NotNull(Live("gunnerBullet1"));
+        Assert.NotEmpty(Live("gunnerBullet1"));
 
         b.CurrentHP = 490; // phase 2: the spell stops time for the player and heals to full
         Decide(b);
@@ -466,11 +430,11 @@ public class BossesPart3Tests
         Anim(b, "AnimSpellSE", 4);
         Assert.Equal(1000, b.CurrentHP);
         Anim(b, "AnimAttackFire"); // phase 3 fires the kak bullet
-        Assert.NotNull(Live("gunnerKak"));
+        Assert.NotEmpty(Live("gunnerKak"));
 
         Hit(b, 1000);
         Anim(b, "AnimDeathFire");
-        Assert.NotNull(Live("gunnerDeath"));
+        Assert.NotEmpty(Live("gunnerDeath"));
         Assert.True(Trig(b, "Death") && Won());
     }
 
@@ -500,7 +464,7 @@ public class BossesPart3Tests
         At(b, 29, 4.8f);
         Assert.True(Trig(b, "Attack1"));
         Anim(b, "AnimAttackAirFire");
-        Assert.True(Live("AirWeb").GetComponent<Rigidbody2D>().velocity.y < 0);
+        Assert.True(Live("AirWeb")[0].GetComponent<Rigidbody2D>().velocity.y < 0);
         for (int i = 0; i < 3; i++)
         {
             Anim(b, "AnimAttackAirMove");
@@ -540,11 +504,11 @@ public class BossesPart3Tests
         Decide(b); // 0: a second later the slash and a guarded lunge
         Run(1.1f);
         Assert.True(Trig(b, "Attack1"));
-        Assert.NotNull(Live("SabSlash"));
+        Assert.NotEmpty(Live("SabSlash"));
         Hit(b, 20); // a heavy hit from the front is guarded and countered
         Assert.Equal(1000, b.CurrentHP);
         Assert.True(Trig(b, "Attack3") && Trig(b.shake, "Shake"));
-        Assert.NotNull(Live("SabGuard"));
+        Assert.NotEmpty(Live("SabGuard"));
 
         b.CurrentHP = 940; // under 95%: phase 1 line; 1: a jump half-way, a dive onto the player
         Decide(b);
@@ -595,7 +559,7 @@ public class BossesPart3Tests
         Assert.True(Trig(b, "MoveAttack"));
         Decide(b); // 2: the fan flies to (15, 5), then sweeps 50 toward the player and folds
         Anim(b, "AnimJumpAttackSummon");
-        AIStrengthFan fan = Live("Fan").GetComponent<AIStrengthFan>();
+        AIStrengthFan fan = Live("Fan")[0].GetComponent<AIStrengthFan>();
         Assert.True(fan.transform.parent == b.summons.transform);
         Run(0.4f);
         At(fan, 15, 5);
@@ -604,7 +568,7 @@ public class BossesPart3Tests
         Decide(b); // 3: a warning under the player, then the summon there
         Anim(b, "AnimJumpJumpWarning");
         Anim(b, "AnimJumpJumpSummon");
-        At(Live("Ape").transform, 12, 0.8f);
+        At(Live("Ape")[0].transform, 12, 0.8f);
 
         b.CurrentHP = 490; // half HP: the spell wakes the hanger, which attacks, then follows the player
         Decide(b);
@@ -626,10 +590,7 @@ public class BossesPart3Tests
     public void AITomiokaGiyuu()
     {
         AITomiokaGiyuu b = Fight<AITomiokaGiyuu>(25, 8, "hpAudio", "guardSE");
-        BossMP mp = b.gameObject.AddComponent<BossMP>();
-        Set(mp, "MaximumMP", 12);
-        Set(mp, "mpRegen", 0);
-        Set(b, "bossMP", mp);
+        BossMP mp = MP(b, 12, 0);
         b.guardEffect = Gun<GunnerPosition>(b.gameObject, "Guard", Effect("TomGuard"));
         b.moveEffect = Gun<GunnerPosition>(b.gameObject, "Move", Effect("TomMove"));
         b.shake = Child(b.gameObject, "Shake").AddComponent<Animator>();
@@ -646,13 +607,13 @@ public class BossesPart3Tests
         Hit(b, 5);
         Assert.Equal((1000, 7), (b.CurrentHP, mp.GetCurrentMP()));
         Assert.True(Trig(b.shake, "Shake"));
-        Assert.NotNull(Live("TomGuard"));
+        Assert.NotEmpty(Live("TomGuard"));
         Hit(b, 7);
         Assert.True(Trig(b, "Attack"));
         Hit(b, 10);
         Assert.Equal(990, b.CurrentHP);
         Decide(b); // 0: from afar a dash to the player, then Attack1
-        Assert.NotNull(Live("TomMove"));
+        Assert.NotEmpty(Live("TomMove"));
         Run(2);
         Assert.True(Trig(b, "Attack1"));
         At(b, 12, 0.8f);
@@ -702,7 +663,7 @@ public class BossesPart3Tests
         Anim(b, "AnimMove1");
         Run(4.5f);
         At(b, 12, 4.8f);
-        Assert.NotNull(Live("IceArt"));
+        Assert.NotEmpty(Live("IceArt"));
         Anim(b, "AnimMove2");
         Run(1);
         At(b, 12, 0.8f);
@@ -718,7 +679,7 @@ public class BossesPart3Tests
         At(b, 25, 0.8f);
         Anim(b, "AnimSpell", 1);
         Assert.False(b.brick[1].activeSelf);
-        Assert.NotNull(Live("Strike"));
+        Assert.NotEmpty(Live("Strike"));
 
         Hit(b, 490);
         Assert.True(Trig(b, "Death") && Won());
@@ -764,14 +725,14 @@ public class BossesPart3Tests
         Decide(b);
         Assert.True(Trig(b, "JumpAttack3"));
         Anim(b, "AnimJumpAttack", 0);
-        Assert.NotNull(Live("Wind"));
+        Assert.NotEmpty(Live("Wind"));
         Decide(b);
         Decide(b);
         Assert.True(Trig(b, "Spell"));
         Anim(b, "AnimSpellMove");
         At(b, 26, 0.8f);
         Anim(b, "AnimSpellFire");
-        Assert.NotNull(Live("Storm"));
+        Assert.NotEmpty(Live("Storm"));
 
         Hit(b, 490);
         Assert.Equal("bossSE2", BossSe());
@@ -797,28 +758,28 @@ public class BossesPart3Tests
         Assert.True(Trig(b, "Move1"));
         Anim(b, "AnimMove1");
         Anim(b, "AnimMove");
-        Assert.NotNull(Live("gunnerOil"));
+        Assert.NotEmpty(Live("gunnerOil"));
         Run(3);
         At(b, 2, 0.8f);
         Assert.True(Trig(b, "Idle"));
         Decide(b); // attack: only the phase-0 shot fires
         Assert.True(Trig(b, "Attack"));
         Anim(b, "AnimAttackFire", 1);
-        Assert.Null(Live("gunnerBullet"));
+        Assert.Empty(Live("gunnerBullet"));
         Anim(b, "AnimAttackFire", 0);
-        Assert.NotNull(Live("gunnerBullet"));
+        Assert.NotEmpty(Live("gunnerBullet"));
         Decide(b);
         b.CurrentHP = 490; // half HP: the spell lights every Combustible and spills more oil
         Decide(b);
         Assert.True(Trig(b, "Spell"));
         Anim(b, "AnimSpell");
         Assert.False(c.gameObject.activeSelf);
-        Assert.NotNull(Live("Flame"));
+        Assert.NotEmpty(Live("Flame"));
         Anim(b, "AnimSpellOil");
-        Assert.NotNull(Live("gunnerOil1"));
+        Assert.NotEmpty(Live("gunnerOil1"));
 
         Hit(b, 490); // no Deathrattle of its own: the kill reward drops
-        Assert.NotNull(Live("WheelCoin"));
+        Assert.NotEmpty(Live("WheelCoin"));
         Assert.True(Trig(b, "Death") && Won());
     }
 
@@ -857,19 +818,19 @@ public class BossesPart3Tests
         Decide(b); // 1: frozen gas at the clip's angle
         Anim(b, "AnimMoveAttack", 45);
         Assert.Equal(45, Get<GunnerVelocity[]>(b, "gunnerfrozenGas")[0].shootAngle);
-        Assert.NotNull(Live("Gas"));
+        Assert.NotEmpty(Live("Gas"));
         Anim(wg, "AnimFire"); // the ice shot aimed at the player
-        Assert.True(Live("Ice").GetComponent<Rigidbody2D>().velocity.x > 0);
+        Assert.True(Live("Ice")[0].GetComponent<Rigidbody2D>().velocity.x > 0);
 
         b.CurrentHP = 490; // half HP: faster, the other gas hitbox, and the shield that turns bullets back
         Decide(b);
         Assert.True(dmg[1].activeSelf && !dmg[0].activeSelf && Trig(b, "JumpAttack"));
         Anim(b, "AnimJumpAttack");
-        Assert.True(Live("Shield").transform.parent == b.transform);
+        Assert.True(Live("Shield")[0].transform.parent == b.transform);
         GameObject shot = Object.Instantiate(Bullet("PlayerShot"), b.transform.position, Quaternion.identity);
         Run(0.1f);
         Assert.False(shot.activeSelf);
-        Assert.NotNull(Live("Reflected"));
+        Assert.NotEmpty(Live("Reflected"));
 
         Hit(b, 490);
         Assert.True(Trig(b, "Death") && Won());
@@ -879,10 +840,7 @@ public class BossesPart3Tests
     public void AIYellowTemperance()
     {
         AIYellowTemperance b = Fight<AIYellowTemperance>(25, 8, "bossSE", "bossAction");
-        BossMP mp = b.gameObject.AddComponent<BossMP>();
-        Set(mp, "MaximumMP", 20);
-        Set(mp, "mpRegen", 20);
-        Set(b, "bossMP", mp);
+        BossMP mp = MP(b, 20, 20);
         Set(b, "gunnerAttack", Gun<GunnerVelocity>(b.gameObject, "Attack", Bullet("Slime")));
         Set(b, "gunnerJumpAttack", Gun<GunnerVelocity>(b.gameObject, "Jump", Bullet("Slime")));
         Set(b, "gunnerSpell", Gun<GunnerPosition>(b.gameObject, "Spell", Effect("Pillar")));
@@ -898,7 +856,7 @@ public class BossesPart3Tests
         At(b, 19, 0.8f);
         Assert.True(Trig(b, "Idle"));
         Anim(b, "AnimAttack");
-        Assert.True(Live("Slime").GetComponent<Rigidbody2D>().velocity.x < 0);
+        Assert.True(Live("Slime")[0].GetComponent<Rigidbody2D>().velocity.x < 0);
         Decide(b); // 1: a run to the player, then the close attack
         Run(2);
         At(b, 13, 0.8f);
@@ -911,7 +869,7 @@ public class BossesPart3Tests
         Assert.True(Trig(b, "Spell"));
         Anim(b, "AnimSpellEnter");
         Anim(b, "AnimSpell");
-        Assert.NotNull(Live("Pillar"));
+        Assert.NotEmpty(Live("Pillar"));
         Hit(b, 20);
         Assert.Equal((500, 0), (b.CurrentHP, mp.GetCurrentMP()));
         Assert.True(Trig(b, "Idle"));
@@ -944,12 +902,8 @@ public class BossesPart3Tests
         Set(sha, "bossSE", new AudioClip[2]);
         Set(sha, "gunnerBomb", Gun<GunnerPosition>(sha.gameObject, "Bomb", Effect("ShaBomb")));
         Set(b, "sheerHeartAttack", sha.gameObject);
-        GoAhead go = Make("GoAhead").AddComponent<GoAhead>();
-        Set(go, "animator", go.gameObject.AddComponent<Animator>());
-        Set(b, "goAhead", go);
-        GameObject wall = Make("MapColliderV");
-        wall.SetActive(true);
-        Set(b, "MapColliderV", wall);
+        Animator go = BossKit.GoAhead(b);
+        GameObject wall = Wall(b);
         b.gameObject.SetActive(true);
         VictoryOn(b);
         P.transform.position = new Vector2(12, 0.8f);
@@ -969,7 +923,7 @@ public class BossesPart3Tests
         Decide(b); // 2: run in, JumpAttack, a bomb on the player
         Run(1);
         Anim(b, "AnimJumpAttackBomb");
-        At(Live("Bomb").transform, 6, 0.8f);
+        At(Live("Bomb")[0].transform, 6, 0.8f);
         Decide(b); // 3: a hit in the counter window is countered, not taken
         Anim(b, "AnimJumpJumpEnter");
         Hit(b, 10);
@@ -982,7 +936,7 @@ public class BossesPart3Tests
         Run(3);
         At(b, 25, 25);
         Anim(b, "AnimSpellSummon");
-        AISheerHeartAttack s = Live("SHA").GetComponent<AISheerHeartAttack>();
+        AISheerHeartAttack s = Live("SHA")[0].GetComponent<AISheerHeartAttack>();
         At(s, 25, 4);
         Assert.True(s.DecAction && !s.sleep);
         Hit(s, 10); // it cannot be hurt
@@ -1060,7 +1014,7 @@ public class BossesPart3Tests
         At(d, 0, 3);
         Assert.True(Trig(d, "Attack"));
         Anim(d, "AnimAttack");
-        At(Live("Flame").transform, 2, 6);
+        At(Live("Flame")[0].transform, 2, 6);
 
         GameObject part = Make("Scale", null, "Part", EnemyLayer); // a part passes hits on to its body, less its armor
         part.transform.position = new Vector2(5, 10);
