@@ -274,6 +274,7 @@ public class AIHighDio : AI
         if (attackTimer[1] == 0)
         {
             PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossAction[0]);
+            attackTimer[1] = attackSpeed[1];
         }
 
         LookAtTarget(AlertTarget);

@@ -103,6 +103,7 @@ public class AIVanillaIce : AI
 			if (this.attackTimer[0] == 0f)
 			{
 				PersistentSingleton<SoundManager>.Instance.PlayBossSE(this.bossAction[UnityEngine.Random.Range(0, 2)]);
+				this.attackTimer[0] = this.attackSpeed[0];
 			}
 			base.LookAtTarget(this.AlertTarget);
 			base.SetTriggerMove1();
@@ -112,6 +113,7 @@ public class AIVanillaIce : AI
 			if (this.attackTimer[0] == 0f)
 			{
 				PersistentSingleton<SoundManager>.Instance.PlayBossSE(this.bossAction[2]);
+				this.attackTimer[0] = this.attackSpeed[0];
 			}
 			base.ActionMoveTowardsTargetOffsetBoss(AI.Target.alertTarget, AI.Action.jump, AI.Target.self, 0f, AI.Target.self, 4f, 0, AI.Action.jumpAttack);
 		}
@@ -124,6 +126,7 @@ public class AIVanillaIce : AI
 			if (this.attackTimer[0] == 0f)
 			{
 				PersistentSingleton<SoundManager>.Instance.PlayBossSE(this.bossAction[3]);
+				this.attackTimer[0] = this.attackSpeed[0];
 			}
 			base.SetTriggerMove1();
 		}

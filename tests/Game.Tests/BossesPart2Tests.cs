@@ -102,7 +102,7 @@ public class BossesPart2Tests
         Ev(b, "AnimMove1");
         Assert.True(Near(b, -4, 0.8f) && b.isFacingRight && Trig(b, "Move2"));
         Ev(b, "AnimMove2");
-        Assert.True(Trig(b, "Attack"));
+        Assert.True(Trig(b, "Attack") && b.attackTimer[1] > 0); // the voice line arms its gate
         Assert.True(Hurts(() => Ev(b, "AnimAttackShootStand")));
         Ev(b, "AnimAttack");
         Assert.True(Trig(b, "Idle"));

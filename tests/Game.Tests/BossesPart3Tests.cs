@@ -668,7 +668,8 @@ public class BossesPart3Tests
         Run(1);
         At(b, 12, 0.8f);
         Decide(b);
-        Decide(b); // 0, then 1
+        Decide(b); // 0, then 1: its voice waits for the timer (30 s)
+        Assert.Equal("bossAction2", BossSe());
         Assert.True(Trig(b, "Move1"));
 
         b.CurrentHP = 490; // half HP: music, then the spell route breaking bricks
