@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-/// <summary>
-/// What a Unity scene or prefab file would hold, done in code: makes GameObjects inactive, adds
-/// the game's components and sets their serialized fields (private ones too) by name.
-/// </summary>
+/// <summary>What a Unity scene or prefab file would hold, done in code.</summary>
 public static class Compose
 {
     const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -15,7 +12,6 @@ public static class Compose
         new Dictionary<Component, (GameObject, string, object)>();
     static GameObject prefabRoot;
 
-    /// <summary>A new inactive GameObject, optionally under a parent, with a tag and a layer.</summary>
     public static GameObject Make(string name, Transform parent = null, string tag = null, int layer = 0)
     {
         GameObject go = new GameObject(name);
@@ -38,7 +34,6 @@ public static class Compose
         return go;
     }
 
-    /// <summary>Sets a field by name, searching the class and its bases.</summary>
     public static void Set(object target, string field, object value)
     {
         FieldInfo f = Field(target.GetType(), field);
@@ -52,7 +47,6 @@ public static class Compose
         f.SetValue(target, value);
     }
 
-    /// <summary>Reads a field by name, searching the class and its bases.</summary>
     public static T Get<T>(object target, string field)
     {
         FieldInfo f = Field(target.GetType(), field);
@@ -70,7 +64,6 @@ public static class Compose
         return null;
     }
 
-    /// <summary>An array of n new components, each on its own child of parent.</summary>
     public static T[] Children<T>(GameObject parent, string name, int n) where T : Component
     {
         T[] arr = new T[n];
@@ -86,12 +79,6 @@ public static class Compose
         return arr;
     }
 
-    /// <summary>What an animation event or a UI Button's OnClick does: calls a method by name on every component of the object.</summary>
-    public static void Call(GameObject go, string method, params object[] args)
-    {
-        go.SendMessage(method, args.Length == 0 ? null : args[0]);
-    }
-
     /// <summary>A prefab: an active GameObject parked under one inactive root, so it gets no lifecycle and clones come out active.</summary>
     public static GameObject Prefab(string name)
     {
@@ -99,7 +86,6 @@ public static class Compose
         return Child(prefabRoot, name);
     }
 
-    /// <summary>Named blank placeholder assets, one per name.</summary>
     public static T[] Named<T>(params string[] names) where T : UnityEngine.Object, new()
     {
         T[] arr = new T[names.Length];
@@ -121,7 +107,6 @@ public static class Compose
         listeners[ui] = (target, method, arg);
     }
 
-    /// <summary>Calls what OnChange registered for this Slider or Toggle.</summary>
     public static void Changed(Component ui)
     {
         if (listeners.TryGetValue(ui, out var l)) l.target.SendMessage(l.method, l.arg);

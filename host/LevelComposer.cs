@@ -2,10 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using static Compose;
 
-/// <summary>
-/// Scene 2 "Level", as its scene file would hold it: the level managers, the HUD and menus, the
-/// poolers, one plain map section per stage and the player prefabs.
-/// </summary>
+/// <summary>Scene 2 "Level": managers, HUD and menus, poolers, one plain map section per stage, player prefabs.</summary>
 public static class LevelComposer
 {
     public const int StageCount = 32;

@@ -4,9 +4,8 @@ using UnityEngine.UI;
 using static Compose;
 
 /// <summary>
-/// The player prefabs LevelManager spawns, one per character id (PlayerControl.CharName), with their
-/// stands, hitboxes, gunners, bullets, summons and on-screen bars. A prefab is an active object under
-/// an inactive root, so Instantiate gives a live clone.
+/// The player prefabs LevelManager spawns, one per character id (PlayerControl.CharName). A prefab is
+/// an active object under an inactive root, so Instantiate gives a live clone.
 /// </summary>
 public static class PlayerPrefabs
 {
@@ -210,7 +209,6 @@ public static class PlayerPrefabs
 
     // ---- parts ----
 
-    /// <summary>The parts every character has: body, collider, animator, two ground checks, jump and landing gunners, MP, HP/MP bars and voice arrays.</summary>
     static T Body<T>(Transform root, string name, int charName, out GameObject go, out GameObject hud) where T : PlayerControl
     {
         go = Compose.Make(name, root, "Player", 9);

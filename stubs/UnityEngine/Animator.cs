@@ -1,6 +1,4 @@
-// A plain stand-in for the Unity engine: an Animator is only a parameter store. There are no
-// controller assets, so no state ever changes by itself: a trigger stays set until ResetTrigger,
-// and animation events and StateMachineBehaviour callbacks are called by the host or a test.
+// A plain stand-in for the Unity engine: an Animator is only a parameter store; a trigger stays set until ResetTrigger.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
@@ -28,10 +26,8 @@ namespace UnityEngine
         static readonly ConditionalWeakTable<Animator, Store> stores = new ConditionalWeakTable<Animator, Store>();
         Store S => stores.GetOrCreateValue(this);
 
-        /// <summary>0 freezes the clips: the host fires no events or callbacks then.</summary>
         public float speed { get; set; } = 1f;
 
-        /// <summary>Every name ever set, in the order first set, with the type of its last setter.</summary>
         public AnimatorControllerParameter[] parameters => S.list.ToArray();
 
         void Set(string name, AnimatorControllerParameterType type, float value)
@@ -52,11 +48,9 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { Set(name, AnimatorControllerParameterType.Float, value); }
         public float GetFloat(string name) => Get(name);
         public void SetInteger(string name, int value) { Set(name, AnimatorControllerParameterType.Int, value); }
-        public int GetInteger(string name) => (int)Get(name);
     }
 
-    /// <summary>Callbacks of an animator state; the host or a test calls them by hand.</summary>
-    public class StateMachineBehaviour : ScriptableObject
+    public class StateMachineBehaviour : Object
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }

@@ -1,5 +1,4 @@
-// A plain stand-in for the Unity engine: asset types. None holds real art or sound; each can be made
-// blank with `new T { name = "x" }`.
+// A plain stand-in for the Unity engine: asset types, blank (no art or sound).
 namespace UnityEngine
 {
     public class Sprite : Object { }
@@ -19,6 +18,4 @@ namespace UnityEngine
         public Material() { }
         public Material(Material source) { name = source.name; color = source.color; }
     }
-
-    public class ScriptableObject : Object { }
 }

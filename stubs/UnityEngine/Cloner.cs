@@ -55,7 +55,7 @@ namespace UnityEngine
             }
         }
 
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (Object.Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -66,22 +66,20 @@ namespace UnityEngine
                 return copy;
             }
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            List<GameObject> made = new List<GameObject>();
-            GameObject root = Make(src, map, made, null);
+            GameObject root = Make(src, map, null);
             foreach (KeyValuePair<object, object> p in map)
                 if (p.Key is Component c && !(c is Transform)) Copy(c, (Component)p.Value, map);
             root.name = src.name + "(Clone)";
             root.tr.localPosition = src.tr.position;
             root.tr.localRotation = src.tr.rotation;
             root.tr.localScale = src.tr.lossyScale;
-            if (parent != null) root.tr.SetParent(parent, false);
             if (position.HasValue) root.tr.position = position.Value;
             if (rotation.HasValue) root.tr.rotation = rotation.Value;
             if (root.activeInHierarchy) World.Activate(root);
             return original is GameObject ? root : (Object)map[original];
         }
 
-        static GameObject Make(GameObject s, Dictionary<object, object> map, List<GameObject> made, Transform parent)
+        static GameObject Make(GameObject s, Dictionary<object, object> map, Transform parent)
         {
             GameObject g = new GameObject(s.name, s.tr.GetType()) { tag = s.tag, layer = s.layer };
             g.self = s.self;
@@ -99,11 +97,10 @@ namespace UnityEngine
                 g.Attach(n);
                 map[c] = n;
             }
-            foreach (Transform child in s.tr.children) Make(child.go, map, made, g.tr);
+            foreach (Transform child in s.tr.children) Make(child.go, map, g.tr);
             return g;
         }
 
-        /// <summary>Game classes: their serialized-type fields (private too); engine classes: every field.</summary>
         static void Copy(Component from, Component to, Dictionary<object, object> map)
         {
             if (from is Behaviour b) ((Behaviour)to).enabled = b.enabled;

@@ -5,10 +5,8 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    /// <summary>Runs frames for the host and the tests.</summary>
     public static class EngineLoop
     {
-        /// <summary>One frame: time, Start, FixedUpdate, one physics step with triggers, Update, coroutines, LateUpdate, input frame end, destroys, scene load.</summary>
         public static void Step(float dt)
         {
             World.frame++;
@@ -49,7 +47,6 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Every live object in creation order, and the lifecycle rules.</summary>
     internal static class World
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -66,7 +63,6 @@ namespace UnityEngine
             else if (c is Rigidbody2D rb) bodies.Add(rb);
         }
 
-        /// <summary>g has just become active in the hierarchy: Awake (first time) and OnEnable down the tree.</summary>
         internal static void Activate(GameObject g)
         {
             foreach (MonoBehaviour m in g.comps.OfType<MonoBehaviour>().ToArray())
@@ -75,7 +71,6 @@ namespace UnityEngine
                 if (c.go.self && c.go.activeInHierarchy) Activate(c.go);
         }
 
-        /// <summary>g has just stopped being active in the hierarchy: OnDisable down the tree, coroutines stop.</summary>
         internal static void Deactivate(GameObject g)
         {
             foreach (MonoBehaviour m in g.comps.OfType<MonoBehaviour>().ToArray()) m.Deactivate();
@@ -83,7 +78,7 @@ namespace UnityEngine
                 if (c.go.self) Deactivate(c.go);
         }
 
-        /// <summary>Start before the first Update, also for those made during another's Start; ones made during an Update start next frame.</summary>
+        // Those made during another's Start start too; ones made during an Update start next frame.
         internal static void RunStarts()
         {
             for (int i = 0; i < behaviours.Count; i++)

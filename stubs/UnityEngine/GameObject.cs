@@ -12,7 +12,6 @@ namespace UnityEngine
         internal readonly List<Component> comps = new List<Component>();
         internal bool self = true, dontDestroy;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, typeof(Transform)) { }
         internal GameObject(string name, Type transformType)
         {
@@ -29,7 +28,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => self;
         public bool activeInHierarchy => self && (tr.parent == null || tr.parent.go.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -82,31 +80,20 @@ namespace UnityEngine
         public Component GetComponent(Type type) => comps.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T[] GetComponents<T>() => comps.Where(c => !c.destroyed).OfType<T>().ToArray();
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
             List<T> list = new List<T>();
             void Walk(GameObject g)
             {
-                if (!includeInactive && !g.activeInHierarchy) return;
+                if (!g.activeInHierarchy) return;
                 list.AddRange(g.GetComponents<T>());
                 foreach (Transform c in g.tr.children) Walk(c.go);
             }
             Walk(this);
             return list.ToArray();
         }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = tr; t != null; t = t.parent)
-            {
-                T c = t.go.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
-        }
 
-        /// <summary>Calls the method by name (private too, 0 or 1 argument) on every MonoBehaviour of this object.</summary>
-        public void SendMessage(string methodName, object value = null)
+        public void SendMessage(string methodName, object value)
         {
             bool any = false;
             foreach (MonoBehaviour m in comps.OfType<MonoBehaviour>().ToArray())
@@ -139,14 +126,16 @@ namespace UnityEngine
         public string tag { get => go.tag; set => go.tag = value; }
         internal override string GetName() => go != null ? go.name : base.GetName();
         internal override void SetName(string value) { if (go != null) go.name = value; else base.SetName(value); }
-        public bool CompareTag(string t) => go.tag == t;
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = go.tr; t != null; t = t.parent)
+            {
+                T c = t.go.GetComponent<T>();
+                if (c != null) return c;
+            }
+            return default;
+        }
     }
 
     public class Behaviour : Component

@@ -1,5 +1,4 @@
-// A plain stand-in for the Unity engine: JSON of an object's public fields, and files loaded by name
-// from the Resources folder beside the game.
+// A plain stand-in for the Unity engine: JSON of an object's fields, and files loaded from the Resources folder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,11 +9,9 @@ namespace UnityEngine
     public static class JsonUtility
     {
         static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
-        static readonly JsonSerializerOptions pretty = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
 
-        public static string ToJson(object obj, bool prettyPrint = false) => JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : options);
+        public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
 
-        /// <summary>Also fills classes that only have a constructor with parameters (they bind to the fields by name, any case).</summary>
         public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
     }
 
@@ -22,11 +19,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
-        /// <summary>
-        /// Finds the file Resources/path.* beside the game; null when there is none. A TextAsset gets
-        /// the file's text, any other type a blank instance named after the last part of the path.
-        /// The same path and type give the same object each time.
-        /// </summary>
+        // A TextAsset gets the file's text, other types a blank instance; the same path and type give the same object.
         public static T Load<T>(string path) where T : Object
         {
             string key = typeof(T).FullName + ":" + path;

@@ -38,8 +38,6 @@ namespace UnityEngine
             routines.Clear();
         }
 
-        public static void print(object message) => Console.WriteLine(message);
-
         internal void Call(string message) => Messages.Send(this, message);
 
         internal void Activate()
@@ -62,9 +60,7 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -102,7 +98,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -114,7 +110,6 @@ namespace UnityEngine
         const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         static readonly Dictionary<(Type, string, int), MethodInfo> cache = new Dictionary<(Type, string, int), MethodInfo>();
 
-        /// <summary>The most derived method of that name with the given parameter count (-1: 1 if any, else 0).</summary>
         static MethodInfo Lookup(Type type, string name, int count)
         {
             if (cache.TryGetValue((type, name, count), out MethodInfo found)) return found;

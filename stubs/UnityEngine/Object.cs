@@ -15,20 +15,17 @@ namespace UnityEngine
         public string name { get => GetName(); set => SetName(value); }
         internal virtual string GetName() => ownName;
         internal virtual void SetName(string value) => ownName = value;
-        public int GetInstanceID() => id;
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         internal static bool Dead(Object o) => (object)o == null || o.destroyed;
         public static bool operator ==(Object a, Object b) => Dead(a) ? Dead(b) : !Dead(b) && ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !Dead(o);
         public override bool Equals(object o) => o is Object u ? this == u : o == null && destroyed;
         public override int GetHashCode() => id;
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, null, null);
+        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)Cloner.Clone(original, position, rotation, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, null, null, parent);
+            (T)Cloner.Clone(original, position, rotation);
 
         internal Object ShallowCopy()
         {
@@ -51,7 +48,6 @@ namespace UnityEngine
             go.dontDestroy = true;
         }
 
-        /// <summary>Components (or GameObjects) of that type on active objects, as an array of that element type.</summary>
         public static Object[] FindObjectsOfType(Type type)
         {
             List<Object> found = new List<Object>();

@@ -7,31 +7,25 @@ namespace UnityEngine
     public struct LayerMask
     {
         int mask;
-        public int value { get => mask; set => mask = value; }
         public static implicit operator int(LayerMask m) => m.mask;
         public static implicit operator LayerMask(int v) => new LayerMask { mask = v };
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "Platforms", "Player1", "Player2" };
         public static int NameToLayer(string layerName) => Array.IndexOf(names, layerName);
-        public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] ?? "" : "";
     }
 
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+    public enum RigidbodyType2D { Dynamic, Kinematic }
 
     public sealed class Rigidbody2D : Component
     {
         public Vector2 velocity { get; set; }
         public RigidbodyType2D bodyType { get; set; }
         public float gravityScale { get; set; } = 1f;
-        public bool simulated { get; set; } = true;
-        public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-        public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
         internal Rigidbody2D() { }
     }
 
     public class Collider2D : Behaviour
     {
         public bool isTrigger { get; set; }
-        public Vector2 offset { get; set; }
         protected internal Collider2D() { }
         internal virtual Vector2 LocalSize => Vector2.zero;
         public Bounds bounds
@@ -40,7 +34,7 @@ namespace UnityEngine
             {
                 Vector3 s = transform.lossyScale;
                 Vector2 size = LocalSize;
-                return new Bounds(transform.TransformPoint(offset), new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0));
+                return new Bounds(transform.position, new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0));
             }
         }
         public Rigidbody2D attachedRigidbody
@@ -68,9 +62,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform => collider != null ? collider.transform : null;
         public static implicit operator bool(RaycastHit2D h) => h.collider != null;
     }
 
@@ -78,18 +69,16 @@ namespace UnityEngine
     {
         public bool useTriggers, useLayerMask;
         public LayerMask layerMask;
-        public void SetLayerMask(LayerMask mask) { layerMask = mask; useLayerMask = true; }
     }
 
     public static class Physics2D
     {
-        public const int DefaultRaycastLayers = ~4;
-        public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
+        static readonly Vector2 gravity = new Vector2(0, -9.81f);
         static List<(Collider2D, Collider2D)> touching = new List<(Collider2D, Collider2D)>();
 
         static bool OnMask(Collider2D c, int mask) => (mask & (1 << c.go.layer)) != 0;
 
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             Vector2 d = direction.normalized;
             RaycastHit2D best = default;
@@ -102,7 +91,7 @@ namespace UnityEngine
                 float tn = Math.Max(Math.Max(n1, n2), 0f), tf = Math.Min(f1, f2);
                 if (tn > tf || tn > distance || tn >= bestT) continue;
                 bestT = tn;
-                best = new RaycastHit2D { collider = c, point = origin + d * tn, distance = tn };
+                best = new RaycastHit2D { collider = c };
             }
             return best;
         }
@@ -115,7 +104,7 @@ namespace UnityEngine
             return true;
         }
 
-        public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers) =>
+        public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask) =>
             Raycast(start, end - start, (end - start).magnitude, layerMask);
 
         public static int OverlapArea(Vector2 pointA, Vector2 pointB, ContactFilter2D contactFilter, Collider2D[] results)
@@ -133,15 +122,14 @@ namespace UnityEngine
 
         static bool Overlap(Bounds a, Bounds b) => a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y;
 
-        internal static void Reset() { touching.Clear(); gravity = new Vector2(0, -9.81f); }
+        internal static void Reset() { touching.Clear(); }
 
-        /// <summary>Moves bodies, lands dynamic boxes on solid colliders, then sends trigger messages.</summary>
         internal static void Simulate(float dt)
         {
             List<(Collider2D c, Bounds b, Rigidbody2D rb)> solid = null;
             foreach (Rigidbody2D rb in World.bodies.ToArray())
             {
-                if (rb.destroyed || !rb.simulated || !rb.go.activeInHierarchy || rb.bodyType == RigidbodyType2D.Static) continue;
+                if (rb.destroyed || !rb.go.activeInHierarchy) continue;
                 if (rb.bodyType == RigidbodyType2D.Dynamic) rb.velocity += gravity * rb.gravityScale * dt;
                 Vector2 step = rb.velocity * dt;
                 if (step == Vector2.zero) continue;

@@ -1,5 +1,4 @@
-// A plain stand-in for the Unity engine: the save folder and small key-value prefs kept in a text
-// file there.
+// A plain stand-in for the Unity engine: the save folder and small key-value prefs kept in a text file there.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -22,10 +21,7 @@ namespace UnityEngine
         public static void OpenURL(string url) { Console.WriteLine("OpenURL " + url); }
     }
 
-    /// <summary>
-    /// Every Set rewrites persistentDataPath/PlayerPrefs.txt (one "key TAB int|float TAB value" a
-    /// line). The file is read on first use and again whenever persistentDataPath changes.
-    /// </summary>
+    // Reread whenever persistentDataPath changes (each test has its own).
     public static class PlayerPrefs
     {
         static Dictionary<string, object> prefs;

@@ -1,17 +1,13 @@
-// A plain stand-in for the Unity engine: renderers and cameras hold what would be drawn; nothing
-// is drawn.
+// A plain stand-in for the Unity engine: renderers and cameras hold what would be drawn; nothing is drawn.
 namespace UnityEngine
 {
     public class Renderer : Component
     {
         [SerializeField] Material shared = new Material { name = "Default Material" };
 
-        public bool enabled = true;
-
-        /// <summary>The material as set, shared with whoever else holds it.</summary>
         public Material sharedMaterial { get => shared; set => shared = value; }
 
-        /// <summary>This renderer's own copy: the first read after a set copies the material, so changing it changes no one else.</summary>
+        // The first read after a set copies the material, so changing it changes no one else.
         public Material material
         {
             get
@@ -33,7 +29,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        /// <summary>The first enabled camera on an active GameObject tagged "MainCamera", or null.</summary>
         public static Camera main
         {
             get

@@ -1,33 +1,24 @@
 // A plain stand-in for the Unity engine: scene loading over a fixed build list; the host composes each scene on sceneLoaded.
 using System;
 using System.Collections.Generic;
-using UnityEngine.Events;
-
-namespace UnityEngine.Events
-{
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-}
 
 namespace UnityEngine
 {
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal int scene;
         public bool allowSceneActivation { get; set; } = true;
-        public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0.9f;
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         public int buildIndex { get; internal set; }
         public string name => buildIndex >= 0 && buildIndex < SceneManager.names.Length ? SceneManager.names[buildIndex] : "";
-        public bool IsValid() => buildIndex >= 0;
     }
 
     public static class SceneManager
@@ -36,13 +27,11 @@ namespace UnityEngine.SceneManagement
         static readonly List<AsyncOperation> pending = new List<AsyncOperation>();
         static Scene active = new Scene { buildIndex = -1 };
 
-        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static int sceneCountInBuildSettings => names.Length;
+        public static event Action<Scene, LoadSceneMode> sceneLoaded;
         public static Scene GetActiveScene() => active;
 
-        public static void LoadScene(string sceneName) => LoadSceneAsync(sceneName);
+        public static void LoadScene(string sceneName) => LoadSceneAsync(Array.IndexOf(names, sceneName));
         public static void LoadScene(int sceneBuildIndex) => LoadSceneAsync(sceneBuildIndex);
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(Array.IndexOf(names, sceneName));
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
         {
             if (sceneBuildIndex < 0 || sceneBuildIndex >= names.Length)
@@ -55,7 +44,6 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        /// <summary>End of frame: loads whose activation is allowed happen now, in request order.</summary>
         internal static void Flush()
         {
             while (pending.Count > 0 && pending[0].allowSceneActivation)
@@ -66,8 +54,7 @@ namespace UnityEngine.SceneManagement
                     if (!g.destroyed && g.transform.parent == null && !g.dontDestroy) World.DestroyNow(g);
                 World.Compact();
                 active = new Scene { buildIndex = op.scene };
-                op.isDone = true;
-                sceneLoaded?.Invoke(active, LoadSceneMode.Single);
+                    sceneLoaded?.Invoke(active, LoadSceneMode.Single);
             }
         }
 

@@ -1,7 +1,5 @@
-// A plain stand-in for the Unity engine: tilemaps hold no tiles; their renderer only has a material.
+// A plain stand-in for the Unity engine: a tilemap renderer only has a material.
 namespace UnityEngine.Tilemaps
 {
-    public class Tilemap : Behaviour { }
-
     public class TilemapRenderer : Renderer { }
 }

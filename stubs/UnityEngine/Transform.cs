@@ -1,10 +1,9 @@
 // A plain stand-in for the Unity engine: Transform (world pose composed through parents) and RectTransform.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform par;
         internal readonly List<Transform> children = new List<Transform>();
@@ -40,17 +39,12 @@ namespace UnityEngine
             set => localRotation = par == null ? value : Quaternion.Inverse(par.rotation) * value;
         }
         public Vector3 lossyScale => par == null ? localScale : Vector3.Scale(par.lossyScale, localScale);
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
         public Vector3 forward => rotation * Vector3.forward;
 
         public Transform parent { get => par; set => SetParent(value, true); }
-        public Transform root { get { Transform t = this; while (t.par != null) t = t.par; return t; } }
         public void SetParent(Transform p) => SetParent(p, true);
 
-        /// <summary>Reparents; with worldPositionStays the world pose is kept. Activation follows the new parent.</summary>
+        // Activation follows the new parent.
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == par) return;
@@ -72,8 +66,6 @@ namespace UnityEngine
             if (wasActive != nowActive) { if (nowActive) World.Activate(go); else World.Deactivate(go); }
         }
 
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public Transform Find(string n)
         {
             Transform t = this;
@@ -84,11 +76,8 @@ namespace UnityEngine
             }
             return t;
         }
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
-        public void LookAt(Transform target) => LookAt(target.position);
-        public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position, Vector3.up);
-        public void Translate(Vector3 translation) => position += translation;
+        public void LookAt(Transform target) => rotation = Quaternion.LookRotation(target.position - position, Vector3.up);
 
         internal virtual void TakeOver(Transform old)
         {
@@ -103,7 +92,6 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
         internal RectTransform() { }
     }
 }

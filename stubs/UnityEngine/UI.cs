@@ -1,5 +1,4 @@
-// A plain stand-in for the Unity engine: UI components hold what the screen would show; a Text
-// prints each new text to the console, as that is what the player reads.
+// A plain stand-in for the Unity engine: UI components hold what the screen would show; a Text prints each new text.
 using System;
 
 namespace UnityEngine.UI
@@ -9,25 +8,18 @@ namespace UnityEngine.UI
         public Color color = Color.white;
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         [SerializeField] float fill = 1f;
 
         public Sprite sprite;
-        /// <summary>Kept within 0..1.</summary>
         public float fillAmount { get => fill; set => fill = Mathf.Clamp(value, 0f, 1f); }
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
-        /// <summary>Set false to stop printing (not in Unity).</summary>
-        public static bool Print = true;
-
         [SerializeField] string current = "";
 
-        /// <summary>A change prints "Text &lt;GameObject name&gt;: &lt;text&gt;".</summary>
         public string text
         {
             get => current;
@@ -35,25 +27,23 @@ namespace UnityEngine.UI
             {
                 if (value == current) return;
                 current = value;
-                if (Print) Console.WriteLine("Text " + gameObject.name + ": " + value);
+                Console.WriteLine("Text " + gameObject.name + ": " + value);
             }
         }
     }
 
-    public class Selectable : MonoBehaviour
+    public class Button : MonoBehaviour
     {
         public bool interactable = true;
     }
 
-    public class Button : Selectable { }
-
-    public class Toggle : Selectable
+    public class Toggle : MonoBehaviour
     {
         public bool isOn;
     }
 
     /// <summary>No range: the value is kept as set (the game's sliders run 0..10).</summary>
-    public class Slider : Selectable
+    public class Slider : MonoBehaviour
     {
         public float value;
     }
