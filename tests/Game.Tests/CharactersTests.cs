@@ -58,6 +58,26 @@ public class CharactersTests
     static float Vy(GameObject p) => p.GetComponent<Rigidbody2D>().velocity.y;
     static int Count(string name) => Object.FindObjectsOfType<GameObject>().Count(g => g.name == name + "(Clone)");
     static GameObject Find(string name) => Object.FindObjectsOfType<GameObject>().First(g => g.name == name + "(Clone)");
+    /// <summary>After a step, B sets "Attack" on each of triggered, the clip event on clipTarget, and a step later the enemy has lost damage HP (0: some).</summary>
+    internal static void AttackHits(AI enemy, GameObject clipTarget, string clipEvent, int damage, params GameObject[] triggered)
+    {
+        TestKit.Step();
+        int hp = enemy.CurrentHP;
+        Press("B");
+        Assert.True(triggered.All(t => Trig(t, "Attack")));
+        TestKit.Call(clipTarget, clipEvent);
+        TestKit.Step();
+        if (damage > 0) Assert.Equal(hp - damage, enemy.CurrentHP);
+        else Assert.True(enemy.CurrentHP < hp);
+    }
+    /// <summary>Full MP, then C: 100 MP spent and the spell trigger set on the player and its stand.</summary>
+    static void Cast(GameObject p, GameObject st, string trigger)
+    {
+        p.GetComponent<PlayerMP>().UpdataMP(200);
+        Press("C");
+        Spent(p);
+        Assert.True(Trig(p, trigger) && Trig(st, trigger));
+    }
 
     [Fact]
     public void Jotaro_star_platinum_hits_and_the_air_spell_stops_time_for_5s()
@@ -65,13 +85,7 @@ public class CharactersTests
         GameObject p = Spawn(0, 0, "jotSkillUnlocked7");
         GameObject st = Stand(p);
         AI e = Enemy(p, 2.5f);
-        TestKit.Step();
-        int hp = e.CurrentHP;
-        Press("B");
-        Assert.True(Trig(p, "Attack") && Trig(st, "Attack"));
-        TestKit.Call(st, "AnimAttackClear");
-        TestKit.Step();
-        Assert.True(e.CurrentHP < hp);
+        AttackHits(e, st, "AnimAttackClear", 0, p, st);
 
         TestKit.Seconds(0.4f);
         AirJump();
@@ -113,10 +127,7 @@ public class CharactersTests
         Assert.Equal(984, e.CurrentHP);
 
         TestKit.Seconds(1.5f);
-        p.GetComponent<PlayerMP>().UpdataMP(200);
-        Press("C");
-        Spent(p);
-        Assert.True(Trig(p, "Spell1") && Trig(st, "Spell1"));
+        Cast(p, st, "Spell1");
         Spell(p, true);
         TestKit.Call(st, "AnimSpell1");
         TestKit.Seconds(2);
@@ -130,13 +141,7 @@ public class CharactersTests
         GameObject p = Spawn(2, 0, "polSkillUnlocked5");
         GameObject st = Stand(p);
         AI e = Enemy(p, 2.5f);
-        TestKit.Step();
-        int hp = e.CurrentHP;
-        Press("B");
-        Assert.True(Trig(st, "Attack"));
-        TestKit.Call(st, "AnimAttack");
-        TestKit.Step();
-        Assert.Equal(hp - 8, e.CurrentHP);
+        AttackHits(e, st, "AnimAttack", 8, st);
 
         TestKit.Seconds(0.4f);
         AirJump();
@@ -148,10 +153,7 @@ public class CharactersTests
 
         TestKit.Seconds(1.5f);
         e.transform.position += new Vector3(0, 10);
-        p.GetComponent<PlayerMP>().UpdataMP(200);
-        Press("C");
-        Spent(p);
-        Assert.True(Trig(p, "Spell") && Trig(st, "Spell"));
+        Cast(p, st, "Spell");
         Spell(p, true);
         TestKit.Call(p, "AnimSpell");
         Spell(p, false);
@@ -168,13 +170,7 @@ public class CharactersTests
         GameObject p = Spawn(3, 0, "avdSkillUnlocked3");
         GameObject st = Stand(p);
         AI e = Enemy(p, 2.5f);
-        TestKit.Step();
-        int hp = e.CurrentHP;
-        Press("B");
-        Assert.True(Trig(st, "Attack"));
-        TestKit.Call(st, "AnimClearIgnoreList");
-        TestKit.Step();
-        Assert.Equal(hp - 10, e.CurrentHP);
+        AttackHits(e, st, "AnimClearIgnoreList", 10, st);
 
         e.transform.position += new Vector3(5, 0);
         TestKit.Seconds(0.4f);
@@ -183,7 +179,7 @@ public class CharactersTests
         TestKit.Call(st, "AnimJumpJump");
         FireCandle c = Object.FindObjectsOfType<FireCandle>().Single();
         float x = c.transform.position.x;
-        hp = e.CurrentHP;
+        int hp = e.CurrentHP;
         for (int i = 0; i < 180 && e.CurrentHP == hp; i++)
         {
             TestKit.Step();
@@ -198,10 +194,7 @@ public class CharactersTests
         TestKit.Seconds(1.5f);
         e.transform.position = p.transform.position + new Vector3(6, 0);
         hp = e.CurrentHP;
-        p.GetComponent<PlayerMP>().UpdataMP(200);
-        Press("C");
-        Spent(p);
-        Assert.True(Trig(p, "Spell") && Trig(st, "Spell"));
+        Cast(p, st, "Spell");
         Spell(p, true);
         TestKit.Call(st, "AnimSpellShoot");
         Spell(p, false);
@@ -262,13 +255,7 @@ public class CharactersTests
         GameObject p = Spawn(6, 0, "jlnSkillUnlocked5");
         GameObject st = Stand(p);
         AI e = Enemy(p, 2.5f);
-        TestKit.Step();
-        int hp = e.CurrentHP;
-        Press("B");
-        Assert.True(Trig(st, "Attack"));
-        TestKit.Call(st, "AnimClearIgnoreList");
-        TestKit.Step();
-        Assert.True(e.CurrentHP < hp);
+        AttackHits(e, st, "AnimClearIgnoreList", 0, st);
 
         TestKit.Seconds(0.4f);
         AirJump();
@@ -276,10 +263,7 @@ public class CharactersTests
         Assert.Equal(p.transform.position.x, Find("JumpWeb").transform.position.x);
         Up("A");
 
-        p.GetComponent<PlayerMP>().UpdataMP(200);
-        Press("C");
-        Spent(p);
-        Assert.True(Trig(p, "Spell") && Trig(st, "Spell"));
+        Cast(p, st, "Spell");
         Assert.True(Get<float>(Camera.main.GetComponent<CameraController>(), "shakeTime") > 0);
     }
 
@@ -319,13 +303,7 @@ public class CharactersTests
     {
         GameObject p = Spawn(character, stage);
         AI e = Enemy(p, 1.5f);
-        TestKit.Step();
-        int hp = e.CurrentHP;
-        Press("B");
-        Assert.True(Trig(p, "Attack"));
-        TestKit.Call(p, "AnimClearIgnoreList");
-        TestKit.Step();
-        Assert.Equal(hp - 10, e.CurrentHP);
+        AttackHits(e, p, "AnimClearIgnoreList", 10, p);
         TestKit.Seconds(0.4f);
         AirJump();
         Assert.True(Trig(p, "JumpJump") && Vy(p) == 10);

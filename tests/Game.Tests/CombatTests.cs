@@ -150,12 +150,7 @@ public class CombatTests
         part.body = body;
         part.armor = 3;
         go.SetActive(true);
-        TestKit.Step();
-        int hp = body.CurrentHP;
-        Press("B");
-        TestKit.Call(p, "AnimClearIgnoreList");
-        TestKit.Step();
-        Assert.Equal(hp - 7, body.CurrentHP);
+        AttackHits(body, p, "AnimClearIgnoreList", 7);
         Assert.Equal(50, part.CurrentHP);
     }
 
