@@ -82,8 +82,17 @@ public static class Compose
     /// <summary>A prefab: an active GameObject parked under one inactive root, so it gets no lifecycle and clones come out active.</summary>
     public static GameObject Prefab(string name)
     {
-        if (prefabRoot == null) prefabRoot = Make("Prefabs");
-        return Child(prefabRoot, name);
+        return Child(PrefabRoot.gameObject, name);
+    }
+
+    /// <summary>The scene's one inactive root that holds the prefabs.</summary>
+    public static Transform PrefabRoot
+    {
+        get
+        {
+            if (prefabRoot == null) prefabRoot = Make("Prefabs");
+            return prefabRoot.transform;
+        }
     }
 
     public static T[] Named<T>(params string[] names) where T : UnityEngine.Object, new()

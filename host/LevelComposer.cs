@@ -13,7 +13,7 @@ public static class LevelComposer
         GameObject control = Make("Control");
         control.AddComponent<InputManager>();
 
-        Transform prefabs = Make("Prefabs").transform; // stays inactive: prefabs are never live
+        Transform prefabs = PrefabRoot;
         Sprite[] digits = Blank<Sprite>("Digit", 10);
 
         GameObject cam = Make("Main Camera", null, "MainCamera");

@@ -80,10 +80,10 @@ public class CombatTests
         d.GetComponent<DamagerStun>().SetDur(2);
         Set(d, "damagerCatch", go.AddComponent<DamagerCatch>());
         Set(d, "damagerBuff", go.AddComponent<DamagerBuff>());
-        Set(d.GetComponent<DamagerBuff>(), "buffGo", PlayerPrefabs.Effect(Make("Prefabs").transform, "Grab"));
+        Set(d.GetComponent<DamagerBuff>(), "buffGo", PlayerPrefabs.Effect(PrefabRoot, "Grab"));
         GameObject fx = Child(go, "HitEffect");
         Set(d, "damagerHitEffect", fx.AddComponent<DamagerHitEffect>());
-        Set(fx.GetComponent<GunnerPosition>(), "prefab", PlayerPrefabs.Effect(Make("Prefabs").transform, "Spark"));
+        Set(fx.GetComponent<GunnerPosition>(), "prefab", PlayerPrefabs.Effect(PrefabRoot, "Spark"));
         Set(fx.GetComponent<DamagerHitEffect>(), "gunnerDamagerHitEffect", fx.GetComponent<GunnerPosition>());
         Set(d, "damagerKnockback", go.AddComponent<DamagerKnockback>());
         Set(d.GetComponent<DamagerKnockback>(), "dur", 0.5f);
