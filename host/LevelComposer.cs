@@ -112,13 +112,16 @@ public static class LevelComposer
             go.SetActive(true);
     }
 
-    /// <summary>A map section: ground on "Platforms" with its top at y = 0 from x = -10 to 60, a CheckPoint at x = 5, the victory box at x = 20.</summary>
+    /// <summary>
+    /// A map section: ground on "Platforms" with its top at y = 0 from x = -10 to 60, split round a pit from x = -9 to -3,
+    /// a CheckPoint at x = 5, the victory box at x = 20.
+    /// </summary>
     static GameObject Section(Transform prefabs, int id, bool miniGame)
     {
         GameObject s = Make("Section" + id, prefabs);
-        GameObject ground = Child(s, "Ground", new Vector2(25, -0.5f));
-        ground.layer = 8;
-        ground.AddComponent<BoxCollider2D>().size = new Vector2(70, 1);
+        Ground(s, "GroundLeft", -9.5f, 1);
+        Ground(s, "Ground", 28.5f, 63);
+        Pit(s);
         GameObject cp = Trigger(s.transform, "CheckPoint", new Vector2(5, 1), new Vector2(1, 2));
         CheckPoint checkPoint = cp.AddComponent<CheckPoint>();
         checkPoint.checkPointID = 1;
@@ -134,6 +137,27 @@ public static class LevelComposer
         }
         s.SetActive(true);
         return s;
+    }
+
+    static void Ground(GameObject section, string name, float x, float width)
+    {
+        GameObject ground = Child(section, name, new Vector2(x, -0.5f));
+        ground.layer = 8;
+        ground.AddComponent<BoxCollider2D>().size = new Vector2(width, 1);
+    }
+
+    /// <summary>A pit 6 wide at x = -6, as Abysm reads it: the start point a fall carries the player back to is on the ground right of it.</summary>
+    static void Pit(GameObject section)
+    {
+        GameObject pit = Trigger(section.transform, "Abysm", new Vector2(-6, -3), new Vector2(6, 2));
+        Abysm abysm = pit.AddComponent<Abysm>();
+        Set(abysm, "startPoint", Child(pit, "StartPoint", new Vector2(4, 3.8f)).transform);
+        Set(abysm, "center", pit.GetComponent<BoxCollider2D>());
+        Set(abysm, "left", Child(pit, "Left").transform);
+        Set(abysm, "right", Child(pit, "Right").transform);
+        GameObject bottom = Child(pit, "Bottom", new Vector2(0, -1));
+        bottom.layer = 8;
+        Set(abysm, "bottom", bottom.AddComponent<BoxCollider2D>());
     }
 
     /// <summary>A trigger box under an inactive parent (a section or the prefab root).</summary>

@@ -15,7 +15,7 @@ slider <GameObject> <value>          sets a Slider's value and runs its onValueC
 toggle <GameObject> <0|1>            sets a Toggle's isOn and runs its onValueChanged
 key <Horizontal|Vertical|A|B|C|D> <-1|0|1>  holds (1, or -1 on an axis) or releases (0) an input
 wait <frames>                        runs that many frames at 60 Hz
-show <GameObject>                    prints what it shows: active, text, sprite, value, audio clip, set triggers
+show <GameObject>                    prints what it shows: active, position, text, sprite, value, audio clip, set triggers
 prefs <key>                          prints a PlayerPrefs value
 help                                 this text
 quit                                 ends";
@@ -108,7 +108,7 @@ quit                                 ends";
             else if (c is Slider slider) s += " value=" + slider.value;
             else if (c is Toggle toggle) s += " isOn=" + toggle.isOn;
             else if (c is Button button) s += " interactable=" + button.interactable;
-            else if (c is RectTransform rt) s += " position=" + rt.position;
+            else if (c is Transform tr) s += " position=" + tr.position;
             else if (c is AudioSource a) s += " clip=" + (a.clip == null ? "none" : a.clip.name) + " volume=" + a.volume;
             else if (c is Radar radar) s += " vertices=" + string.Join(" ", Compose.Get<Vector2[]>(radar, "vertices"));
             else if (c is Animator anim)

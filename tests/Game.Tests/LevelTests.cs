@@ -190,10 +190,12 @@ public class LevelTests
     [Fact]
     public void LosingPlaysTheLoseBgmAndTheLoseUiRestartsOrLeaves()
     {
-        GameObject p = TestKit.Level();
-        p.GetComponent<PlayerControl>().UpdataHPdeath();
+        GameObject p = TestKit.Level(4);
+        WalkTo(p, 6);
+        WalkTo(p, -7); // Dio falls into the section's pit: no carry for him
+        Assert.Equal(0, p.GetComponent<PlayerControl>().CurrentHP);
         LevelManager level = Singleton<LevelManager>.Instance;
-        Assert.Equal("lose0", Bgm.clip.name);
+        Assert.Equal("lose4", Bgm.clip.name);
         Assert.True(level.levelCanvas.GetBool("Lose"));
         Assert.True(level.animLoseUI.GetBool("on"));
         Assert.False(Get<bool>(Timer, "timing"));
@@ -204,7 +206,9 @@ public class LevelTests
         Assert.True(level == null);
         Assert.Equal(("Level", 1f), (SceneManager.GetActiveScene().name, Time.timeScale));
         TestKit.Seconds(1.1f);
-        Assert.Equal(200, GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerControl>().CurrentHP);
+        p = GameObject.FindGameObjectWithTag("Player");
+        Assert.Equal(200, p.GetComponent<PlayerControl>().CurrentHP);
+        Assert.Equal(5f, p.transform.position.x);
 
         Time.timeScale = 0;
         TestKit.Call(Find("Menu"), "MainMenu");

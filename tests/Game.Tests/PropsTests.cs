@@ -430,28 +430,13 @@ public class PropsTests
         Assert.Equal(8, SE(se));
     }
 
-    /// <summary>A pit 6 wide at (30, -3), its start point at (25, 0.8) on the ground.</summary>
-    static Abysm Pit()
-    {
-        GameObject go = Box("Abysm", new Vector2(30, -3), new Vector2(6, 2));
-        Abysm a = go.AddComponent<Abysm>();
-        Set(a, "startPoint", Child(go, "Start", new Vector2(-5, 3.8f)).transform);
-        Set(a, "center", go.GetComponent<BoxCollider2D>());
-        Set(a, "left", Child(go, "Left").transform);
-        Set(a, "right", Child(go, "Right").transform);
-        Set(a, "bottom", Child(go, "Bottom", new Vector2(0, -1)).AddComponent<BoxCollider2D>());
-        On(go);
-        TestKit.Step();
-        return a;
-    }
-
     [Fact]
     public void Abysm_CarriesThePlayerBack_OneLifeEachTime_ThenKills()
     {
         Level();
-        Abysm pit = Pit();
-        Assert.Equal(26.5f, Get<Transform>(pit, "left").position.x);
-        Assert.Equal(33.5f, Get<Transform>(pit, "right").position.x);
+        Abysm pit = GameObject.FindObjectOfType<Abysm>(); // the section's pit, 6 wide at x = -6
+        Assert.Equal(-9.5f, Get<Transform>(pit, "left").position.x);
+        Assert.Equal(-2.5f, Get<Transform>(pit, "right").position.x);
         AbysmManager am = Singleton<AbysmManager>.Instance;
         Image timesUI = Get<Image>(am, "timesUI");
         Sprite[] style = Get<Sprite[]>(am, "Style");
@@ -459,26 +444,25 @@ public class PropsTests
         PlayerControl pc = player.GetComponent<PlayerControl>();
         for (int t = 3; t > 0; t--)
         {
-            player.transform.position = new Vector2(30, -3);
+            player.transform.position = new Vector2(-6, -3);
             TestKit.Step();
             Assert.Equal(t - 1, am.GetAbysmTimes());
             Assert.Same(style[t], timesUI.sprite);
             Assert.True(Fired(car, "iggy"));
             Assert.False(Get<bool>(pc, "control"));
             TestKit.Seconds(1.5f);
-            Assert.Equal(new Vector2(25, 0.8f), P);
+            Assert.Equal(new Vector2(-2, 0.8f), P);
             Assert.Same(style[t - 1], timesUI.sprite);
             Assert.True(Fired(car, "none"));
             Assert.True(Get<bool>(pc, "control"));
             Assert.Equal(200, pc.CurrentHP);
         }
-        player.transform.position = new Vector2(30, -3);
+        player.transform.position = new Vector2(-6, -3);
         TestKit.Step();
         Assert.Equal(0, pc.CurrentHP);
 
         Level(4); // Dio: a pit of type 0 does not carry him
-        Pit();
-        player.transform.position = new Vector2(30, -3);
+        player.transform.position = new Vector2(-6, -3);
         TestKit.Step();
         Assert.Equal(0, player.GetComponent<PlayerControl>().CurrentHP);
         Assert.Equal(3, Singleton<AbysmManager>.Instance.GetAbysmTimes());
@@ -514,7 +498,7 @@ public class PropsTests
         UnityEngine.Object.Destroy(player);
         TestKit.Step();
         GameObject go = Make(typeof(T).Name, null, "Player", 9);
-        go.transform.position = new Vector2(-9, 0.8f);
+        go.transform.position = new Vector2(0, 0.8f);
         go.AddComponent<Rigidbody2D>().gravityScale = 5;
         go.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 1.6f);
         go.AddComponent<Animator>();
