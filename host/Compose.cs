@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>What a Unity scene or prefab file would hold, done in code.</summary>
 public static class Compose
@@ -10,6 +11,7 @@ public static class Compose
     static readonly List<GameObject> made = new List<GameObject>();
     static readonly Dictionary<Component, (GameObject target, string method, object arg)> listeners =
         new Dictionary<Component, (GameObject, string, object)>();
+    static readonly Dictionary<Button, GameObject> covers = new Dictionary<Button, GameObject>();
     static GameObject prefabRoot;
 
     public static GameObject Make(string name, Transform parent = null, string tag = null, int layer = 0)
@@ -121,10 +123,35 @@ public static class Compose
         if (listeners.TryGetValue(ui, out var l)) l.target.SendMessage(l.method, l.arg);
     }
 
+    /// <summary>What a Button's OnClick holds, with the image in front of it that takes its clicks while shown (a lock).</summary>
+    public static void OnClick(Button button, GameObject target, string method, object arg, GameObject cover = null)
+    {
+        listeners[button] = (target, method, arg);
+        if (cover != null) covers[button] = cover;
+    }
+
+    /// <summary>
+    /// A click: through the scene's button that makes this call, where there is one. Returns why that button
+    /// took no click (not active, not interactable, under an active lock), or null once the call is made.
+    /// </summary>
+    public static string Click(GameObject target, string method, object arg)
+    {
+        foreach (var l in listeners)
+        {
+            if (!(l.Key is Button b) || l.Value.target != target || l.Value.method != method || !Equals(l.Value.arg, arg)) continue;
+            if (!b.gameObject.activeInHierarchy) return b.name + " is not active";
+            if (!b.interactable) return b.name + " is not interactable";
+            if (covers.TryGetValue(b, out GameObject cover) && cover.activeInHierarchy) return b.name + " is under " + cover.name;
+        }
+        target.SendMessage(method, arg);
+        return null;
+    }
+
     /// <summary>Forgets destroyed objects (called at each scene load).</summary>
     public static void Prune()
     {
         made.RemoveAll(g => g == null);
         foreach (Component ui in new List<Component>(listeners.Keys)) if (ui == null) listeners.Remove(ui);
+        foreach (Button b in new List<Button>(covers.Keys)) if (b == null) covers.Remove(b);
     }
 }

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public static class Program
 {
     const string Usage =
-@"click <GameObject> <Method> [int]    a UI Button's OnClick: calls Method by name on the object
+@"click <GameObject> <Method> [int]    a UI Button's OnClick: calls Method by name on the object (refused where its button takes no click)
 event <GameObject> <Method> [number] an animation event: calls Method by name on the object
 state <GameObject> <Behaviour> <enter|exit>  what a state of its Animator does, e.g. state Dio(Clone) PlayerSpell enter
 slider <GameObject> <value>          sets a Slider's value and runs its onValueChanged
@@ -41,6 +41,9 @@ quit                                 ends";
         switch (w[0])
         {
             case "click":
+                string refused = Compose.Click(Find(w[1]), w[2], w.Length > 3 ? Number(w[3]) : null);
+                if (refused != null) Console.WriteLine("refused: " + refused);
+                break;
             case "event":
                 Find(w[1]).SendMessage(w[2], w.Length > 3 ? Number(w[3]) : null);
                 break;

@@ -99,7 +99,12 @@ public static class StageSelectComposer
         Set(ui, "imgT1s", Blank<Sprite>("profile", Chars));
         Set(ui, "btnUpgrade", Child(go, "BtnUpgrade"));
         // by unlock index (AchievementManager), not by character id
-        Set(ui, "lockChar", new[] { Image(go, "LockAvdol"), Image(go, "LockKakyoin"), Image(go, "LockPolnareff"), Image(go, "LockDio") });
+        Image[] locks = { Image(go, "LockAvdol"), Image(go, "LockKakyoin"), Image(go, "LockPolnareff"), Image(go, "LockDio") };
+        Set(ui, "lockChar", locks);
+        // one button per character id, its lock (if it has one) in front of it
+        int[] lockOf = { -1, 1, 2, 0, 3, -1, -1, -1 };
+        for (int id = 0; id < Chars; id++)
+            OnClick(Child(go, "BtnChar" + id).AddComponent<Button>(), go, "BtnChar", id, lockOf[id] < 0 ? null : locks[lockOf[id]].gameObject);
         return go;
     }
 
@@ -118,7 +123,9 @@ public static class StageSelectComposer
             Set(nodes[i], "bgCost", bgCost);
             Set(nodes[i], "nodeCost", Text(bgCost, "NodeCost" + i));
             Set(nodes[i], "nodeDescription", Text(n, "NodeDescription" + i));
-            Set(nodes[i], "purchase", Child(n, "Purchase" + i).AddComponent<Button>());
+            Button purchase = Child(n, "Purchase" + i).AddComponent<Button>();
+            OnClick(purchase, go, "BtnPurchase", i);
+            Set(nodes[i], "purchase", purchase);
             Set(nodes[i], "unlock", Child(n, "Unlock" + i));
         }
         Set(menu, "skillNodes", nodes);

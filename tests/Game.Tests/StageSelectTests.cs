@@ -139,6 +139,13 @@ public class StageSelectTests
         Assert.Equal("jotSkin1", C<Image>("ImgChar1").sprite.name);
         Assert.Equal(("jotIcon0", "jotIcon1"), (C<Image>("BtnSkin0").sprite.name, C<Image>("BtnSkin1").sprite.name));
         Assert.Equal(C<RectTransform>("BtnSkin1").position, C<RectTransform>("Checkmark").position);
+
+        // Polnareff is locked: his button is under its lock until the title's third tap hides the locks.
+        Assert.Equal("BtnChar2 is under LockPolnareff", Compose.Click(character, "BtnChar", 2));
+        Assert.Equal(0, PlayerPrefs.GetInt("characterID"));
+        for (int i = 0; i < 3; i++) Compose.Click(character, "BtnTitleUnlock", null);
+        Assert.Null(Compose.Click(character, "BtnChar", 2));
+        Assert.Equal(2, PlayerPrefs.GetInt("characterID"));
     }
 
     [Fact]
@@ -151,7 +158,8 @@ public class StageSelectTests
         Assert.Equal("3", C<Text>("NodeCost5").text);
         Assert.True(C<Button>("Purchase5").interactable);
 
-        TestKit.Call(Compose.Find("SkillMenu"), "BtnPurchase", 0);
+        GameObject menu = Compose.Find("SkillMenu");
+        Assert.Null(Compose.Click(menu, "BtnPurchase", 0));
         Assert.Equal(1, PlayerPrefs.GetInt("jotSkillUnlocked0"));
         Assert.Equal("2", C<Text>("SkillPoints").text);
         Assert.True(Compose.Find("Unlock0").activeSelf);
@@ -162,6 +170,13 @@ public class StageSelectTests
         Assert.False(C<Button>("Purchase5").interactable);
         Assert.True(Compose.Find("Purchase5").activeSelf);
         Assert.True(Compose.Find("BgCost5").activeSelf);
+        Assert.False(Compose.Find("Unlock5").activeSelf);
+
+        // The points don't cover slot 5: its button takes no click, and nothing changes.
+        Assert.Equal("Purchase5 is not interactable", Compose.Click(menu, "BtnPurchase", 5));
+        Assert.Equal(0, PlayerPrefs.GetInt("jotSkillUnlocked5"));
+        Assert.Equal("2", C<Text>("SkillPoints").text);
+        Assert.False(C<Button>("Purchase5").interactable);
         Assert.False(Compose.Find("Unlock5").activeSelf);
     }
 
