@@ -149,7 +149,8 @@ public static class BossKit
     }
 
     public static AudioClip[] Se(int n) { return Blank<AudioClip>("se", n); }
-    public static bool Won() { return Get<bool>(Singleton<LevelManager>.Instance, "stageCleared"); }
+    /// <summary>The stage is won: its result is saved (a fresh save holds 3600 there). A loss ends the run too, but saves nothing.</summary>
+    public static bool Won() { return ReadAllText.StageResults().stageResults[TempData.GetStageID()].ClearTime != 3600f; }
     public static bool Trig(Component c, string t) { return c.GetComponent<Animator>().GetBool(t); }
     public static string Bgm() { return Get<AudioSource>(SoundManager.Instance, "AudioSourceBGM").clip.name; }
 
