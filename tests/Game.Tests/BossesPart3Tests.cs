@@ -307,7 +307,7 @@ public class BossesPart3Tests
         Assert.True(Trig(b, "Roll"));
         Hit(b, 10);
         Assert.Equal(990, b.CurrentHP);
-        P.transform.position = new Vector2(20, 0.8f);
+        P.transform.position = new Vector2(16, 0.8f);
         Decide(b); // 2: jump at the player, dash 8, hop down
         Run(3);
         At(b, 24, 0.8f);
@@ -326,6 +326,7 @@ public class BossesPart3Tests
         At(Live("PolSpell")[0].transform, 28, 24);
         Anim(b, "AnimSpell_1");
         At(b, 28, 4);
+        Assert.False(Won());
 
         Hit(b, 490);
         At(b, 28, 0.8f);
@@ -1010,7 +1011,7 @@ public class BossesPart3Tests
         Run(1);
         At(d, 24, 15);
         d.CurrentHP = 340; // under 350: with the player right of the split, the attack from the left
-        P.transform.position = new Vector2(20, 0.8f);
+        P.transform.position = new Vector2(16, 0.8f);
         Decide(d);
         At(d, 0, 3);
         Assert.True(Trig(d, "Attack"));
@@ -1028,6 +1029,7 @@ public class BossesPart3Tests
         part.SetActive(true);
         Run(0.1f);
         Assert.Equal((334, 1), (d.CurrentHP, ap.CurrentHP));
+        Assert.False(Won());
 
         Hit(d, 334); // the crosses go, the body drifts 50 up
         Assert.True(!d.cross[0].activeSelf && Trig(d, "Death") && Won());
