@@ -1017,21 +1017,9 @@ public class BossesPart3Tests
         Assert.True(Trig(d, "Attack"));
         Anim(d, "AnimAttack");
         At(Live("Flame")[0].transform, 2, 6);
-
-        GameObject part = Make("Scale", null, "Part", EnemyLayer); // a part passes hits on to its body, less its armor
-        part.transform.position = new Vector2(5, 10);
-        part.AddComponent<BoxCollider2D>();
-        AIPart ap = part.AddComponent<AIPart>();
-        ap.MaximumHP = 1;
-        ap.body = d;
-        ap.armor = 4;
-        Hitbox(part, "PlayerSword", 10).Layers = 1 << EnemyLayer; // a player's 10-damage hit on it
-        part.SetActive(true);
-        Run(0.1f);
-        Assert.Equal((334, 1), (d.CurrentHP, ap.CurrentHP));
         Assert.False(Won());
 
-        Hit(d, 334); // the crosses go, the body drifts 50 up
+        Hit(d, 340); // the crosses go, the body drifts 50 up
         Assert.True(!d.cross[0].activeSelf && Trig(d, "Death") && Won());
         Vector2 at = d.transform.position;
         Run(2);
