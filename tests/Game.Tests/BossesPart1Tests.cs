@@ -177,6 +177,28 @@ public class BossesPart1Tests
     }
 
     [Fact]
+    public void AIAnubisPolnareff_beating_the_player_plays_its_victory_then_the_lose_screen()
+    {
+        AIAnubisPolnareff a = Boss<AIAnubisPolnareff>(10);
+        Set(a, "bossSE", Se(4));
+        Set(a, "sliderAnim", Make("HpSlider").AddComponent<Animator>());
+        Set(a, "damagerAttack1", Hitbox(a.gameObject, "Attack1", 12));
+        a.gameObject.SetActive(true);
+        VictoryOn(a);
+        Intro(a, player);
+
+        player.GetComponent<Unit>().CurrentHP = 12;  // the player walks into its strike with 12 HP left
+        player.transform.position = a.transform.position;
+        TestKit.Step();
+        LevelManager level = Singleton<LevelManager>.Instance;
+        Assert.True(PlayerHP() == 0 && Trig(a, "Victory") && Get<AudioSource>(SoundManager.Instance, "AudioSourceBoss").clip.name == "se1");
+        TestKit.Seconds(1.9f);
+        Assert.False(level.animLoseUI.GetBool("on"));
+        TestKit.Seconds(0.2f);
+        Assert.True(level.animLoseUI.GetBool("on") && Bgm() == "lose0" && !Won());
+    }
+
+    [Fact]
     public void AIAvdol()
     {
         AIAvdol a = Boss<AIAvdol>(10);
