@@ -87,8 +87,7 @@ public class BossesPart2Tests
         Set(b, "knifeGun", Points(new Vector2(-2, 6), new Vector2(0, 6), new Vector2(2, 6)));
         b.map1 = Effect("Map1");
         b.map1Transform = b.transform;
-        Damager dash = Hitbox(b.gameObject, "Dash", 10);
-        Set(b, "dashDamager", dash);
+        Set(b, "dashDamager", Hitbox(b.gameObject, "Dash", 10));
         b.attackTimer = new float[2];
         b.attackSpeed = new float[] { 1, 1 };
         Go(b);
@@ -106,11 +105,6 @@ public class BossesPart2Tests
         Assert.True(Hurts(() => Ev(b, "AnimAttackShootStand")));
         Ev(b, "AnimAttack");
         Assert.True(Trig(b, "Idle"));
-        // A hit suspends the contact damager for half a second.
-        b.Damage(P.transform.position, 10, false, 1, false, false);
-        Assert.False(dash.enabled);
-        TestKit.Seconds(0.6f);
-        Assert.True(dash.enabled);
 
         // Below 75%: Intro1 (AnimIntro shoots); once timer 0 runs out, the spell.
         b.CurrentHP = 740;

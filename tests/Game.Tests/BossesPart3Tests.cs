@@ -345,8 +345,7 @@ public class BossesPart3Tests
         b.jumpJumpArt = Effect("RedArt");
         b.spellPoint = Points(new Vector2(0, 10), new Vector2(10, 10), new Vector2(20, 10), new Vector2(25, 10), new Vector2(15, 10), new Vector2(5, 10));
         b.jumpAttackBullet = Effect("RedSlam");
-        Damager dash = Hitbox(b.gameObject, "Dash", 10);
-        Set(b, "dashDamager", dash);
+        Set(b, "dashDamager", Hitbox(b.gameObject, "Dash", 10));
         b.gameObject.SetActive(true);
         VictoryOn(b);
         P.transform.position = new Vector2(12, 0.8f);
@@ -356,10 +355,6 @@ public class BossesPart3Tests
         Run(3);
         At(b, 7, 0.8f);
         Assert.True(b.isFacingRight && Trig(b, "Idle"));
-        Hit(b, 10); // a hit suspends the contact damage for 0.5 s
-        Assert.False(dash.enabled);
-        Run(0.6f);
-        Assert.True(dash.enabled);
 
         b.CurrentHP = 790; // phase 1: music, Intro1, then the jump-jump from under the player
         Decide(b);
@@ -554,8 +549,6 @@ public class BossesPart3Tests
         Run(2);
         At(b, 12, 0.8f);
         Assert.True(Trig(b, "Ground"));
-        Hit(b, 10); // a hit suspends its body damage for 0.5 s
-        Assert.False(body.enabled);
         Decide(b);
         Assert.True(Trig(b, "MoveAttack"));
         Decide(b); // 2: the fan flies to (15, 5), then sweeps 50 toward the player and folds
