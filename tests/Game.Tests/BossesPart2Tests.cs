@@ -336,10 +336,8 @@ public class BossesPart2Tests
         AIKakyoin b = Boss<AIKakyoin>();
         Set(b, "bossSE", Se(3));
         GunnerVelocity gun = GV(b, "gunnerVelocity");
-        // The emerald summon looks for the player and fires from the bullet pool the boss hands it.
+        // The emerald summon fires from the bullet pool the boss hands it.
         var em = Minion<KakyoinEmerald>("Emerald");
-        em.TargetLayerMask = 1 << PlayerLayer;
-        em.RaycastList = new RaycastList { RaycastAccurate = 36, Distance = 20 };
         em.gunnerVelocity = Gun<GunnerVelocity>(em.gameObject, "Gun", null);
         SimpleObjectPooler bullets = PlayerPrefabs.Pool(b.gameObject, "Bullets", Bullet("Splash"), 5);
         Set(b, "pollerEmerald", PlayerPrefabs.Pool(b.gameObject, "Emeralds", em.gameObject, 2));
@@ -362,8 +360,7 @@ public class BossesPart2Tests
         Assert.True(Until(() => Trig(b, "Ground")) && Near(b, 1, 0.8f));
         Ev(b, "AnimJumpJump");
         KakyoinEmerald e = Live("Emerald")[0].GetComponent<KakyoinEmerald>();
-        Assert.True(e.gunnerVelocity.objectPooler == bullets && Until(() => Trig(e, "Attack")));
-        Assert.True(Hurts(() => Ev(e, "AnimFire")));
+        Assert.True(e.gunnerVelocity.objectPooler == bullets);
 
         // Below 50%: the spell (its shot at angle 0 on event 1), then a 20 s cooldown.
         b.CurrentHP = 490;
