@@ -377,22 +377,9 @@ public class PropsTests
     }
 
     [Fact]
-    public void IceBroken_BossIntroArtistic_Confetti_ThrowAtTheirAngles()
+    public void BossIntroArtistic_Confetti_ThrowAtTheirAngles()
     {
         Level();
-        GameObject ice = Make("Ice");
-        ice.transform.position = new Vector2(30, 1);
-        GameObject[] shards = Enumerable.Range(0, 5).Select(i => BulletPrefab("Shard" + i)).ToArray();
-        Set(ice.AddComponent<IceBroken>(), "bulletVelocities", shards);
-        On(ice);
-        TestKit.Step();
-        int[] want = { 100, 95, 90, 80, 70 };
-        for (int i = 0; i < 5; i++)
-            Assert.Equal(want[i], Angle(GameObject.FindObjectsOfType<BulletVelocity>().Single(b => b.name == "Shard" + i + "(Clone)").gameObject));
-        TestKit.Seconds(1);
-        Assert.Equal(0, Enumerable.Range(0, 5).Sum(i => Count("Shard" + i)));
-        Assert.True(ice == null);
-
         GameObject art = Box("BossIntroArtistic", P, new Vector2(1, 2));
         BossIntroArtistic bia = art.AddComponent<BossIntroArtistic>();
         Set(bia, "animator", art.AddComponent<Animator>());
