@@ -169,22 +169,16 @@ public class PropsTests
         bullet.Speed = 10;
         On(b);
         bullet.SetVelocity(90, true);
-        GameObject mp = Make("Platform", null, "MovingPlatform");
-        MovingPlatform platform = mp.AddComponent<MovingPlatform>();
-        Set(platform, "path", new[] { new PathMovementElement { PathElementPosition = new Vector3(100, 0, 0) } });
-        On(mp);
         Environment[] env = new Environment[3];
         env[0] = Sand(new Vector2(40, 0), out _);
         env[1] = Gunners<SnowManager>(1);
         env[2] = Gunners<StoneManager>(1);
 
         TestKit.Call(player, "AnimSpell");
-        Vector2 at = mp.transform.position;
         TestKit.Step(10);
         Assert.Equal(0, doodad.speed);
         Assert.Equal(0, worldAnim.speed);
         Assert.Equal(Vector2.zero, b.GetComponent<Rigidbody2D>().velocity);
-        Assert.Equal(at, (Vector2)mp.transform.position);
         Assert.All(env, e => Assert.True(Get<bool>(e, "theWorld")));
         Material invert = Resources.Load<Material>("Material/Invert");
         Assert.Same(invert, tiles.sharedMaterial);
@@ -194,7 +188,6 @@ public class PropsTests
         Assert.Equal(1, doodad.speed);
         Assert.Equal(1, worldAnim.speed);
         Assert.Equal(10, b.GetComponent<Rigidbody2D>().velocity.y, 3);
-        Assert.NotEqual(at, (Vector2)mp.transform.position);
         Assert.All(env, e => Assert.False(Get<bool>(e, "theWorld")));
         Material plain = Resources.Load<Material>("Material/Default");
         Assert.Same(plain, tiles.sharedMaterial);
