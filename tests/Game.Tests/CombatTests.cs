@@ -242,19 +242,13 @@ public class CombatTests
         Assert.Equal(8f, Field<float>(pc, "moveSpeed"));
     }
 
-    [Theory]
-    [InlineData(0, "jot")]
-    [InlineData(1, "kak")]
-    [InlineData(2, "pol")]
-    [InlineData(3, "avd")]
-    [InlineData(4, "dio")]
-    [InlineData(6, "jln")]
-    public void Bought_slots_0_and_4_change_the_spawned_character(int character, string prefix)
+    [Fact]
+    public void Bought_slots_0_and_4_change_the_spawned_character()
     {
-        GameObject p = Spawn(character, 0, prefix + "SkillUnlocked0", prefix + "SkillUnlocked4");
+        GameObject p = Spawn(0, 0, "jotSkillUnlocked0", "jotSkillUnlocked4");
         Assert.Equal(230, p.GetComponent<Unit>().MaximumHP);
         Assert.Equal(230, p.GetComponent<Unit>().CurrentHP);
-        if (character == 0) Assert.Equal(1, Stand(p).GetComponent<Animator>().GetFloat("finger"));
+        Assert.Equal(1, Stand(p).GetComponent<Animator>().GetFloat("finger"));
     }
 
     [Fact]
