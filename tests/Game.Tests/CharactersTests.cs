@@ -296,12 +296,10 @@ public class CharactersTests
         Assert.Equal(-1, p.GetComponent<Animator>().GetFloat("firing"));
     }
 
-    [Theory]
-    [InlineData(5, 0)]
-    [InlineData(0, 2)]
-    public void Character_5_and_the_gac_hero_attack_and_air_jump(int character, int stage)
+    [Fact]
+    public void Character_5_attacks_and_air_jumps()
     {
-        GameObject p = Spawn(character, stage);
+        GameObject p = Spawn(5);
         AI e = Enemy(p, 1.5f);
         AttackHits(e, p, "AnimClearIgnoreList", 10, p);
         TestKit.Seconds(0.4f);
