@@ -812,8 +812,8 @@ public class BossesPart3Tests
         Decide(b);
         Decide(b); // 1: frozen gas at the clip's angle
         Anim(b, "AnimMoveAttack", 45);
-        Assert.Equal(45, Get<GunnerVelocity[]>(b, "gunnerfrozenGas")[0].shootAngle);
-        Assert.NotEmpty(Live("Gas"));
+        Vector2 v = Live("Gas")[0].GetComponent<Rigidbody2D>().velocity;
+        Assert.Equal(45f, Mathf.Atan2(v.y, v.x) * Mathf.Rad2Deg, 0);
         Anim(wg, "AnimFire"); // the ice shot aimed at the player
         Assert.True(Live("Ice")[0].GetComponent<Rigidbody2D>().velocity.x > 0);
 
