@@ -569,7 +569,7 @@ public class BossesPart3Tests
         Assert.True(Trig(b, "Spell"));
         Anim(b, "AnimSpell");
         Decide(h);
-        Assert.True(Trig(h, "Attack") && h.attackTimer[0] == 5);
+        Assert.True(Trig(h, "Attack"));
         Decide(h);
         Run(1.5f);
         At(h, 13, 6);

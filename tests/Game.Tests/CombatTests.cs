@@ -105,7 +105,6 @@ public class CombatTests
         Assert.Equal(mp + 50, MP(p));
         Assert.Equal(new Color32(160, 255, 240, 255), (Color32)p.GetComponent<SpriteRenderer>().color);
         Assert.Equal(4f, Field<float>(pc, "moveSpeed"));
-        Assert.Equal(2f, Field<float>(pc, "controlFalseTimer"));
         Assert.True(d.GetComponent<DamagerCatch>().GetCatch());
         Assert.Equal(p.transform, Object.FindObjectsOfType<GameObject>().Single(g => g.name == "Grab(Clone)").transform.parent);
         Assert.Equal(x, Object.FindObjectsOfType<GameObject>().Single(g => g.name == "Spark(Clone)").transform.position.x);
@@ -120,6 +119,9 @@ public class CombatTests
         TestKit.Seconds(1.3f);
         Assert.Equal(8f, Field<float>(pc, "moveSpeed"));
         Assert.Equal(new Color32(255, 255, 255, 255), (Color32)p.GetComponent<SpriteRenderer>().color);
+        Assert.False(Field<bool>(pc, "control")); // the 2 s stun outlasts the knockback's 0.5 s
+        TestKit.Seconds(0.6f);
+        Assert.True(Field<bool>(pc, "control"));
         d.ClearIgnoreList();
         TestKit.Step();
         Assert.Equal(180, pc.CurrentHP);

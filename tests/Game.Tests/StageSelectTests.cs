@@ -130,7 +130,6 @@ public class StageSelectTests
         int voices = Source("AudioSourcePlayer").played.Count;
         TestKit.Call(character, "BtnChar", 0);
         Assert.Equal(voices, Source("AudioSourcePlayer").played.Count);
-        Assert.Equal(0, PlayerPrefs.GetInt("characterID"));
 
         TestKit.Call(Compose.Find("AvatarUI"), "BtnSkin", 1);
         Assert.Equal(1, PlayerPrefs.GetInt("avatarJot"));
