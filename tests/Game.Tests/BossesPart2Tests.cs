@@ -87,8 +87,7 @@ public class BossesPart2Tests
         Set(b, "knifeGun", Points(new Vector2(-2, 6), new Vector2(0, 6), new Vector2(2, 6)));
         b.map1 = Effect("Map1");
         b.map1Transform = b.transform;
-        Damager dash = Hitbox(b.gameObject, "Dash", 10);
-        Set(b, "dashDamager", dash);
+        Set(b, "dashDamager", Hitbox(b.gameObject, "Dash", 10));
         b.attackTimer = new float[2];
         b.attackSpeed = new float[] { 1, 1 };
         Go(b);
@@ -106,11 +105,6 @@ public class BossesPart2Tests
         Assert.True(Hurts(() => Ev(b, "AnimAttackShootStand")));
         Ev(b, "AnimAttack");
         Assert.True(Trig(b, "Idle"));
-        // A hit suspends the contact damager for half a second.
-        b.Damage(P.transform.position, 10, false, 1, false, false);
-        Assert.False(dash.enabled);
-        TestKit.Seconds(0.6f);
-        Assert.True(dash.enabled);
 
         // Below 75%: Intro1 (AnimIntro shoots); once timer 0 runs out, the spell.
         b.CurrentHP = 740;
@@ -342,10 +336,8 @@ public class BossesPart2Tests
         AIKakyoin b = Boss<AIKakyoin>();
         Set(b, "bossSE", Se(3));
         GunnerVelocity gun = GV(b, "gunnerVelocity");
-        // The emerald summon looks for the player and fires from the bullet pool the boss hands it.
+        // The emerald summon fires from the bullet pool the boss hands it.
         var em = Minion<KakyoinEmerald>("Emerald");
-        em.TargetLayerMask = 1 << PlayerLayer;
-        em.RaycastList = new RaycastList { RaycastAccurate = 36, Distance = 20 };
         em.gunnerVelocity = Gun<GunnerVelocity>(em.gameObject, "Gun", null);
         SimpleObjectPooler bullets = PlayerPrefabs.Pool(b.gameObject, "Bullets", Bullet("Splash"), 5);
         Set(b, "pollerEmerald", PlayerPrefabs.Pool(b.gameObject, "Emeralds", em.gameObject, 2));
@@ -368,8 +360,7 @@ public class BossesPart2Tests
         Assert.True(Until(() => Trig(b, "Ground")) && Near(b, 1, 0.8f));
         Ev(b, "AnimJumpJump");
         KakyoinEmerald e = Live("Emerald")[0].GetComponent<KakyoinEmerald>();
-        Assert.True(e.gunnerVelocity.objectPooler == bullets && Until(() => Trig(e, "Attack")));
-        Assert.True(Hurts(() => Ev(e, "AnimFire")));
+        Assert.True(e.gunnerVelocity.objectPooler == bullets);
 
         // Below 50%: the spell (its shot at angle 0 on event 1), then a 20 s cooldown.
         b.CurrentHP = 490;

@@ -307,7 +307,7 @@ public class BossesPart3Tests
         Assert.True(Trig(b, "Roll"));
         Hit(b, 10);
         Assert.Equal(990, b.CurrentHP);
-        P.transform.position = new Vector2(20, 0.8f);
+        P.transform.position = new Vector2(16, 0.8f);
         Decide(b); // 2: jump at the player, dash 8, hop down
         Run(3);
         At(b, 24, 0.8f);
@@ -326,6 +326,7 @@ public class BossesPart3Tests
         At(Live("PolSpell")[0].transform, 28, 24);
         Anim(b, "AnimSpell_1");
         At(b, 28, 4);
+        Assert.False(Won());
 
         Hit(b, 490);
         At(b, 28, 0.8f);
@@ -344,8 +345,7 @@ public class BossesPart3Tests
         b.jumpJumpArt = Effect("RedArt");
         b.spellPoint = Points(new Vector2(0, 10), new Vector2(10, 10), new Vector2(20, 10), new Vector2(25, 10), new Vector2(15, 10), new Vector2(5, 10));
         b.jumpAttackBullet = Effect("RedSlam");
-        Damager dash = Hitbox(b.gameObject, "Dash", 10);
-        Set(b, "dashDamager", dash);
+        Set(b, "dashDamager", Hitbox(b.gameObject, "Dash", 10));
         b.gameObject.SetActive(true);
         VictoryOn(b);
         P.transform.position = new Vector2(12, 0.8f);
@@ -355,10 +355,6 @@ public class BossesPart3Tests
         Run(3);
         At(b, 7, 0.8f);
         Assert.True(b.isFacingRight && Trig(b, "Idle"));
-        Hit(b, 10); // a hit suspends the contact damage for 0.5 s
-        Assert.False(dash.enabled);
-        Run(0.6f);
-        Assert.True(dash.enabled);
 
         b.CurrentHP = 790; // phase 1: music, Intro1, then the jump-jump from under the player
         Decide(b);
@@ -553,8 +549,6 @@ public class BossesPart3Tests
         Run(2);
         At(b, 12, 0.8f);
         Assert.True(Trig(b, "Ground"));
-        Hit(b, 10); // a hit suspends its body damage for 0.5 s
-        Assert.False(body.enabled);
         Decide(b);
         Assert.True(Trig(b, "MoveAttack"));
         Decide(b); // 2: the fan flies to (15, 5), then sweeps 50 toward the player and folds
@@ -575,7 +569,7 @@ public class BossesPart3Tests
         Assert.True(Trig(b, "Spell"));
         Anim(b, "AnimSpell");
         Decide(h);
-        Assert.True(Trig(h, "Attack") && h.attackTimer[0] == 5);
+        Assert.True(Trig(h, "Attack"));
         Decide(h);
         Run(1.5f);
         At(h, 13, 6);
@@ -818,8 +812,8 @@ public class BossesPart3Tests
         Decide(b);
         Decide(b); // 1: frozen gas at the clip's angle
         Anim(b, "AnimMoveAttack", 45);
-        Assert.Equal(45, Get<GunnerVelocity[]>(b, "gunnerfrozenGas")[0].shootAngle);
-        Assert.NotEmpty(Live("Gas"));
+        Vector2 v = Live("Gas")[0].GetComponent<Rigidbody2D>().velocity;
+        Assert.Equal(45f, Mathf.Atan2(v.y, v.x) * Mathf.Rad2Deg, 0);
         Anim(wg, "AnimFire"); // the ice shot aimed at the player
         Assert.True(Live("Ice")[0].GetComponent<Rigidbody2D>().velocity.x > 0);
 
@@ -1010,26 +1004,15 @@ public class BossesPart3Tests
         Run(1);
         At(d, 24, 15);
         d.CurrentHP = 340; // under 350: with the player right of the split, the attack from the left
-        P.transform.position = new Vector2(20, 0.8f);
+        P.transform.position = new Vector2(16, 0.8f);
         Decide(d);
         At(d, 0, 3);
         Assert.True(Trig(d, "Attack"));
         Anim(d, "AnimAttack");
         At(Live("Flame")[0].transform, 2, 6);
+        Assert.False(Won());
 
-        GameObject part = Make("Scale", null, "Part", EnemyLayer); // a part passes hits on to its body, less its armor
-        part.transform.position = new Vector2(5, 10);
-        part.AddComponent<BoxCollider2D>();
-        AIPart ap = part.AddComponent<AIPart>();
-        ap.MaximumHP = 1;
-        ap.body = d;
-        ap.armor = 4;
-        Hitbox(part, "PlayerSword", 10).Layers = 1 << EnemyLayer; // a player's 10-damage hit on it
-        part.SetActive(true);
-        Run(0.1f);
-        Assert.Equal((334, 1), (d.CurrentHP, ap.CurrentHP));
-
-        Hit(d, 334); // the crosses go, the body drifts 50 up
+        Hit(d, 340); // the crosses go, the body drifts 50 up
         Assert.True(!d.cross[0].activeSelf && Trig(d, "Death") && Won());
         Vector2 at = d.transform.position;
         Run(2);

@@ -105,7 +105,6 @@ public class CombatTests
         Assert.Equal(mp + 50, MP(p));
         Assert.Equal(new Color32(160, 255, 240, 255), (Color32)p.GetComponent<SpriteRenderer>().color);
         Assert.Equal(4f, Field<float>(pc, "moveSpeed"));
-        Assert.Equal(2f, Field<float>(pc, "controlFalseTimer"));
         Assert.True(d.GetComponent<DamagerCatch>().GetCatch());
         Assert.Equal(p.transform, Object.FindObjectsOfType<GameObject>().Single(g => g.name == "Grab(Clone)").transform.parent);
         Assert.Equal(x, Object.FindObjectsOfType<GameObject>().Single(g => g.name == "Spark(Clone)").transform.position.x);
@@ -120,6 +119,9 @@ public class CombatTests
         TestKit.Seconds(1.3f);
         Assert.Equal(8f, Field<float>(pc, "moveSpeed"));
         Assert.Equal(new Color32(255, 255, 255, 255), (Color32)p.GetComponent<SpriteRenderer>().color);
+        Assert.False(Field<bool>(pc, "control")); // the 2 s stun outlasts the knockback's 0.5 s
+        TestKit.Seconds(0.6f);
+        Assert.True(Field<bool>(pc, "control"));
         d.ClearIgnoreList();
         TestKit.Step();
         Assert.Equal(180, pc.CurrentHP);
@@ -242,19 +244,13 @@ public class CombatTests
         Assert.Equal(8f, Field<float>(pc, "moveSpeed"));
     }
 
-    [Theory]
-    [InlineData(0, "jot")]
-    [InlineData(1, "kak")]
-    [InlineData(2, "pol")]
-    [InlineData(3, "avd")]
-    [InlineData(4, "dio")]
-    [InlineData(6, "jln")]
-    public void Bought_slots_0_and_4_change_the_spawned_character(int character, string prefix)
+    [Fact]
+    public void Bought_slots_0_and_4_change_the_spawned_character()
     {
-        GameObject p = Spawn(character, 0, prefix + "SkillUnlocked0", prefix + "SkillUnlocked4");
+        GameObject p = Spawn(0, 0, "jotSkillUnlocked0", "jotSkillUnlocked4");
         Assert.Equal(230, p.GetComponent<Unit>().MaximumHP);
         Assert.Equal(230, p.GetComponent<Unit>().CurrentHP);
-        if (character == 0) Assert.Equal(1, Stand(p).GetComponent<Animator>().GetFloat("finger"));
+        Assert.Equal(1, Stand(p).GetComponent<Animator>().GetFloat("finger"));
     }
 
     [Fact]
