@@ -33,12 +33,11 @@ public static class BossKit
         return d;
     }
 
-    /// <summary>A bullet prefab that flies (BulletVelocity), hurts the player and ends on a hit.</summary>
+    /// <summary>A bullet prefab that flies (BulletVelocity), hurts the player and ends on a hit; on layer 0, as the player's are, so no hitbox takes it for a unit.</summary>
     public static GameObject Bullet(string name, int damage = 10, float speed = 10)
     {
         GameObject b = Prefab(name);
         b.tag = "Bullet";
-        b.layer = EnemyLayer;
         b.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         BoxCollider2D box = b.AddComponent<BoxCollider2D>();
         box.isTrigger = true;
