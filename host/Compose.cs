@@ -9,9 +9,8 @@ public static class Compose
 {
     const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
     static readonly List<GameObject> made = new List<GameObject>();
-    static readonly Dictionary<Component, (GameObject target, string method, object arg)> listeners =
-        new Dictionary<Component, (GameObject, string, object)>();
-    static readonly Dictionary<Button, GameObject> covers = new Dictionary<Button, GameObject>();
+    static readonly Dictionary<Component, (GameObject target, string method, object arg, GameObject cover)> listeners =
+        new Dictionary<Component, (GameObject, string, object, GameObject)>();
     static GameObject prefabRoot;
 
     public static GameObject Make(string name, Transform parent = null, string tag = null, int layer = 0)
@@ -115,7 +114,7 @@ public static class Compose
     /// <summary>What a Slider's or Toggle's onValueChanged holds: a method called by name on a target.</summary>
     public static void OnChange(Component ui, GameObject target, string method, object arg = null)
     {
-        listeners[ui] = (target, method, arg);
+        listeners[ui] = (target, method, arg, null);
     }
 
     public static void Changed(Component ui)
@@ -126,8 +125,7 @@ public static class Compose
     /// <summary>What a Button's OnClick holds, with the image in front of it that takes its clicks while shown (a lock).</summary>
     public static void OnClick(Button button, GameObject target, string method, object arg, GameObject cover = null)
     {
-        listeners[button] = (target, method, arg);
-        if (cover != null) covers[button] = cover;
+        listeners[button] = (target, method, arg, cover);
     }
 
     /// <summary>
@@ -141,7 +139,7 @@ public static class Compose
             if (!(l.Key is Button b) || l.Value.target != target || l.Value.method != method || !Equals(l.Value.arg, arg)) continue;
             if (!b.gameObject.activeInHierarchy) return b.name + " is not active";
             if (!b.interactable) return b.name + " is not interactable";
-            if (covers.TryGetValue(b, out GameObject cover) && cover.activeInHierarchy) return b.name + " is under " + cover.name;
+            if (l.Value.cover != null && l.Value.cover.activeInHierarchy) return b.name + " is under " + l.Value.cover.name;
         }
         target.SendMessage(method, arg);
         return null;
@@ -152,6 +150,5 @@ public static class Compose
     {
         made.RemoveAll(g => g == null);
         foreach (Component ui in new List<Component>(listeners.Keys)) if (ui == null) listeners.Remove(ui);
-        foreach (Button b in new List<Button>(covers.Keys)) if (b == null) covers.Remove(b);
     }
 }
