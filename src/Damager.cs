@@ -109,6 +109,7 @@ public class Damager : MonoBehaviour
         // With no overlaps nothing below runs, so lifesteal, mp gain, the death trigger and bullet
         // death wait for a real contact.
         if (hitCount == 0) return;
+        int hitBefore = _ignoredGameObjects.Count;
 
         for (int i = 0; i < hitCount; i++)
         {
@@ -116,9 +117,8 @@ public class Damager : MonoBehaviour
             m_LastHit = m_OverlapResults[i];
 
             // 리스트 갱신
-            if (_ignoredGameObjects.Contains(m_LastHit)) return;
-            // A collider that was already hit returns from the whole Update, skipping later
-            // colliders and the end-of-frame steps this frame.
+            // A collider that was already hit is skipped; later colliders are still checked.
+            if (_ignoredGameObjects.Contains(m_LastHit)) continue;
             _ignoredGameObjects.Add(m_LastHit);
 
             // 부딛힌 대상이 플레이어 or 상대 일 때 ------------------
@@ -224,6 +224,8 @@ public class Damager : MonoBehaviour
             }
             // -------------------------------------- 부딛힌 대상이 플레이어 or 상대 일 때
         }
+        // Only a frame that hit something new goes on to the steps below.
+        if (_ignoredGameObjects.Count == hitBefore) return;
 
         // dmged keeps the body to one hit per cycle, however many of its parts overlap, until
         // ClearIgnoreList.

@@ -266,7 +266,7 @@ public class BossesPart2Tests
         b.atkArt = Effect("AtkArt");
         var mimic = Minion<AIJudgementMimic>("Mimic");
         GP(mimic, "gunnerGround");
-        var sister = Minion<AIJudgementSister>("Sister");
+        var sister = Minion<AIJudgementSister>("Sister", hp: 100); // outlasts the player's always-on hitboxes
         var avdol = Minion<AIJudgementAvdol>("Avdol");
         b.summon = new[] { mimic.gameObject, sister.gameObject, avdol.gameObject, Effect("SummonFx") };
         b.point = Points(new Vector2(12, 0.8f), new Vector2(8, 0.8f), default, default, new Vector2(4, 0.8f), new Vector2(6, 0.8f));

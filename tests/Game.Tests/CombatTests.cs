@@ -140,6 +140,21 @@ public class CombatTests
     }
 
     [Fact]
+    public void A_hitbox_still_on_a_unit_it_hit_hits_one_that_comes_in_after()
+    {
+        GameObject p = Spawn(5);
+        AI first = Enemy(p, 3), second = Enemy(p, 30);
+        GameObject go = Hitbox(first.transform.position, 10, 10);
+        go.GetComponent<Damager>().size = new Vector2(2, 2);
+        go.SetActive(true);
+        TestKit.Step();
+        Assert.Equal(990, first.CurrentHP);
+        second.transform.position = first.transform.position;
+        TestKit.Step();
+        Assert.Equal((990, 990), (first.CurrentHP, second.CurrentHP));
+    }
+
+    [Fact]
     public void A_part_passes_the_damage_less_its_armour_to_its_body()
     {
         GameObject p = Spawn(5);
