@@ -99,7 +99,7 @@ public class AINDoul : AI
         if (currentState == 1)
         {
             gunnerJumpAttack[1].transform.position = new Vector2(AlertTarget.transform.position.x - 25, transform.position.y);
-            gunnerJumpAttack[1].Fire(false);
+            gunnerJumpAttack[1].Fire(true);
         }
     }
 

@@ -194,7 +194,7 @@ public class BossesPart3Tests
         GameObject shot = Bullet("NShot");
         Set(n, "gunnerAttack", Gun<GunnerVelocity>(n.gameObject, "Attack", shot));
         Set(n, "gunnerMoveAttack", Gun<GunnerVelocity>(n.gameObject, "MoveAttack", shot));
-        Set(n, "gunnerJumpAttack", new[] { Gun<GunnerVelocity>(n.gameObject, "Jump0", shot), Gun<GunnerVelocity>(n.gameObject, "Jump1", shot) });
+        Set(n, "gunnerJumpAttack", new[] { Gun<GunnerVelocity>(n.gameObject, "Jump0", shot), Gun<GunnerVelocity>(n.gameObject, "Jump1", Bullet("NJump")) });
         Set(n, "spellArt", Effect("NArt"));
         Set(n, "gunnerSpell", new[] { Gun<GunnerVelocity>(n.gameObject, "Spell0", shot), Gun<GunnerVelocity>(n.gameObject, "Spell1", shot) });
         n.gameObject.SetActive(true);
@@ -216,6 +216,9 @@ public class BossesPart3Tests
         Assert.True(Trig(n, "JumpAttack"));
         Anim(n, "AnimJumpAttack");
         At(Get<GunnerVelocity[]>(n, "gunnerJumpAttack")[0], 25, 0.8f);
+        Anim(n, "AnimJumpAttack1"); // state 1: the second shot from 25 left of the player, firing right at them
+        At(Get<GunnerVelocity[]>(n, "gunnerJumpAttack")[1], -25, 0.8f);
+        Assert.True(Live("NJump")[0].GetComponent<Rigidbody2D>().velocity.x > 0);
 
         P.transform.position = new Vector2(22, 0.8f); // within 5: the spell, then a 10 s cooldown
         Decide(n);
