@@ -82,12 +82,13 @@ public class BulletItems : Bullet
                 state = 0;
             }
         }
-        // This ray is cast to the left only and in every state. A hit flips the x speed.
+        // This ray is cast to the left only and in every state. A hit sends the x speed right, away
+        // from the wall, so an item still within the ray next frame keeps going.
         raycastHit2D = Physics2D.Raycast(transform.position, Vector2.left, 0.5f, 1 << LayerMask.NameToLayer("Platforms"));
         Debug.DrawRay(transform.position, Vector2.left * 0.5f, Color.blue);
         if (raycastHit2D.collider != null)
         {
-            body2d.velocity = new Vector2(-body2d.velocity.x, body2d.velocity.y);
+            body2d.velocity = new Vector2(Mathf.Abs(body2d.velocity.x), body2d.velocity.y);
         }
     }
 
@@ -119,7 +120,8 @@ public class BulletItems : Bullet
     public override void TheWorldExit()
     {
         base.TheWorldExit();
-        // If no velocity was ever saved, this sets zero.
+        // If no velocity was saved since the last exit, this sets zero; the saved one is used once.
         body2d.velocity = initVelocity;
+        initVelocity = Vector2.zero;
     }
 }

@@ -61,6 +61,49 @@ public class GameplayClassesTests
         Assert.Equal(g.transform.position, item.transform.position);
     }
 
+    /// <summary>A live item tagged "Bullet", as its gunner fires one, with its velocity set.</summary>
+    static BulletItems Item(Vector2 at, float ay, Vector2 v)
+    {
+        GameObject go = Make("Item", null, "Bullet");
+        go.transform.position = at;
+        go.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+        BulletItems item = go.AddComponent<BulletItems>();
+        item.ay = ay;
+        Set(item, "jumpOnce", true);
+        go.SetActive(true);
+        go.GetComponent<Rigidbody2D>().velocity = v;
+        return item;
+    }
+
+    [Fact]
+    public void AnItemBouncesOffAWallOnItsLeftAndOnceHaltedStaysHaltedThroughATimeStop()
+    {
+        GameObject dio = TestKit.Level(4);
+        Set(dio.GetComponent<Dio>(), "dur", 0.5f);
+        GameObject wall = Make("Wall", null, null, 8);
+        wall.transform.position = new Vector2(10, 3);
+        wall.AddComponent<BoxCollider2D>().size = new Vector2(0.2f, 4);
+        wall.SetActive(true);
+        BulletItems flying = Item(new Vector2(10.4f, 3), 0, new Vector2(-6, 0));  // fired beside the wall, within the ray
+        TestKit.Seconds(0.5f);
+        Assert.True(flying.GetComponent<Rigidbody2D>().velocity.x > 0 && flying.transform.position.x > 12);
+
+        BulletItems item = Item(new Vector2(3, 3), -0.5f, Vector2.zero);
+        TestKit.Step(5);
+        dio.GetComponent<PlayerMP>().UpdataMP(200);
+        TestKit.Call(dio, "AnimSpell");  // stopped while falling: that velocity is saved, and given back
+        TestKit.Seconds(0.6f);
+        Assert.True(item.GetComponent<Rigidbody2D>().velocity.y < 0);
+        TestKit.Seconds(2);  // a bounce, then the second landing halts it
+        Vector3 at = item.transform.position;
+        Assert.Equal(Vector2.zero, item.GetComponent<Rigidbody2D>().velocity);
+        dio.GetComponent<PlayerMP>().UpdataMP(200);
+        TestKit.Call(dio, "AnimSpell");
+        TestKit.Seconds(0.6f);
+        Assert.Equal(Vector2.zero, item.GetComponent<Rigidbody2D>().velocity);
+        Assert.Equal(at, item.transform.position);
+    }
+
     [Fact]
     public void CoinTriggerFiresCoinsThroughCoinPoolerAndThePlayerPicksThemUp()
     {
