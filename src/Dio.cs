@@ -118,6 +118,8 @@ public class Dio : PlayerControl
             ableRoadRoller = false;
             return;
         }
+        // One time stop at a time: the spell is not cast again while one runs.
+        if (theWorldIng) return;
 
         if (playerMP.EnoughMP(spellCost))
         {

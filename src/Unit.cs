@@ -463,7 +463,10 @@ public class Unit : MonoBehaviour
         }
         foreach (var obj in GameObject.FindGameObjectsWithTag("Bullet"))
         {
-            obj.GetComponent<Bullet>().TheWorldExit();
+            if (obj.GetComponent<Bullet>() != null)
+            {
+                obj.GetComponent<Bullet>().TheWorldExit();
+            }
         }
         foreach (var obj in GameObject.FindGameObjectsWithTag("Environment"))
         {

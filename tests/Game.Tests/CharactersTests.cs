@@ -237,7 +237,12 @@ public class CharactersTests
         Spell(p, false);
         Spent(p);
         Assert.False(e.DecAction);
+        Make("Spark", null, "Bullet").SetActive(true); // tagged as a bullet, with no Bullet on it
+        p.GetComponent<PlayerMP>().UpdataMP(200);
+        p.GetComponent<Animator>().ResetTrigger("Spell");
         TestKit.Seconds(0.4f);
+        Press("C"); // no second time stop while one runs
+        Assert.False(Trig(p, "Spell"));
         Press("B");
         TestKit.Call(p, "AnimKnife");
         Rigidbody2D knife = Object.FindObjectsOfType<DioKnife>().Single().GetComponent<Rigidbody2D>();
@@ -246,7 +251,7 @@ public class CharactersTests
         Assert.Equal(at, knife.transform.position);
         Assert.False(e.DecAction);
         TestKit.Seconds(1);
-        Assert.True(e.DecAction && knife.velocity.x > 0);
+        Assert.True(e.DecAction && knife.velocity.x > 0 && !Get<GameObject>(p.GetComponent<Dio>(), "ui").activeSelf);
     }
 
     [Fact]
