@@ -17,7 +17,7 @@ public class WamuuJos : PlayerControl
         switch(i)
         {
             default: break;
-            // Case 2 sets the move float to 0 and case 1 to 1, while the horse gets -1 and 1.
+            // Cases 1 and 2 set the move float to 1, while the horse gets -1 and 1.
             case 0:
                 SetFloatMove(0);
                 wamuuHorse.SetAnim(0);
@@ -28,7 +28,7 @@ public class WamuuJos : PlayerControl
                 wamuuHorse.SetAnim(-1);
                 break;
             case 2:
-                SetFloatMove(0);
+                SetFloatMove(1);
                 isFacingRight = true;
                 wamuuHorse.SetAnim(1);
                 break;

@@ -541,8 +541,8 @@ public class PropsTests
             Input.SetAxis("Horizontal", -1);
         });
         GameObject h = GameObject.FindObjectOfType<WamuuHorse>().gameObject;
-        Assert.Equal(-8, Vx); // the horse it made in Start mirrors the move from the first frame
-        TestKit.Step();
+        TestKit.Step(); // the press is Down for its first frame; the horse it made in Start mirrors the move on the second
+        Assert.Equal(-8, Vx);
         Assert.Equal(new Vector2(P.x + 2.5f, 4.5f), (Vector2)h.transform.position);
         Assert.Equal(-1, Move(h));
         Assert.Equal(1, Move(player));
@@ -552,7 +552,7 @@ public class PropsTests
         Hold("Horizontal", 1, 3);
         Assert.Equal(8, Vx);
         Assert.Equal(1, Move(h));
-        Assert.Equal(0, Move(player));
+        Assert.Equal(1, Move(player));
         Assert.Equal(new Vector2(P.x + 2.5f, 4.5f), (Vector2)h.transform.position);
     }
 
