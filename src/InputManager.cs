@@ -109,7 +109,8 @@ public class InputManager : MonoBehaviour
 
     private void GetInputButtons()
     {
-        if (Input.GetButton("Horizontal"))
+        // On the frame of the press the arrow goes to ButtonDown below, not straight to ButtonPressed.
+        if (Input.GetButton("Horizontal") && !Input.GetButtonDown("Horizontal"))
         {
             // GetAxis is smoothed, so only its sign picks the arrow. A value of exactly 0 sets
             // neither arrow.
@@ -145,7 +146,7 @@ public class InputManager : MonoBehaviour
             ArrowLeft = ButtonStates.ButtonUp;
         }
 
-        if (Input.GetButton("Vertical"))
+        if (Input.GetButton("Vertical") && !Input.GetButtonDown("Vertical"))
         {
             float v = Input.GetAxis("Vertical");
             if (v > 0f)

@@ -76,21 +76,23 @@ public class LevelTests
         InputManager control = C<InputManager>("Control");
 
         Input.SetAxis("Horizontal", 1);
-        TestKit.Step();
+        TestKit.Step(2); // a press is Down for one frame, so moving starts on the second
         Assert.Equal((8f, 1f, true), (body.velocity.x, anim.GetFloat("Move"), p.isFacingRight));
         Input.SetAxis("Horizontal", 0);
         TestKit.Step();
         Assert.Equal((0f, 0f), (body.velocity.x, anim.GetFloat("Move")));
         Input.SetAxis("Horizontal", -1);
-        TestKit.Step();
+        TestKit.Step(2);
         Assert.Equal((-8f, false), (body.velocity.x, p.isFacingRight));
         Input.SetAxis("Horizontal", 0);
         TestKit.Step();
 
         Assert.True(anim.GetBool("Grounded"));
+        Input.SetAxis("Horizontal", 1); // an arrow pressed in the same frame leaves the jump's press alone
         Input.SetButton("A", true);
         TestKit.Step();
         Assert.Equal(20f, body.velocity.y);
+        Input.SetAxis("Horizontal", 0);
         TestKit.Step(10);
         Assert.False(anim.GetBool("Grounded"));
         Input.SetButton("A", false);
