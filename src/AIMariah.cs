@@ -21,7 +21,7 @@ public class AIMariah : AI
     /// </summary>
     private readonly Vector2[] jumpAttackP = {
         new Vector2(-4, 4), new Vector2(-2, 13), new Vector2(3.5f, 10),
-        new Vector2(29, 4), new Vector2(27, 13), new Vector2(23.5f, 10) };
+        new Vector2(29, 4), new Vector2(27, 13), new Vector2(21.5f, 10) };
     /// <summary>
     /// Arena centre; it decides which half of jumpAttackP to use.
     /// </summary>

@@ -82,16 +82,16 @@ public class BossesPart3Tests
         Assert.True(Trig(t.GetComponent<AIMariahTrap>(), "Fire"));
         P.transform.position = new Vector2(0, 0.8f);
 
-        Decide(m); // 2: run to the corner (29, 4), up to (27, 13), jump to (23.5, 10), throw a can
+        Decide(m); // 2: run to the corner (29, 4), up to (27, 13), jump to (21.5, 10), throw a can
         Run(4);
-        At(m, 23.5f, 10);
+        At(m, 21.5f, 10);
         Assert.True(Trig(m, "JumpAttack"));
         Anim(m, "AnimJumpAttack");
         AIMariahCanned c = Live("Canned")[0].GetComponent<AIMariahCanned>();
         Assert.True(c.DecAction && !c.sleep);
         Anim(m, "AnimJumpAttackExit");
         Run(1);
-        At(m, 21.5f, 4);
+        At(m, 19.5f, 4);
         hp = Hp();
         Run(3.5f);
         Assert.True(Hp() < hp);
