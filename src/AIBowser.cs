@@ -437,7 +437,7 @@ public class AIBowser : AI
     {
         // Fires nothing in phase 0; in phase 1 at most five volleys, with counts 0 through 4; in
         // phase 2 no cap, so jumpAttackV2 needs 2 × (volleys + 1) points or indexing throws.
-        if (currentState != 0 && (currentState != 1 || jumpAttackTimes <= 3))
+        if (currentState != 0 && (currentState != 1 || jumpAttackTimes <= 4))
         {
             gunnerPosition.shootPoint = jumpAttackV2[jumpAttackTimes * 2];
             gunnerPosition.Fire(lookLeft: true);

@@ -105,6 +105,8 @@ public class AIRockman : AI
 	private bool pol;
 
 	private bool jot;
+
+	private Coroutine weaponNoneCoroutine;
 	#endregion
 
 
@@ -506,9 +508,10 @@ public class AIRockman : AI
 		// items must hold at least 5 sprites: index 0 is the empty hand and 1 to 4 the weapons.
 		this.item.sprite = this.items[i];
 
-		// Each change starts a new reset; an earlier one still running can clear the sprite before
-		// the new second is up.
-		this.StartCoroutine( this.WeaponNone() );
+		// Each change stops the earlier reset and starts a new one, so the sprite stays its full second.
+		if ( this.weaponNoneCoroutine != null )
+			this.StopCoroutine( this.weaponNoneCoroutine );
+		this.weaponNoneCoroutine = this.StartCoroutine( this.WeaponNone() );
 	}
 
 	private IEnumerator WeaponNone()

@@ -307,11 +307,11 @@ public class PlayerControl : Unit
     public void RigidbodyKinematic(float dur)
     {
         body2D.bodyType = RigidbodyType2D.Kinematic;
+        //如果有indefinite需要保证先停止旧的
+        if (RigidbodyDynamicCoroutine != null) StopCoroutine(RigidbodyDynamicCoroutine);
         // With -1 the body stays kinematic until RigidbodyDynamic is called directly.
         if (dur != -1)
         {
-            //如果有indefinite需要保证先停止旧的
-            if (RigidbodyDynamicCoroutine != null) StopCoroutine(RigidbodyDynamicCoroutine);
             RigidbodyDynamicCoroutine = StartCoroutine(RigidbodyDynamic(dur));
         }
     }

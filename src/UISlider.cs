@@ -59,9 +59,11 @@ public class UISlider : MonoBehaviour
                 fill[0].sizeDelta = new Vector2(Mathf.Ceil(value / 2f), fill[0].sizeDelta.y);
                 if (bufferedFillingCoroutine != null)
                 {
+                    currentFillAmount = fill[1].sizeDelta.x;
                     StopCoroutine(bufferedFillingCoroutine);
                 }
-                // Only one delayed trailing fill runs at a time; a new hit restarts it.
+                // Only one delayed trailing fill runs at a time; a new hit restarts it from the
+                // trailing bar's current width.
                 bufferedFillingCoroutine = StartCoroutine(BufferedFillingCoroutine(value));
                 break;
             case 1:
