@@ -105,8 +105,9 @@ public class Jotaro : PlayerControl
         else
         {
             // The air version needs the index-7 unlock. It is checked before the cost so that no
-            // MP is spent when the spell is locked.
-            if (!spell9)
+            // MP is spent when the spell is locked. Its bar is up while a time stop runs, and no
+            // second one starts then.
+            if (!spell9 || ui.activeSelf)
             {
                 return;
             }

@@ -97,6 +97,9 @@ public class CharactersTests
         Press("C");
         Spent(p);
         Assert.True(Trig(p, "Spell1") && !e.DecAction && e.GetComponent<Animator>().speed == 0);
+        p.GetComponent<Animator>().ResetTrigger("Spell1");
+        Press("C"); // no second time stop while one runs
+        Assert.False(Trig(p, "Spell1"));
         TestKit.Seconds(4.8f);
         Assert.False(e.DecAction);
         TestKit.Seconds(0.3f);
