@@ -445,7 +445,7 @@ public class AI : Unit {
 	/// Sets facing and animation trigger, then records where to go, which step comes next and which
 	/// action UpdateAction runs.
 	/// </summary>
-	protected void ActionMoveTowardsV2(Vector2 lookAt, Action anim, Vector2 vector2, int step, Action updateAction)
+	protected void ActionMoveTowardsV2(Vector2 lookAt, Action anim, Vector2 point, int step, Action updateAction)
 	{
 		LookAtVector2(lookAt);
 		
@@ -491,7 +491,7 @@ public class AI : Unit {
 		}
 		
 		// Overwrites the point SetActionPoint just computed when the two differ.
-		actionPoint = vector2;
+		actionPoint = point;
 		actionStep = step;
 		currentAction = updateAction;
 	}
@@ -513,15 +513,15 @@ public class AI : Unit {
 
 	// Linear
 	//To v2
-	protected void LinearTowardsV2(Vector2 vector2, float mult = 1f)
+	protected void LinearTowardsV2(Vector2 destination, float mult = 1f)
 	{
-		transform.position = Vector2.MoveTowards(transform.position, vector2, Time.deltaTime * moveSpeed * mult);
+		transform.position = Vector2.MoveTowards(transform.position, destination, Time.deltaTime * moveSpeed * mult);
 	}
 	//To v2 then something
-	protected bool StraightTowardsV2(Vector2 vector2, float mult = 1f, float dis = 0f)
+	protected bool StraightTowardsV2(Vector2 destination, float mult = 1f, float dis = 0f)
 	{
-		transform.position = Vector2.MoveTowards(transform.position, vector2, Time.deltaTime * moveSpeed * mult);
-		if (DistanceAbsXY(vector2) <= dis)
+		transform.position = Vector2.MoveTowards(transform.position, destination, Time.deltaTime * moveSpeed * mult);
+		if (DistanceAbsXY(destination) <= dis)
 		{
 			return true;
 		}
@@ -552,13 +552,13 @@ public class AI : Unit {
 
 	// Bezier
 	//parabola 拋物線
-	protected bool JumpTowardsV2(Vector2 vector2,float mult = 1f)
+	protected bool JumpTowardsV2(Vector2 destination,float mult = 1f)
 	{
 		if (jumpDataIsNotSet)
 		{
-			isUpward = vector2.y > transform.position.y;
-			jump_h = Mathf.Abs(vector2.y - transform.position.y);
-			jump_s = vector2.x - transform.position.x;
+			isUpward = destination.y > transform.position.y;
+			jump_h = Mathf.Abs(destination.y - transform.position.y);
+			jump_s = destination.x - transform.position.x;
 			// Gravity is 20 * mult; time to cover height h from rest is sqrt(2h/g). h=10, mult=1:
 			// t = 1 s, with horizontal speed s / t.
 			jump_t = Mathf.Sqrt(jump_h * 2 / (20 * mult));
@@ -589,17 +589,17 @@ public class AI : Unit {
 		}
 
 		// Snaps to the exact target to absorb frame-step drift.
-		transform.position = vector2;
+		transform.position = destination;
 		jumpDataIsNotSet = !jumpDataIsNotSet;
 		return true;
 	}
 	//decelerate
-	protected bool DecTowardsV2(Vector2 vector2, float v0, float vt)
+	protected bool DecTowardsV2(Vector2 destination, float v0, float vt)
 	{
 
 		if (DecelerateDataIsNotSet)
 		{
-			dec_x = Vector2.Distance(vector2, transform.position);
+			dec_x = Vector2.Distance(destination, transform.position);
 			// Constant acceleration from v² = v0² + 2ax over the start distance; v0=10, vt=0, x=5
 			// gives a = -10.
 			dec_a = (vt * vt - v0 * v0) / (2 * dec_x);
@@ -609,15 +609,15 @@ public class AI : Unit {
 
 		// Stops within 0.2 units because speed tends to vt, which may be zero, so the point might
 		// never be reached exactly.
-		if (Vector2.Distance(vector2, transform.position) < 0.2f)
+		if (Vector2.Distance(destination, transform.position) < 0.2f)
 		{
-			transform.position = vector2;
+			transform.position = destination;
 			DecelerateDataIsNotSet = !DecelerateDataIsNotSet;
 			return true;
 		}
 		
 		
-		decX_x = Vector2.Distance(vector2, transform.position);
+		decX_x = Vector2.Distance(destination, transform.position);
 		dex2ax = 2f * dec_a * decX_x;
 		// Speed from the remaining distance: with vt=0, a=-10 and 2.5 left, v = sqrt(50) ≈ 7.07.
 		dec_v = Mathf.Sqrt(dexVt2 - dex2ax);
@@ -625,20 +625,20 @@ public class AI : Unit {
 		// Relative to initMoveSpeed, so moveSpeed buffs still scale the result.
 		float mult = dec_v / initMoveSpeed;
 		
-		transform.position = Vector2.MoveTowards(transform.position, vector2, Time.deltaTime * moveSpeed * mult);
+		transform.position = Vector2.MoveTowards(transform.position, destination, Time.deltaTime * moveSpeed * mult);
 		
 		return false;
 	}
 	
 	//Reset Direction
-	protected void LookAtVector2(Vector2 v2)
+	protected void LookAtVector2(Vector2 point)
 	{
 		// Equal X keeps the current facing.
-		if (v2.x > transform.position.x)
+		if (point.x > transform.position.x)
 		{
 			isFacingRight = true;
 		}
-		else if (v2.x < transform.position.x)
+		else if (point.x < transform.position.x)
 		{
 			isFacingRight = false;
 		}
