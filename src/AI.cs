@@ -218,10 +218,10 @@ public class AI : Unit {
 	}
 
 	// BossIntro
-	public void BossIntro(float f)
+	public void BossIntro(float dur)
 	{
 		BossIntroEnter();
-		StartCoroutine(IntroExit(f));
+		StartCoroutine(IntroExit(dur));
 	}
 	public virtual void BossIntroEnter()
 	{
@@ -278,9 +278,9 @@ public class AI : Unit {
 		CtrlTrue();
 	}
 	//Is Hp Less Than
-	protected bool HpLessThan(float f)
+	protected bool HpLessThan(float fraction)
 	{
-		if (CurrentHP < MaximumHP * f)
+		if (CurrentHP < MaximumHP * fraction)
 		{
 			return true;
 		}
