@@ -14,7 +14,7 @@ public class AIDiavolo : AI
     [Header("AIDiavolo")]
     [SerializeField] AudioClip[] bossSE;
     [SerializeField] Animator sliderAnim;
-    bool se95;
+    bool se99;
     bool se70;
     bool se30;
 
@@ -67,9 +67,9 @@ public class AIDiavolo : AI
 
         // At 0.99 this fires on the first hit taken. Each flag flips once, so each line plays only
         // once per fight.
-        if (CurrentHP < MaximumHP * 0.99f && !se95)
+        if (CurrentHP < MaximumHP * 0.99f && !se99)
         {
-            se95 = !se95;
+            se99 = !se99;
             PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[2]);
             Singleton<DialogueBox>.Instance.StartDialogue(152);
             // Only charID 2 gets the follow-up line six seconds later.
