@@ -323,19 +323,19 @@ public class AIDiavolo : AI
     }
 
     //閃現
-    void Blink(float f)
+    void Blink(float distance)
     {
         PersistentSingleton<SoundManager>.Instance.PlaySE(moveSE, transform.position);
         gunnerMoveEffect.Fire();
 
-        // The boss lands f units behind the player's facing side, at ground height.
+        // The boss lands distance units behind the player's facing side, at ground height.
         if (AlertTarget.GetComponent<Unit>().isFacingRight)
         {
-            transform.position = new Vector2(AlertTarget.transform.position.x - f, initPosition.y);
+            transform.position = new Vector2(AlertTarget.transform.position.x - distance, initPosition.y);
         }
         else
         {
-            transform.position = new Vector2(AlertTarget.transform.position.x + f, initPosition.y);
+            transform.position = new Vector2(AlertTarget.transform.position.x + distance, initPosition.y);
         }
 
         gunnerMoveEffect.Fire();
