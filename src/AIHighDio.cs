@@ -419,8 +419,7 @@ public class AIHighDio : AI
     public override void BossIntroEnter()
     {
         {
-            int i = charID;
-            if (i == 7)
+            if (charID == 7)
             {
                 SetTriggerRoll1();
                 PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[4]);
