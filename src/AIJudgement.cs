@@ -178,9 +178,8 @@ public class AIJudgement : AI
     {
         SetTriggerIntro();
         {
-            int i = charID;
             // charID 3 gets its own intro sound, passed with 6.2, and a different dialogue.
-            if (i == 3)
+            if (charID == 3)
             {
                 PersistentSingleton<SoundManager>.Instance.PlayBossSEwfs(bossSE[1], 6.2f);
                 Singleton<DialogueBox>.Instance.StartDialogue(81);
