@@ -93,25 +93,25 @@ public class AIJudgement : AI
     {
         if (i == 0)
         {
-            GameObject a = Instantiate(summon[0], point[1].position, Quaternion.identity);
+            GameObject summoned = Instantiate(summon[0], point[1].position, Quaternion.identity);
             // The summons are parented under point[3], so Deathrattle removes them all by
             // deactivating it.
-            a.transform.parent = point[3];
-            mimic = a.GetComponent<AI>();
+            summoned.transform.parent = point[3];
+            mimic = summoned.GetComponent<AI>();
             mimic.Rebirth();
         }
         else if (i == 1)
         {
-            GameObject a = Instantiate(summon[1], point[1].position, Quaternion.identity);
-            a.transform.parent = point[3];
-            sister = a.GetComponent<AI>();
+            GameObject summoned = Instantiate(summon[1], point[1].position, Quaternion.identity);
+            summoned.transform.parent = point[3];
+            sister = summoned.GetComponent<AI>();
             sister.Rebirth();
         }
         else if (i == 2)
         {
-            GameObject a = Instantiate(summon[2], point[1].position, Quaternion.identity);
-            a.transform.parent = point[3];
-            avdol = a.GetComponent<AI>();
+            GameObject summoned = Instantiate(summon[2], point[1].position, Quaternion.identity);
+            summoned.transform.parent = point[3];
+            avdol = summoned.GetComponent<AI>();
             avdol.Rebirth();
         }
         else if (i == 3)
