@@ -115,8 +115,8 @@ public class AIHighPriestess1 : AI
     {
         // Random.Range with int arguments excludes the upper bound, so the offset is -2, -1, 0 or
         // 1.
-        int r = Random.Range(-2, 2);
-        moveAttackShootPoint.position = new Vector2(transform.position.x + r, moveAttackShootPoint.position.y);
+        int offset = Random.Range(-2, 2);
+        moveAttackShootPoint.position = new Vector2(transform.position.x + offset, moveAttackShootPoint.position.y);
         for (int i =0; i< moveAttackPoints.Length; i++)
         {
             moveAttackGunner.transform.position = moveAttackPoints[i].position;
