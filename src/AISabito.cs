@@ -60,7 +60,7 @@ public class AISabito : AI
 			PersistentSingleton<SoundManager>.Instance.PlayBossSE(this.bossSE[3]);
 			Singleton<DialogueBox>.Instance.StartDialogue(9);
 		}
-		float val = base.DistanceAbsX(this.AlertTarget.transform.position);
+		float distanceX = base.DistanceAbsX(this.AlertTarget.transform.position);
 		// The spell takes priority once HP is under half and its cooldown flag is set; MaximumHP /
 		// 2 uses the operand types, so with integer HP 101 the limit is 50.
 		if (base.CurrentHP < base.MaximumHP / 2 && this.spell0CD)
@@ -74,7 +74,7 @@ public class AISabito : AI
 		}
 		else if (this.actionSelect == 1)
 		{
-			if (val < 6f)
+			if (distanceX < 6f)
 			{
 				this.actionSelect = 2;
 			}
@@ -98,7 +98,7 @@ public class AISabito : AI
 		{
 			// The jump lands halfway to the target; e.g. a target 8 units away gives a 4 unit
 			// offset.
-			float actionOffset = val / 2f;
+			float actionOffset = distanceX / 2f;
 			this.getDamageTrigger = false;
 			// Reset so the jump attack swing can fire once per jump in UpdateAction.
 			this.jumpAttackAttack = false;
