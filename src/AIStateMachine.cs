@@ -47,9 +47,9 @@ public class AutoInstantiate : StateMachineBehaviour {
     {
         if (InstGO != null)
         {
-            GameObject obj = Instantiate(InstGO, animator.transform.position, animator.transform.rotation);
-            obj.transform.parent = animator.transform.parent;
-            obj.transform.localScale = animator.transform.localScale;
+            GameObject spawned = Instantiate(InstGO, animator.transform.position, animator.transform.rotation);
+            spawned.transform.parent = animator.transform.parent;
+            spawned.transform.localScale = animator.transform.localScale;
         }
     }
 }
@@ -60,9 +60,9 @@ public class AutoInstantiateDestroy : StateMachineBehaviour {
     {
         if (InstGO != null)
         {
-            GameObject obj = Instantiate(InstGO, animator.transform.position, animator.transform.rotation);
-            obj.transform.parent = animator.transform.parent;
-            obj.transform.localScale = animator.transform.localScale;
+            GameObject spawned = Instantiate(InstGO, animator.transform.position, animator.transform.rotation);
+            spawned.transform.parent = animator.transform.parent;
+            spawned.transform.localScale = animator.transform.localScale;
         }
         // Destroyed after spawning so the source transform is still valid during the copy.
         Destroy(animator.gameObject);
