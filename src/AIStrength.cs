@@ -14,7 +14,7 @@ public class AIStrength : AI
 		}
 		// The phase change fires only once because currentState leaves 0; it forces select 4 this
 		// turn, so the next turn wraps to 0 via the else branch.
-		if (this.currentState == 0 && this.CurrentHP < (float)this.MaximumHP * 0.5f)
+		if (this.currentState == 0 && this.CurrentHP < this.MaximumHP * 0.5f)
 		{
 			this.currentState = 1;
 			this.actionSelect = 4;
