@@ -170,14 +170,14 @@ public class AIStrength : AI
 	{
 		// Reappears 8 units on the side of the target facing the midpoint, 6 above the start
 		// height, e.g. target x 12 right of midpoint puts the boss at x 4.
-		float num = this.AlertTarget.transform.position.x;
-		if (num > this.midPoint.position.x)
+		float targetX = this.AlertTarget.transform.position.x;
+		if (targetX > this.midPoint.position.x)
 		{
-			base.transform.position = new Vector2(num - 8f, this.initPosition.y + 6f);
+			base.transform.position = new Vector2(targetX - 8f, this.initPosition.y + 6f);
 		}
 		else
 		{
-			base.transform.position = new Vector2(num + 8f, this.initPosition.y + 6f);
+			base.transform.position = new Vector2(targetX + 8f, this.initPosition.y + 6f);
 		}
 	}
 
@@ -212,17 +212,17 @@ public class AIStrength : AI
 
 	private void AnimJumpJumpWarning()
 	{
-		float num = this.AlertTarget.transform.position.x;
+		float targetX = this.AlertTarget.transform.position.x;
 		// Position is stored so the later summon appears where the warning was shown, at the start
 		// height under the target.
-		this.jumpJumpV2[0] = new Vector2(num, this.initPosition.y);
+		this.jumpJumpV2[0] = new Vector2(targetX, this.initPosition.y);
 		global::UnityEngine.Object.Instantiate<GameObject>(this.jumpJumpGO[0], this.jumpJumpV2[0], Quaternion.identity);
 	}
 
 	private void AnimJumpJumpSummon()
 	{
-		GameObject gameObject = global::UnityEngine.Object.Instantiate<GameObject>(this.jumpJumpGO[1], this.jumpJumpV2[0], Quaternion.identity);
-		gameObject.transform.parent = this.summons.transform;
+		GameObject summon = global::UnityEngine.Object.Instantiate<GameObject>(this.jumpJumpGO[1], this.jumpJumpV2[0], Quaternion.identity);
+		summon.transform.parent = this.summons.transform;
 	}
 
 	private void AnimSpell()
