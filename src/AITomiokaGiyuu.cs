@@ -208,8 +208,8 @@ public class AITomiokaGiyuu : AI
             this.currentAction = AI.Action.none;
             // Range with int bounds gives 0 or 1, choosing both the sound and the guard animation,
             // so guardSE needs two clips.
-            int num = UnityEngine.Random.Range(0, 2);
-            PersistentSingleton<SoundManager>.Instance.PlaySE(this.guardSE[num], base.transform.position);
+            int guardIndex = UnityEngine.Random.Range(0, 2);
+            PersistentSingleton<SoundManager>.Instance.PlaySE(this.guardSE[guardIndex], base.transform.position);
             // Damage is taken from MP instead of HP; e.g. 12 MP and a 5 damage hit leave 7.
             this.bossMP.UpdataMP(-1 * dmg);
             // Only an exact 0 counts; this assumes UpdataMP does not go below zero.
@@ -224,7 +224,7 @@ public class AITomiokaGiyuu : AI
                 this.damagerAttack.SetKnockbackX(this.isFacingRight ? 15 : -15);
                 this.SetTriggerAttack();
             }
-            else if (num == 0)
+            else if (guardIndex == 0)
             {
                 this.SetTriggerGuard();
             }
@@ -265,13 +265,13 @@ public class AITomiokaGiyuu : AI
 
     private void AnimJumpAttackExit()
     {
-        float num = this.AlertTarget.gameObject.transform.position.x;
+        float landingX = this.AlertTarget.gameObject.transform.position.x;
         // Appears 1 unit ahead of where the player faces.
-        num = (this.AlertTarget.GetComponent<PlayerControl>().isFacingRight ? (num + 1f) : (num - 1f));
+        landingX = (this.AlertTarget.GetComponent<PlayerControl>().isFacingRight ? (landingX + 1f) : (landingX - 1f));
         // Landing x stays between 19 left and 4 right of the initial position, keeping the boss in
         // the arena.
-        num = Mathf.Clamp(num, this.initPosition.x - 19f, this.initPosition.x + 4f);
-        base.transform.position = new Vector2(num, this.initPosition.y);
+        landingX = Mathf.Clamp(landingX, this.initPosition.x - 19f, this.initPosition.x + 4f);
+        base.transform.position = new Vector2(landingX, this.initPosition.y);
         base.LookAtTarget(this.AlertTarget);
     }
 
@@ -282,11 +282,11 @@ public class AITomiokaGiyuu : AI
 
     private void AnimJumpJumpExit()
     {
-        float num = base.transform.position.x;
+        float landingX = base.transform.position.x;
         // The double jump travels 15 units in facing direction before the clamp.
-        num = (this.isFacingRight ? (num + 15f) : (num - 15f));
-        num = Mathf.Clamp(num, this.initPosition.x - 19f, this.initPosition.x + 4f);
-        base.transform.position = new Vector2(num, this.initPosition.y);
+        landingX = (this.isFacingRight ? (landingX + 15f) : (landingX - 15f));
+        landingX = Mathf.Clamp(landingX, this.initPosition.x - 19f, this.initPosition.x + 4f);
+        base.transform.position = new Vector2(landingX, this.initPosition.y);
         base.LookAtTarget(this.AlertTarget);
     }
 
