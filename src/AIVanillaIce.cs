@@ -350,10 +350,9 @@ public class AIVanillaIce : AI
 	public override void BossIntroEnter()
 	{
 		base.SetTriggerIntro();
-		int charID = this.charID;
 		// A charID of 2 uses a different intro clip and dialogue; every other value uses the
 		// defaults.
-		if (charID != 2)
+		if (this.charID != 2)
 		{
 			PersistentSingleton<SoundManager>.Instance.PlayBossSE(this.bossSE[0]);
 			Singleton<DialogueBox>.Instance.StartDialogue(21);
@@ -372,8 +371,7 @@ public class AIVanillaIce : AI
 
 	public override void Deathrattle()
 	{
-		int charID = this.charID;
-		if (charID != 2)
+		if (this.charID != 2)
 		{
 			PersistentSingleton<SoundManager>.Instance.PlayBossSE(this.bossSE[1]);
 		}
