@@ -86,8 +86,7 @@ public class AIWhiteAlbum : AI
             {
                 // Two of three outcomes pick action 5, so the double jump attack is twice as
                 // likely as action 3.
-                int i = Random.Range(0, 3);
-                switch (i)
+                switch (Random.Range(0, 3))
                 {
                     case 0: actionSelect = 3;break;
                     case 1: actionSelect = 5;break;
@@ -97,8 +96,7 @@ public class AIWhiteAlbum : AI
             }
             else
             {
-                int i = Random.Range(0, 3);
-                switch(i)
+                switch(Random.Range(0, 3))
                 {
                     case 0: actionSelect = 0; break;
                     case 1: actionSelect = 4; break;
