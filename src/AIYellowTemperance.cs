@@ -20,7 +20,7 @@ public class
     /// Fixed world points for the phase 1 jump attack: teleport start, straight run target, then
     /// landing point.
     /// </summary>
-    private Vector2[] jumpAttackTransform = new Vector2[3];
+    private Vector2[] jumpAttackPoints = new Vector2[3];
     private Vector2[] spellPoints = new Vector2[2];
 
     private void Start()
@@ -28,9 +28,9 @@ public class
         GetCharID();
         // Phase 1 jump attack can start again only after this 15 second cooldown.
         WaitForSecondsSpell0CD = new WaitForSeconds(15f);
-        jumpAttackTransform[0] = new Vector2(-2f, 10);
-        jumpAttackTransform[1] = new Vector2(27, 10f);
-        jumpAttackTransform[2] = new Vector2(23, 4f);
+        jumpAttackPoints[0] = new Vector2(-2f, 10);
+        jumpAttackPoints[1] = new Vector2(27, 10f);
+        jumpAttackPoints[2] = new Vector2(23, 4f);
     }
 
     public override void AutoDecision()
@@ -150,8 +150,8 @@ public class
                     currentAction = Action.none;
                     // After the takeoff jump the boss is placed at the fixed start point and runs
                     // straight across to the second point.
-                    base.transform.position = jumpAttackTransform[0];
-                    ActionMoveTowardsV2(jumpAttackTransform[1], Action.jumpAttack, jumpAttackTransform[1], 1,
+                    base.transform.position = jumpAttackPoints[0];
+                    ActionMoveTowardsV2(jumpAttackPoints[1], Action.jumpAttack, jumpAttackPoints[1], 1,
                         Action.jumpAttack);
                 }
             }
@@ -159,7 +159,7 @@ public class
             {
                 if (StraightTowardsV2(actionPoint, 1f, 0))
                 {
-                    ActionMoveTowardsV2(jumpAttackTransform[2], Action.jump, jumpAttackTransform[2], 2,
+                    ActionMoveTowardsV2(jumpAttackPoints[2], Action.jump, jumpAttackPoints[2], 2,
                         Action.jumpAttack);
                 }
             }
