@@ -41,7 +41,7 @@ public class AIYoshikageKira : AI
     /// Set only when the intro runs with charID 0 and cleared on first use, so the under-99% line
     /// plays at most once.
     /// </summary>
-    private bool jot90 = false;
+    private bool jot99 = false;
 
     private void Start()
     {
@@ -55,9 +55,9 @@ public class AIYoshikageKira : AI
         #region State
 
         // The first hit that takes HP below 99% of the maximum triggers this line.
-        if (CurrentHP < MaximumHP * 0.99f && jot90)
+        if (CurrentHP < MaximumHP * 0.99f && jot99)
         {
-            jot90 = false;
+            jot99 = false;
             PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[2]);
             Singleton<DialogueBox>.Instance.StartDialogue(176);
         }
@@ -295,7 +295,7 @@ public class AIYoshikageKira : AI
             case 0:
                 PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[1]);
                 Singleton<DialogueBox>.Instance.StartDialogue(175);
-                jot90 = true;
+                jot99 = true;
                 break;
             default:
                 PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[0]);
