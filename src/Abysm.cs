@@ -14,7 +14,7 @@ public class Abysm : MonoBehaviour
     private void Start()
     {
         // The pit is centred on this object's x.
-        float end = transform.position.x;
+        float centerX = transform.position.x;
 
         //Set Bottom
         float borderL = center.size.x;
@@ -25,10 +25,10 @@ public class Abysm : MonoBehaviour
         borderL = center.size.x / 2 + 0.5f;
         // Side pieces sit half a unit outside the centre's edges. Width 6 at x = 10 puts left at
         // 6.5 and right at 13.5.
-        float workVariable = end - borderL;
-        left.position = new Vector2(workVariable, left.position.y);
-        workVariable = end + borderL;
-        right.position = new Vector2(workVariable, right.position.y);
+        float sideX = centerX - borderL;
+        left.position = new Vector2(sideX, left.position.y);
+        sideX = centerX + borderL;
+        right.position = new Vector2(sideX, right.position.y);
     }
 
     private void OnTriggerEnter2D(Collider2D collision)
