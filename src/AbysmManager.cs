@@ -70,7 +70,7 @@ public class AbysmManager : Singleton<AbysmManager>
     private bool moveToStartPoint;
     private Vector2 startPoint;
     PlayerControl playerControl;
-    public void IggyIng(Transform v2, PlayerControl pc)
+    public void IggyIng(Transform point, PlayerControl pc)
     {
         // Style and dieSE are indexed by times, so they need times + 1 entries. The UI shows the
         // count before it goes down, and UpdataNum updates it 0.8 s later.
@@ -90,7 +90,7 @@ public class AbysmManager : Singleton<AbysmManager>
         animUI.SetTrigger("on");
         times--;
         StartCoroutine(UpdataNum());
-        startPoint = v2.position;
+        startPoint = point.position;
         playerControl = pc;
         vehicles.transform.position = playerControl.transform.position;
         vehicles.transform.parent = playerControl.transform;
