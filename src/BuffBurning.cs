@@ -36,12 +36,12 @@ public class BuffBurning : Buff
         }
     }
     
-    private void Launch(GameObject buffer)
+    private void Launch(GameObject artPrefab)
     {
         buffTarget = GetComponent<Unit>();
         buffTarget.AddBuff(this);
 
-        _art = Instantiate(buffer, buffTarget.transform.position, Quaternion.identity);
+        _art = Instantiate(artPrefab, buffTarget.transform.position, Quaternion.identity);
         _art.transform.parent = buffTarget.transform;
         
         buffTarget.SetSpriteColor(2);
