@@ -51,12 +51,12 @@ public class BuffHaste : Buff
     {
         while (true)
         {
-            GameObject g = Singleton<GhostPooler>.Instance.GetGO();
+            GameObject ghost = Singleton<GhostPooler>.Instance.GetGO();
 
-            g.GetComponent<SpriteRenderer>().sprite = spriteRenderer.sprite;
-            g.transform.position = gameObject.transform.position;
-            g.transform.rotation = gameObject.transform.rotation;
-            g.SetActive(true);
+            ghost.GetComponent<SpriteRenderer>().sprite = spriteRenderer.sprite;
+            ghost.transform.position = gameObject.transform.position;
+            ghost.transform.rotation = gameObject.transform.rotation;
+            ghost.SetActive(true);
             
             yield return wfs;
         }
