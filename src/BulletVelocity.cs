@@ -9,13 +9,13 @@ public class BulletVelocity : Bullet
     private Vector2 initVelocity;
 
     /// <summary>
-    /// Degrees: 0 flies right, 90 up. With b false the x speed is mirrored.
+    /// Degrees: 0 flies right, 90 up. With facingRight false the x speed is mirrored.
     /// </summary>
-    public void SetVelocity(int angle, bool b)
+    public void SetVelocity(int angle, bool facingRight)
     {
         float radian = Mathf.PI * (angle / 180f);
         Vector2 velocity = new Vector2(Mathf.Cos(radian) * Speed, Mathf.Sin(radian) * Speed);
-        if (!b)
+        if (!facingRight)
         {
             velocity.x = -velocity.x;
         }
