@@ -30,8 +30,8 @@ public class CheckPoint : MonoBehaviour
         // plays "on" and saves.
         anim.SetTrigger("on");
 
-        Transform parentPosition = transform.parent.transform;
+        Transform parentTransform = transform.parent.transform;
         // The position is stored relative to the parent, so the checkpoint needs a parent.
-        TempData.CheckPoint(checkPointID, tilemapID, transform.position.x - parentPosition.position.x, transform.position.y - parentPosition.position.y);
+        TempData.CheckPoint(checkPointID, tilemapID, transform.position.x - parentTransform.position.x, transform.position.y - parentTransform.position.y);
     }
 }
