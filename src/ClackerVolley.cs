@@ -53,11 +53,11 @@ public class ClackerVolley : Bullet
             }
         }
     }
-    public void StartMove(Joestar pc, Vector2 v2)
+    public void StartMove(Joestar pc, Vector2 target)
     {
         PersistentSingleton<SoundManager>.Instance.PlaySE(bulletAudio,transform.position);
         playerJos = pc;
-        targetV2 = v2;
+        targetV2 = target;
         step = 0;
     }
     private void AnimFire()
