@@ -23,9 +23,9 @@ public class CoinPooler : Singleton<CoinPooler>
         }
     }
 
-    public void SetCoin(Transform transforms)
+    public void SetCoin(Transform point)
     {
-        gunnerJump.transform.position = transforms.position;
+        gunnerJump.transform.position = point.position;
         gunnerJump.Fire(true);
     }
 }
