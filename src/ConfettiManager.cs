@@ -28,8 +28,8 @@ public class ConfettiManager : Singleton<ConfettiManager>
     {
         // The loop checks the deadline only at the top, and each pass waits 1 + 2 seconds, so
         // about four passes run (at 0, 3, 6 and 9 seconds).
-        var flickerStop = Time.time + 10;
-        while (Time.time < flickerStop)
+        var endTime = Time.time + 10;
+        while (Time.time < endTime)
         {
             PersistentSingleton<SoundManager>.Instance.PlaySE(se, transform.position);
             // Fifteen pooled pieces per side; the pool must hold at least that many inactive
