@@ -8,10 +8,10 @@ public class DamagerHitEffect : MonoBehaviour
 
     [SerializeField] private GunnerPosition gunnerDamagerHitEffect;
 
-    public void Fire(Vector2 v2)
+    public void Fire(Vector2 hitPoint)
     {
         // Moves to the hit point first so the GunnerPosition fires from there.
-        transform.position = v2;
+        transform.position = hitPoint;
         gunnerDamagerHitEffect.Fire(true, null);
     }
 }
