@@ -32,8 +32,8 @@ public class DamagerLifesteal : MonoBehaviour
     }
 
     // 흡혈을 변경
-    public void SetLifesteal(float f)
+    public void SetLifesteal(float factor)
     {
-        lifesteal = f;
+        lifesteal = factor;
     }
 }
