@@ -16,8 +16,8 @@ public class DamagerStun : MonoBehaviour
         unit.CtrlFalse(dur);
     }
 
-    public void SetDur(float f)
+    public void SetDur(float duration)
     {
-        dur = f;
+        dur = duration;
     }
 }
