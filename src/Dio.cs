@@ -12,7 +12,7 @@ public class Dio : PlayerControl
     [SerializeField] private GunnerVelocity gunnerKnife;
     private readonly int spellCost = 100;
     private bool skill7;
-    private DioKnife[] gos;
+    private DioKnife[] knives;
     [SerializeField] private AudioClip jumpJumpSE;
     [SerializeField] private SimpleObjectPooler slamPooler;
     private GameObject slamGO;
@@ -216,8 +216,8 @@ public class Dio : PlayerControl
         PersistentSingleton<SoundManager>.Instance.PlayBGM1();
         Singleton<TheWorldColorS>.Instance.TheWorldExit();
         // Found after the wait, so knives fired during the stop are included.
-        gos = FindObjectsOfType(typeof(DioKnife)) as DioKnife[];
-        foreach (var d in gos) d.gameObject.GetComponent<BulletVelocity>().TheWorldExit();
+        knives = FindObjectsOfType(typeof(DioKnife)) as DioKnife[];
+        foreach (var d in knives) d.gameObject.GetComponent<BulletVelocity>().TheWorldExit();
         ui.SetActive(false);
     }
 
@@ -227,8 +227,8 @@ public class Dio : PlayerControl
         if (theWorldIng)
         {
             gunnerKnife.Fire(isFacingRight);
-            gos = FindObjectsOfType(typeof(DioKnife)) as DioKnife[];
-            foreach (var d in gos)
+            knives = FindObjectsOfType(typeof(DioKnife)) as DioKnife[];
+            foreach (var d in knives)
             {
                 d.gameObject.GetComponent<BulletVelocity>().TheWorld();
             }
