@@ -55,7 +55,7 @@ public class FindTargetArea : MonoBehaviour
 
             // Starts at int.MaxValue so any real x is smaller; returns null if no collider passes
             // the filters.
-            minX = 2147483647;
+            minX = int.MaxValue;
             for (int i = 0; i < unitsList.Count; i++)
             {
                 float x = unitsList[i].transform.position.x;
