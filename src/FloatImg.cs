@@ -15,13 +15,13 @@ public class FloatImg : Singleton<FloatImg>
         // taking anything from the pool.
         isOn = ReadAllText.Options().FloatImg;
     }
-    public void FloatNumber(Vector3 v2, int type, int num = 0)
+    public void FloatNumber(Vector3 position, int type, int num = 0)
     {
         if (!isOn)
             return;
         go = objectPooler.GetPooledGameObject(); //初始化数字
-        // Position is set before activation, so the number first appears at v2.
-        go.transform.position = v2;
+        // Position is set before activation, so the number first appears at position.
+        go.transform.position = position;
         go.SetActive(true);
         go.GetComponent<FloatNumber>().Shoot(type, num); //设置数字朝向以及类型
     }
