@@ -160,10 +160,10 @@ public class Kakyoin : PlayerControl
     /// <summary>
     /// The pooler is assigned before activation, so the emerald can fire as soon as it is enabled.
     /// </summary>
-    private void SummonEmerald(Vector2 v2)
+    private void SummonEmerald(Vector2 position)
     {
         go = pollerEmerald.GetPooledGameObject();
-        go.transform.position = v2;
+        go.transform.position = position;
         go.GetComponent<KakyoinEmerald>().SetPooler(pollerBullet);
         go.SetActive(true);
     }
