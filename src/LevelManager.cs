@@ -62,10 +62,10 @@ public class LevelManager : Singleton<LevelManager>
     }
 
     /// <summary>Instantiate SetupTilemap</summary>
-    public void SetupTilemap(int ID, Vector2 stv2)
+    public void SetupTilemap(int ID, Vector2 position)
     {
         // 生成章節
-        Singleton<TilemapManager>.Instance.SetupTilemap(ID, stv2);
+        Singleton<TilemapManager>.Instance.SetupTilemap(ID, position);
         // 換章節更新攝影機
         Singleton<CameraController>.Instance.UpdateCameraTrigger();
     }
