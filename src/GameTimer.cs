@@ -14,7 +14,7 @@ public class GameTimer : Singleton<GameTimer>
     private bool timing;                //是否计时
 
     private float clearTime = 0f;          //计时上升通关时间
-    private float timeStart;            //计时下降初始时间
+    private float timeLeft;            //计时下降初始时间
 
     [SerializeField]
     private AudioClip countdownAudio;   //倒计时音效
@@ -46,14 +46,14 @@ public class GameTimer : Singleton<GameTimer>
             }
             else
             {
-                timeStart -= Time.deltaTime;
-                FloatToTimeCountdown(timeStart);
-                if (timeStart <= 0)
+                timeLeft -= Time.deltaTime;
+                FloatToTimeCountdown(timeLeft);
+                if (timeLeft <= 0)
                 {
                     Singleton<ConfettiManager>.Instance.Fire();
                     Singleton<LevelManager>.Instance.Victory();
                 }
-                else if(timeStart <= last5s)
+                else if(timeLeft <= last5s)
                 {
                     CountdownAnim();
                 }
@@ -84,7 +84,7 @@ public class GameTimer : Singleton<GameTimer>
     {
         timerType = 1;
         timerUIAnim.SetFloat("Timer", timerType);
-        timeStart = countdown;
+        timeLeft = countdown;
         // This draws the starting seconds before Timing(true) is called.
         FloatToTimeCountdown(countdown);
     }
@@ -127,18 +127,18 @@ public class GameTimer : Singleton<GameTimer>
     /// <summary>
     /// 数字Float转时分秒 Images
     /// </summary>
-    private void FloatToTimeStopwatch(float num)
+    private void FloatToTimeStopwatch(float seconds)
     {
         // The display is capped at 60:00. For example, 125.7 seconds shows as 02:05.
-        if (num >= 3600)
+        if (seconds >= 3600)
         {
-            num = 3600;
+            seconds = 3600;
         }
 
-        int min = (int)num / 60;
+        int min = (int)seconds / 60;
         int minShi = min % 100 / 10;
         int minGe = min % 10;
-        int s = (int)num - min * 60;
+        int s = (int)seconds - min * 60;
         int sShi = s % 100 / 10;
         int sGe = s % 10;
 
@@ -151,11 +151,11 @@ public class GameTimer : Singleton<GameTimer>
     /// <summary>
     /// 数字Float转秒 Images
     /// </summary>
-    private void FloatToTimeCountdown(float num)
+    private void FloatToTimeCountdown(float seconds)
     {
         // Ceil keeps a partly used second on screen, so 4.2 remaining shows as 05. Only the
         // seconds images are set, covering 0 to 99.
-        int ss = (int)Mathf.Ceil(num);
+        int ss = (int)Mathf.Ceil(seconds);
         int sShi = ss % 100 / 10;
         int sGe = ss % 10;
 
