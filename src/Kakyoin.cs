@@ -28,7 +28,7 @@ public class Kakyoin : PlayerControl
     public GameObject Web;
     public GameObject Artistic;
     public Transform[] spellPoints;
-    private Vector2 v2p = new Vector2(9f, 0);
+    private Vector2 artisticOffset = new Vector2(9f, 0);
     //表演
     private GameObject cameraGO;
     private Vector2 cameraV2;
@@ -150,7 +150,7 @@ public class Kakyoin : PlayerControl
         cameraV2 = cameraGO.transform.position;
         Instantiate(Web, cameraV2, Quaternion.identity);
         spellPoints[0].position = cameraV2;
-        cameraV2 += v2p;
+        cameraV2 += artisticOffset;
         Instantiate(Artistic, cameraV2, Quaternion.identity);
     }
     private void AnimSpellJJ(int i)
