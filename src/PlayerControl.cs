@@ -490,22 +490,22 @@ public class PlayerControl : Unit
     /// Pit handler. No rescues left means death; type 0 rescues only four characters; type 1
     /// rescues only gac, and others get nothing here.
     /// </summary>
-    public void Abysm(Transform v2)
+    public void Abysm(Transform startPoint)
     {
         if (CurrentHP <= 0) return;
         if (iggying) return;
-        var a = Singleton<AbysmManager>.Instance.GetAbysmType();
+        var abysmType = Singleton<AbysmManager>.Instance.GetAbysmType();
         if (Singleton<AbysmManager>.Instance.GetAbysmTimes() == 0)
         {
             UpdataHPdeath();
             return;
         }
-        else if (a == 0)
+        else if (abysmType == 0)
         {
             if (charName is CharName.jot or CharName.kak or CharName.pol or CharName.avd)
             {
                 iggying = true;
-                Singleton<AbysmManager>.Instance.IggyIng(v2, this);
+                Singleton<AbysmManager>.Instance.IggyIng(startPoint, this);
                 Iggy(true);
             }
             else
@@ -513,12 +513,12 @@ public class PlayerControl : Unit
                 UpdataHPdeath();
             }
         }
-        else if (a == 1)
+        else if (abysmType == 1)
         {
             if (charName == CharName.gac)
             {
                 iggying = true;
-                Singleton<AbysmManager>.Instance.IggyIng(v2, this);
+                Singleton<AbysmManager>.Instance.IggyIng(startPoint, this);
                 Iggy(true);
             }
         }
