@@ -38,7 +38,7 @@ public class PlayerControl : Unit
     AudioClip groundSfx;
     protected bool moving;
     protected float vx;
-    protected bool vx1;
+    protected bool slowWalk;
     protected bool grounded;
     private bool preGrounded;
     protected int curAirJumpTime;
@@ -131,8 +131,8 @@ public class PlayerControl : Unit
             // keeps last frame's value.
             if (lockTurn && isFacingRight) return;
             MoveAnim(1);
-            // vx1 forces a slow walk speed of 2 instead of moveSpeed.
-            if (vx1)
+            // slowWalk forces a slow walk speed of 2 instead of moveSpeed.
+            if (slowWalk)
                 vx = -2;
             else
                 vx = moveSpeed * -1;
@@ -141,7 +141,7 @@ public class PlayerControl : Unit
         {
             if (lockTurn && !isFacingRight) return;
             MoveAnim(2);
-            if (vx1)
+            if (slowWalk)
                 vx = 2;
             else
                 vx = moveSpeed;
