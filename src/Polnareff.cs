@@ -60,8 +60,8 @@ public class Polnareff : PlayerControl
         if (dashTimer > 0)
         {
             dashTimer -= Time.deltaTime;
-            var facingRight = dashFacingRight ? 1 : -1;
-            vx = dashSpeedX * facingRight;
+            var direction = dashFacingRight ? 1 : -1;
+            vx = dashSpeedX * direction;
         }
     }
     private void StartDash(float dashTime, float speedX, float speedY,bool facingRight)
