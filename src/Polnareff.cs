@@ -13,7 +13,7 @@ public class Polnareff : PlayerControl
     [SerializeField] GameObject jumpJumpStand;
     readonly WaitForSeconds wfsSkill3 = new(1);
     bool guard;
-    bool fs;
+    bool frontGuard;
     Coroutine skill3Coroutine;
     bool iggyJump;
     //技能AVD 辅助+大招
@@ -162,8 +162,8 @@ public class Polnareff : PlayerControl
         if (CurrentHP <= 0) return false;
         if (Invulnerable) return false;
         if (shield) return false;
-        // Front guard: a hit from the facing side under 15 damage is blocked while fs is on.
-        if (IsFacingV2(attackerV2) && damage < 15 && fs)
+        // Front guard: a hit from the facing side under 15 damage is blocked while frontGuard is on.
+        if (IsFacingV2(attackerV2) && damage < 15 && frontGuard)
         {
             PlaySeShield();
             return false;
@@ -259,9 +259,9 @@ public class Polnareff : PlayerControl
     }
     IEnumerator Spell1()
     {
-        fs = true;
+        frontGuard = true;
         yield return wfsSkill3;
-        fs = false;
+        frontGuard = false;
     }
     void AnimSpell()
     {
