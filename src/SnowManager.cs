@@ -12,7 +12,7 @@ public class SnowManager : Environment
 
 	private float[] attackTimer = new float[7];
 
-	private Vector2 v2 = new Vector2(0f, 15f);
+	private Vector2 firePosition = new Vector2(0f, 15f);
 
 	private void Update()
 	{
@@ -40,8 +40,8 @@ public class SnowManager : Environment
 	{
 		// Int Range gives x from -5 to 29 at height 15; angle 270 aims down, tilted -15 to 14
 		// degrees.
-		this.v2.x = UnityEngine.Random.Range(-5, 30);
-		this.gunnerVelocities[i].transform.position = this.v2;
+		this.firePosition.x = UnityEngine.Random.Range(-5, 30);
+		this.gunnerVelocities[i].transform.position = this.firePosition;
 		this.gunnerVelocities[i].shootAngle = 270 + UnityEngine.Random.Range(-15, 15);
 		this.gunnerVelocities[i].Fire(true);
 	}
