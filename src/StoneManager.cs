@@ -6,7 +6,7 @@ public class StoneManager : Environment
     public float[] attackSpeed;
 
     private float[] attackTimer = new float[7];
-    private Vector2 v2 = new Vector2(37.5f, -1);
+    private Vector2 firePosition = new Vector2(37.5f, -1);
 
     private bool sleep = true;
 
@@ -37,8 +37,8 @@ public class StoneManager : Environment
     private void Fire(int i)
     {
         // The integer Range gives x from 25 to 49 at a fixed height of -1.
-        v2.x = Random.Range(25, 50);
-        gunnerVelocities[i].transform.position = v2;
+        firePosition.x = Random.Range(25, 50);
+        gunnerVelocities[i].transform.position = firePosition;
         gunnerVelocities[i].Fire(true);
     }
 
