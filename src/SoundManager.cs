@@ -237,9 +237,9 @@ public class SoundManager : PersistentSingleton<SoundManager>
     #endregion
 
     /// <summary>
-    /// v2 is not used; all clips go through the same source with PlayOneShot, so they can overlap.
+    /// position is not used; all clips go through the same source with PlayOneShot, so they can overlap.
     /// </summary>
-    public void PlaySE(AudioClip ac, Vector2 v2)
+    public void PlaySE(AudioClip ac, Vector2 position)
     {
         if (ac == null) { return; }
         AudioSourceSE.PlayOneShot(ac);
