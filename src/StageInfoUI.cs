@@ -112,9 +112,9 @@ public class StageInfoUI : MonoBehaviour
         // "62:05".
         stageResultsM = (int)f / 60;
         stageResultsS = (int)f - stageResultsM * 60;
-        string v2 = ":";
-        if (stageResultsS < 10) v2 = ":0";
-        stageResultsString = stageResultsM + v2 + stageResultsS;
+        string separator = ":";
+        if (stageResultsS < 10) separator = ":0";
+        stageResultsString = stageResultsM + separator + stageResultsS;
 
         return stageResultsString;
     }
