@@ -12,17 +12,17 @@ public class TilemapManager : Singleton<TilemapManager>
 
     private GameObject newTilemap;
     /// <summary>指定Tilemap, 設地圖, 定範圍</summary>
-    public void SetupTilemap(int id, Vector2 vector2)
+    public void SetupTilemap(int id, Vector2 position)
     {
         // IDs from 100 up index the miniGame array, so ID 100 loads miniGame[0].
         if (id > 99)
         {
             // id大於99使用 miniGame
-            newTilemap = Instantiate(miniGame[id - 100], vector2, Quaternion.identity);
+            newTilemap = Instantiate(miniGame[id - 100], position, Quaternion.identity);
         }
         else
         {
-            newTilemap = Instantiate(Tilemaps[id], vector2, Quaternion.identity);
+            newTilemap = Instantiate(Tilemaps[id], position, Quaternion.identity);
         }
         // Only one previous section is kept: two setups without an uninstall between them leave
         // the older one in the scene.
