@@ -34,10 +34,10 @@ public class TheWorldColorS : Singleton<TheWorldColorS>
         GameObject[] gos = GameObject.FindGameObjectsWithTag("TheWorld");
         for (int i = 0; i < gos.Length; i++)
         {
-            SpriteRenderer mat = gos[i].GetComponent<SpriteRenderer>();
+            SpriteRenderer sr = gos[i].GetComponent<SpriteRenderer>();
             // Renderer.material hands back a per-object instance, so only this object changes
             // colour and each call may create a material copy.
-            if (mat != null) { mat.material.color = color32; }
+            if (sr != null) { sr.material.color = color32; }
             TilemapRenderer tr = gos[i].GetComponent<TilemapRenderer>();
             if (tr != null) { tr.material.color = color32; }
         }
@@ -45,8 +45,8 @@ public class TheWorldColorS : Singleton<TheWorldColorS>
         gos = GameObject.FindGameObjectsWithTag("TheWorldAnim");
         for (int i = 0; i < gos.Length; i++)
         {
-            SpriteRenderer mat = gos[i].GetComponent<SpriteRenderer>();
-            if (mat != null) { mat.material.color = color32; }
+            SpriteRenderer sr = gos[i].GetComponent<SpriteRenderer>();
+            if (sr != null) { sr.material.color = color32; }
             TilemapRenderer tr = gos[i].GetComponent<TilemapRenderer>();
             if (tr != null) { tr.material.color = color32; }
         }
@@ -68,8 +68,8 @@ public class TheWorldColorS : Singleton<TheWorldColorS>
         gos = GameObject.FindGameObjectsWithTag("TheWorldAnim");
         for (int i = 0; i < gos.Length; i++)
         {
-            SpriteRenderer mat = gos[i].GetComponent<SpriteRenderer>();
-            if (mat != null) { mat.material = invertDefault; }
+            SpriteRenderer sr = gos[i].GetComponent<SpriteRenderer>();
+            if (sr != null) { sr.material = invertDefault; }
             TilemapRenderer tr = gos[i].GetComponent<TilemapRenderer>();
             if (tr != null) { tr.material = invertDefault; }
         }
@@ -90,8 +90,8 @@ public class TheWorldColorS : Singleton<TheWorldColorS>
         gos = GameObject.FindGameObjectsWithTag("TheWorldAnim");
         for (int i = 0; i < gos.Length; i++)
         {
-            SpriteRenderer mat = gos[i].GetComponent<SpriteRenderer>();
-            if (mat != null) { mat.material = materialDefault; }
+            SpriteRenderer sr = gos[i].GetComponent<SpriteRenderer>();
+            if (sr != null) { sr.material = materialDefault; }
             TilemapRenderer tr = gos[i].GetComponent<TilemapRenderer>();
             if (tr != null) { tr.material = materialDefault; }
         }
