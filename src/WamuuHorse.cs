@@ -16,11 +16,11 @@ public class WamuuHorse : MonoBehaviour
     {
         anim.SetFloat("Move", f);
     }
-    Vector2 ap = new Vector2(0, 4.5f);
+    Vector2 followPosition = new Vector2(0, 4.5f);
     private void Update()
     {
         // Only x follows the player; y stays at the 4.5 set in the field initializer.
-        ap.x = AlertTarget.transform.position.x + 2.5f;
-        transform.position = ap;
+        followPosition.x = AlertTarget.transform.position.x + 2.5f;
+        transform.position = followPosition;
     }
 }
