@@ -77,7 +77,7 @@ public class UISlider : MonoBehaviour
                 break;
             case 5:// Boss HP
                 // For example, 30 of 120 HP with fillX 200 gives a width of 50.
-                fill[0].sizeDelta = new Vector2((float)value / maxhp * fillX, fill[0].sizeDelta.y);
+                fill[0].sizeDelta = new Vector2(value / maxhp * fillX, fill[0].sizeDelta.y);
                 if (bufferedFillingCoroutine != null)
                 {
                     // The trailing bar's current width becomes the new starting point, so an
@@ -88,7 +88,7 @@ public class UISlider : MonoBehaviour
                 bufferedFillingCoroutine = StartCoroutine(BufferedFillingCoroutine(value));
                 break;
             case 4:// HP
-                fill[0].sizeDelta = new Vector2((float)value / maxhp * 50f, fill[0].sizeDelta.y);
+                fill[0].sizeDelta = new Vector2(value / maxhp * 50f, fill[0].sizeDelta.y);
                 break;
         }
         // text UI
@@ -110,7 +110,7 @@ public class UISlider : MonoBehaviour
         }
         else
         {
-            targetFillAmount = (float)value / maxhp * fillX;
+            targetFillAmount = value / maxhp * fillX;
         }
 
         if (delayFill)
