@@ -53,12 +53,12 @@ public class StandSilverC : PlayerStand
             }
         }
     }
-    private void SetDamage(float f)
+    private void SetDamage(float multiplier)
     {
         for (int i = 0; i < 3; i++)
         {
             // Cast to int truncates, e.g. 7 × 1.2 = 8.4 becomes 8.
-            damager[i].damage = (int)(initDmg[i] * f);
+            damager[i].damage = (int)(initDmg[i] * multiplier);
         }
     }
     void AnimSpellFire()
