@@ -190,12 +190,12 @@ public class Unit : MonoBehaviour
             hpSlider.UpdateValue(CurrentHP);
         }
     }
-    public void Heal(int num, bool floatNumber)
+    public void Heal(int amount, bool floatNumber)
     {
-        UpdataHP(num);
+        UpdataHP(amount);
         if (floatNumber)
         {
-            FloatNumber(2, num);
+            FloatNumber(2, amount);
         }
     }
     public void UpdataHPdeath()
@@ -258,7 +258,7 @@ public class Unit : MonoBehaviour
     /// style by layer: layer 9 shows style 1, layer 10 shows style 0, and other layers show
     /// nothing.
     /// </summary>
-    void FloatNumber(int type, int num)//飄字0：英雄；；1：一般；2：治療綠色；3：不消失閃避
+    void FloatNumber(int type, int amount)//飄字0：英雄；；1：一般；2：治療綠色；3：不消失閃避
     {
         if(hideFloatImg)
         {
@@ -266,25 +266,25 @@ public class Unit : MonoBehaviour
         }
         if (type == 2)
         {
-            Singleton<FloatImg>.Instance.FloatNumber(transform.position, 2, num);
+            Singleton<FloatImg>.Instance.FloatNumber(transform.position, 2, amount);
         }
         else if (type == 3)
         {
-            Singleton<FloatImg>.Instance.FloatNumber(transform.position, 3, num * -1);
+            Singleton<FloatImg>.Instance.FloatNumber(transform.position, 3, amount * -1);
         }
         else if (type == 4)
         {
-            Singleton<FloatImg>.Instance.FloatNumber(transform.position, 4, num * -1);
+            Singleton<FloatImg>.Instance.FloatNumber(transform.position, 4, amount * -1);
         }
         else
         {
             if (gameObject.layer == 9)
             {
-                Singleton<FloatImg>.Instance.FloatNumber(transform.position, 1, num * -1);
+                Singleton<FloatImg>.Instance.FloatNumber(transform.position, 1, amount * -1);
             }
             if (gameObject.layer == 10)
             {
-                Singleton<FloatImg>.Instance.FloatNumber(transform.position, 0, num * -1);
+                Singleton<FloatImg>.Instance.FloatNumber(transform.position, 0, amount * -1);
             }
         }
 
