@@ -369,10 +369,10 @@ public class Unit : MonoBehaviour
         }
         Invulnerable = false;
     }
-    public void SetUnitsDeath(TilemapTrigger u)
+    public void SetUnitsDeath(TilemapTrigger trigger)
     {
         tileUnitsDeath = true;
-        ud.Add(u);
+        ud.Add(trigger);
     }
     /// <summary>
     /// Returns true when v2 lies on the side the unit faces; a point at exactly the same x counts
