@@ -375,33 +375,33 @@ public class Unit : MonoBehaviour
         ud.Add(trigger);
     }
     /// <summary>
-    /// Returns true when v2 lies on the side the unit faces; a point at exactly the same x counts
+    /// Returns true when point lies on the side the unit faces; a point at exactly the same x counts
     /// as in front only when facing right.
     /// </summary>
-    protected bool IsFacingV2(Vector2 v2)
+    protected bool IsFacingV2(Vector2 point)
     {
         if (isFacingRight)
         {
-            if (transform.position.x > v2.x)
+            if (transform.position.x > point.x)
             {
                 return false;
             }
             return true;
         }
 
-        if (transform.position.x > v2.x)
+        if (transform.position.x > point.x)
         {
             return true;
         }
         return false;
     }
-    protected float DistanceAbsXY(Vector2 vector2)
+    protected float DistanceAbsXY(Vector2 point)
     {
-        return Vector2.Distance(vector2, transform.position);
+        return Vector2.Distance(point, transform.position);
     }
-    protected float DistanceAbsX(Vector2 vector2)
+    protected float DistanceAbsX(Vector2 point)
     {
-        return Mathf.Abs(vector2.x - transform.position.x);
+        return Mathf.Abs(point.x - transform.position.x);
     }
 
     /// <summary>
