@@ -427,12 +427,12 @@ public class Unit : MonoBehaviour
         {
             obj.GetComponent<AI>().CtrlFalse(-1f);
         }
-        var _bullet = GameObject.FindGameObjectsWithTag("Bullet");
-        for (int i = 0; i < _bullet.Length; i++)
+        var bullets = GameObject.FindGameObjectsWithTag("Bullet");
+        for (int i = 0; i < bullets.Length; i++)
         {
-            if (_bullet[i].GetComponent<Bullet>() != null)
+            if (bullets[i].GetComponent<Bullet>() != null)
             {
-                _bullet[i].GetComponent<Bullet>().TheWorld();
+                bullets[i].GetComponent<Bullet>().TheWorld();
             }
         }
         foreach (var obj in GameObject.FindGameObjectsWithTag("Environment"))
