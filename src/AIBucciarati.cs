@@ -443,7 +443,7 @@ public class AIBucciarati : AI
             // Knockback goes along the facing direction.
             damagerAttackAir1.SetKnockbackX(isFacingRight ? 5 : (-5));
         }
-        damagerCatch.SetCatch(b: false);
+        damagerCatch.SetCatch(caught: false);
     }
 
     private void AnimCameraShake()

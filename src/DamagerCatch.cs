@@ -7,9 +7,9 @@ public class DamagerCatch : MonoBehaviour
     /// Only ever set to true by Damager; resetting it is left to the caller.
     /// </summary>
     public bool damagerCatch;
-    public void SetCatch(bool b) 
+    public void SetCatch(bool caught) 
     {
-        damagerCatch = b;
+        damagerCatch = caught;
     }
 
     public bool GetCatch()
