@@ -399,7 +399,7 @@ public class AIHighDio : AI
     }
     void AnimSpellMap()//do
     {
-        _ = Instantiate(map1, map1Transform.position, Quaternion.identity);
+        Instantiate(map1, map1Transform.position, Quaternion.identity);
         PlayerBeTheWorld(5f);
     }
     void AnimSpellIntro2Jump()//do
@@ -412,7 +412,7 @@ public class AIHighDio : AI
     }
     void AnimSpellEffect()//do
     {
-        _ = Instantiate(death2Effect, death2Transform.position, Quaternion.identity);
+        Instantiate(death2Effect, death2Transform.position, Quaternion.identity);
         CameraShake(0.5f, 0.2f);
     }
 

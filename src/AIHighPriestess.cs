@@ -77,19 +77,19 @@ public class AIHighPriestess : AI
         if (actionSelect == 0)
         {
             moveV2 = new Vector2(AlertTarget.transform.position.x + 10, AlertTarget.transform.position.y);
-            _ = Instantiate(art[0], moveV2, Quaternion.identity);
+            Instantiate(art[0], moveV2, Quaternion.identity);
         }
         else if (actionSelect == 1)
         {
             moveV2 = new Vector2(AlertTarget.transform.position.x, AlertTarget.transform.position.y + 6);
-            _ = Instantiate(art[1], moveV2, Quaternion.identity);
+            Instantiate(art[1], moveV2, Quaternion.identity);
         }
         else if (actionSelect == 2)
         {
             // This attack appears 8 units left of the target at 3 above spawn height, not at the
             // target's own height.
             moveV2 = new Vector2(AlertTarget.transform.position.x - 8, initPosition.y + 3);
-            _ = Instantiate(art[2], moveV2, Quaternion.identity);
+            Instantiate(art[2], moveV2, Quaternion.identity);
         }
     }
     void AnimMove2()//go
@@ -122,7 +122,7 @@ public class AIHighPriestess : AI
     }
     void AnimJumpAttack()//go
     {
-        _ = Instantiate(art[3], gunnerJumpAttack.transform.position, Quaternion.identity);
+        Instantiate(art[3], gunnerJumpAttack.transform.position, Quaternion.identity);
         gunnerJumpAttack.Fire(true);
     }
 

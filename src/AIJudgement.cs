@@ -73,11 +73,11 @@ public class AIJudgement : AI
 
     void AnimAttackArt()//go
     {
-        _ = Instantiate(atkArt, point[1].position, Quaternion.identity);
+        Instantiate(atkArt, point[1].position, Quaternion.identity);
     }
     void AnimAttackSummon()//go
     {
-        _ = Instantiate(summon[3], point[1].position, Quaternion.identity);
+        Instantiate(summon[3], point[1].position, Quaternion.identity);
         // Summons cycle mimic, sister, avdol, candles (0 to 3). The ID wraps before use, so the
         // value 3 is used once and then reset.
         if (summonID == 3)
@@ -118,7 +118,7 @@ public class AIJudgement : AI
         {
             for (int b =0; b< candleV2.Length; b++)
             {
-                _ = Instantiate(warningArt, candleV2[b], Quaternion.identity);
+                Instantiate(warningArt, candleV2[b], Quaternion.identity);
                 gunnerSummon.transform.position = candleV2[b];
                 gunnerSummon.Fire();
             }
@@ -135,18 +135,18 @@ public class AIJudgement : AI
         if (actionSelect == 0)
         {
             moveAttackV2 = point[5].position;
-            _ = Instantiate(warningArt, moveAttackV2, Quaternion.identity);
+            Instantiate(warningArt, moveAttackV2, Quaternion.identity);
         }
         else if (actionSelect == 1)
         {
             // Reappears 2 units to the right of the target at the target's height.
             moveAttackV2 = new Vector2(AlertTarget.transform.position.x + 2, AlertTarget.transform.position.y);
-            _ = Instantiate(warningArt, moveAttackV2, Quaternion.identity);
+            Instantiate(warningArt, moveAttackV2, Quaternion.identity);
         }
         else if (actionSelect == 2)
         {
             moveAttackV2 = point[4].position;
-            _ = Instantiate(warningArt, moveAttackV2, Quaternion.identity);
+            Instantiate(warningArt, moveAttackV2, Quaternion.identity);
         }
     }
     void AnimMoveMove()//go
