@@ -338,13 +338,13 @@ public class PlayerControl : Unit
         yield return new WaitForSeconds(dur);
         animator.speed = 1;
     }
-    public void Offset(Vector2 v2)
+    public void Offset(Vector2 offset)
     {
-        transform.position = new Vector2(transform.position.x + v2.x, transform.position.y + v2.y);
+        transform.position = new Vector2(transform.position.x + offset.x, transform.position.y + offset.y);
     }
-    public void RigidbodyVelocityV2(Vector2 v2)
+    public void RigidbodyVelocityV2(Vector2 velocity)
     {
-        body2D.velocity = v2;
+        body2D.velocity = velocity;
     }
     public void AnimDamage1(AnimDmg animDmg)
     {
